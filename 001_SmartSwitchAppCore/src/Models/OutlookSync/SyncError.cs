@@ -1,0 +1,76 @@
+namespace SmartSwitchApp.Core.Models.OutlookSync
+{
+    /// <summary>
+    /// Values above SYNC_S_FALSE have the high bit set, so the type must stay uint; failures run
+    /// from 0x80050300.
+    /// </summary>
+    public enum SyncError : uint
+    {
+        /// <summary>
+        /// SYNC_OK and SYNC_S_FALSE are the only non-failure results; test for failure by comparing
+        /// against these, not by sign.
+        /// </summary>
+        SYNC_OK = 0x00000000,
+        SYNC_S_FALSE = 0x00000001,
+        SYNC_FAIL = 0x80050300,
+        SYNC_NONE = 0x80050301,
+        SYNC_CANCEL = 0x80050302,
+        SYNC_ALREADY_RUNNING = 0x80050303,
+        SYNC_DEVICE_DISCONNECT = 0x80050304,
+        SYNC_INVALID_PARAM = 0x80050305,
+        SYNC_OPTION_INVALID = 0x80050306,
+        SYNC_NOT_FOUND = 0x80050307,
+        SYNC_FOLDER_NOTEXIST = 0x80050308,
+        SYNC_FILE_IO_ERROR = 0x80050309,
+        SYNC_INTERNAL_LOGIC_ERROR = 0x8005030a,
+        SYNC_ILLEGALSTATE = 0x8005030b,
+
+        /// <summary>
+        /// Codes from 0x8005030c are grouped by subsystem; each group continues the same sequence
+        /// with no gaps.
+        /// </summary>
+        SYNC_METAMANAGER_OPENFAIL = 0x8005030c,
+        SYNC_METAMANAGER_GENERALFAIL = 0x8005030d,
+        SYNC_MICROSOFT_SYNCFRAMEWORK_ERROR = 0x8005030e,
+
+        SYNC_DATASTORE_CREATE_FAIL = 0x8005030f,
+        SYNC_DATASTORE_UPDATE_FAIL = 0x80050310,
+        SYNC_DATASTORE_DELETE_FAIL = 0x80050311,
+        SYNC_DATASTORE_GET_FAIL = 0x80050312,
+        SYNC_DATASTORE_BULKACCESS_FAIL = 0x80050313,
+        SYNC_DATASTOARE_GENERAL_FAIL = 0x80050314,
+        SYNC_DATASTORE_INIT_FAIL = 0x80050315,
+
+        SYNC_OUTLOOK_NOTINSTALLED = 0x80050316,
+        SYNC_OUTLOOK_CONNECTFAIL = 0x80050317,
+        SYNC_OUTLOOK_NOTINITIALIZED = 0x80050318,
+        SYNC_OUTLOOK_CRUDFOLDER_NOTSET = 0x80050319,
+        SYNC_OUTLOOK_FOLDERNOTEXIST = 0x8005031a,
+        SYNC_OUTLOOK_GROUPALREADYEXIST = 0x8005031b,
+        SYNC_OUTLOOK_GENERAILFAIL = 0x8005031c,
+        SYNC_OUTLOOK_ITEMCRUDFAIL = 0x8005031d,
+
+        SYNC_OUTLOOK_MAPIINITFAIL = 0x8005031e,
+        SYNC_OUTLOOK_MAPILOGINFAIL = 0x8005031f,
+        SYNC_OUTLOOK_MAPIGENERALFAIL = 0x80050320,
+        SYNC_OUTLOOK_DIFF_PRIVILEGE_RUNASADMINISTRATOR = 0x80050321,
+        SYNC_OUTLOOK_DIFF_PRIVILEGE_RUNASGENERALUSER = 0x80050322,
+        SYNC_OUTLOOK_PROFILE_REGISTRATION_FAIL = 0x80050323,
+        SYNC_OUTLOOK_DISCONNECTED = 0x80050324,
+        SYNC_OUTLOOK_REDEMPTION_FAIL = 0x80050325,
+
+        SYNC_DEVICE_TIMEOUT = 0x80050326,
+        SYNC_DEVICE_JOBFAIL = 0x80050327,
+        SYNC_DEVICE_GENERALFAIL = 0x80050328,
+        SYNC_DEVICE_ASYNC_BUSY = 0x80050329,
+        SYNC_DEVICE_USER_SWITCH = 0x8005032a,
+        SYNC_DEVICE_GROUPNAMEEXCEED = 0x8005032b,
+        SYNC_DEVICE_CALENDARFOLDER_DUPLICATE = 0x8005032c,
+        SYNC_RETRY = 0x8005032d,
+        SYNC_PREPARE_MEDAFILE_DELETION_FAIL = 0x8005032e,
+        /// <summary>
+        /// End marker, one past the last real code; new codes go before it and it moves up by one.
+        /// </summary>
+        _SYNC_ENDTAG_ = 0x8005032f,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SmartSwitchApp.Attributes.PageAttributes;
+/// <summary>
+/// Restore.xaml 페이지를 나타내는 Attribute
+/// </summary>
+[AttributeUsage(AttributeTargets.Class)]
+public class RestorePageAttribute : Attribute
+{
+
+}

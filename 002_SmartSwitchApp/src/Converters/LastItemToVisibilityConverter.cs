@@ -1,0 +1,24 @@
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Data;
+using System;
+
+
+namespace SmartSwitchApp.Converters
+{
+    /// <summary>
+    /// Shows the element only for a boxed true; ConvertBack returns true for any value that is a
+    /// Visibility other than Visible.
+    /// </summary>
+    public class LastItemToVisibilityConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, string language)
+        {
+            return value is bool count && count ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, string language)
+        {
+            return value is Visibility visibility && visibility != Visibility.Visible;
+        }
+    }
+}

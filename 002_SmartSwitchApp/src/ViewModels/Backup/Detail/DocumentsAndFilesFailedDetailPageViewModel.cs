@@ -1,0 +1,33 @@
+using SmartSwitchApp.Constants;
+using SmartSwitchApp.Core.Models;
+using SmartSwitchApp.Core.Models.BnRTypes;
+using SmartSwitchApp.Helpers;
+using SmartSwitchApp.Models;
+using SmartSwitchApp.Services.Interfaces;
+
+namespace SmartSwitchApp.ViewModels.Backup.Detail;
+
+/// <summary>
+/// Failed-items page for documents and files; the list logic lives in
+/// MultimediaBaseFailedDetailPageViewModel.
+/// </summary>
+public class DocumentsAndFilesFailedDetailPageViewModel : MultimediaBaseFailedDetailPageViewModel
+{
+    public DocumentsAndFilesFailedDetailPageViewModel(IBackupResultInformations backupResultInformations,
+        INavigationService navigationService) : base(backupResultInformations, navigationService)
+    {
+        InitializeBase();
+    }
+
+    protected override void Initialize()
+    {
+        base.Initialize();
+        // Set after base.Initialize so UpdateItemList reads documents-and-files results.
+        CategoryType = BnRCategory.DocumentsAndFiles;
+    }
+
+    public void UpdateItemsListDocumentAndFile()
+    {
+        UpdateItemList();
+    }
+}

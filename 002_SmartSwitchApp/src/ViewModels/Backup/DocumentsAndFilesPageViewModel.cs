@@ -1,0 +1,17 @@
+using SmartSwitchApp.Core.IServices;
+using SmartSwitchApp.Models.Backup;
+using SmartSwitchApp.Services.Interfaces;
+
+namespace SmartSwitchApp.ViewModels.Backup;
+
+/// <summary>
+/// Category 11 documents page, internal storage.
+/// </summary>
+public class DocumentsAndFilesPageViewModel : DocumentsAndFilesPageViewModelBase
+{
+    public DocumentsAndFilesPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator)
+        : base(bnrService, uiThreadService, eventAggregator, 11)
+    {
+        InitializeBase();
+    }
+}
