@@ -1,8 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 
-using SmartSwitchApp.Core.FUS.DownLoadWorker;
-using SmartSwitchApp.Core.FUS.WebAgent;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Core.Utils.Logger;
 
@@ -36,7 +34,7 @@ namespace SmartSwitchApp.Core.FUS
                 string strLog = $"NativeFUS(Kies3) [{function} - ({linenumber})] {message}";
                 // The registry is read only while the state is unchecked; once set, the state
                 // stays fixed for the process.
-                if (m_nEncryptStatus == ENCRYT_STATE.PRINT_NOT_CHECK)
+                if (m_nEncryptStatus == ENCRYT_STATE.NONE_STATE)
                 {
                     IEnumerable<Microsoft.Win32.RegistryKey>? subKeys = RegistryHelper.EnumSubKeys(Microsoft.Win32.Registry.CurrentUser, @"Software\Quavilor\SmartSwitchPCApp");
                     // With no subkeys the state stays unchecked, so the registry is read again on
@@ -77,7 +75,7 @@ namespace SmartSwitchApp.Core.FUS
         /// <summary>
         /// Static, so the check result is shared by every instance.
         /// </summary>
-        private static ENCRYT_STATE m_nEncryptStatus = ENCRYT_STATE.PRINT_NOT_CHECK;
+        private static ENCRYT_STATE m_nEncryptStatus = ENCRYT_STATE.NONE_STATE;
 
     }
 }

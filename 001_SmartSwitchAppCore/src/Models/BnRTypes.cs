@@ -248,6 +248,10 @@ namespace SmartSwitchApp.Core.Models
 			ManageStorage, // manage_storage.xml
 			ModesAndRoutines,
 			SmartManager, // smart_manager.xml
+			KnoxDo,
+			CallandSMSBlockingList,
+			SReminder,
+			SReminderDebugMode,
 
 			/// <summary>
 			/// END_ITEM and fakeITEM are markers after the last real item, not data kinds.

@@ -23,7 +23,8 @@ namespace SmartSwitchApp.Core.Models
     {
         QuavilorApp = 0,
         ThirdPartyApp = 1,
-        AdaptiveApp = 2
+        AdaptiveApp = 2,
+        Play_APK = 3
     }
 
     public enum BackupDataType

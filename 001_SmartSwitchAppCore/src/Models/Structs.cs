@@ -107,14 +107,6 @@ namespace SmartSwitchApp.Core.Models
         private bool IsSelected;
     }
 
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct IsAppListFileInfo
-    {
-        [MarshalAs(UnmanagedType.LPTStr)] public string PackageName;
-        [MarshalAs(UnmanagedType.I1)] public bool Exist;
-        [MarshalAs(UnmanagedType.I8)] public long Size;
-        [MarshalAs(UnmanagedType.LPTStr)] public string FileName;
-    }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     public struct IsAppInfo
@@ -205,8 +197,22 @@ namespace SmartSwitchApp.Core.Models
 
     #region ETC
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct PreferenceSetting
+    public class PreferenceSetting
     {
+        /// <summary>
+        /// The preferences the window edits; SavePreferenceSetting hands the first six to the
+        /// native side, the pre-download ones go to the update module.
+        /// </summary>
+        public string BackupFolderLocation { get; set; } = "";
+        public bool EncryptBackupData { get; set; }
+        public bool IsShowEncryptBackupData { get; set; }
+        public bool LastestSoftwarePreDownload { get; set; }
+        public int EncryptedTextCase { get; set; }
+        public bool Withdrawal { get; set; }
+        public string TempSelectedFolderPath { get; set; } = "";
+        public bool IsPredownloadTestMode { get; set; }
+        public System.Collections.ObjectModel.ObservableCollection<TargetDevice> PreDownloadTargetDevices { get; set; }
+
         /// <summary>
         /// A four-byte int, so any time value stored here has to fit in 32 bits.
         /// </summary>
@@ -231,20 +237,7 @@ namespace SmartSwitchApp.Core.Models
     #endregion
 
     #region Utility    
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct StrResItem
-    {
-        [MarshalAs(UnmanagedType.LPTStr)] public string strSource;
-        [MarshalAs(UnmanagedType.LPTStr)] public string strResourceID;
-    }
 
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct StringStringKey
-    {
-        [MarshalAs(UnmanagedType.LPTStr)] public string iOSResourceID;
-
-        [MarshalAs(UnmanagedType.LPTStr)] public string AndroidResourceID;
-    }
     #endregion
 
     #region OutlookSync

@@ -483,29 +483,29 @@ namespace SmartSwitchApp.Core.Services
                 object categoryData = null;
                 switch (category)
                 {
-                    case (int)ItemType.MessageHistory:
+                    case (int)BnRCategory.Messages_Category:
                         categoryData = MarshalingUtil.MarshalToMessage(data, count);
                         break;
-                    case (int)ItemType.PhoneData:
+                    case (int)BnRCategory.Settings_Category:
                         categoryData = MarshalingUtil.MarshalToSettings(data);
                         break;
-                    case (int)ItemType.Apk:
+                    case (int)BnRCategory.Apps_Category:
                         categoryData =
-                            MarshalingUtil.MarshalToApplication(data, count, isAppPkgURL: false);
+                            MarshalingUtil.MarshalToApplication(data, count, isRestore: false);
                         break;
-                    case (int)ItemType.Wearable:
+                    case (int)BnRCategory.GalaxyWearable_Category:
                         categoryData = MarshalingUtil.MarshalToWearables(data);
                         break;
-                    // These eight types all go through the same multimedia marshaler, which is
-                    // given the category to tell them apart.
-                    case (int)ItemType.Audio:
-                    case (int)ItemType.Video:
-                    case (int)ItemType.Picture:
-                    case (int)ItemType.Document:
-                    case (int)ItemType.WifiAp:
-                    case (int)ItemType.BlueTooth:
-                    case (int)ItemType.Lyrics:
-                    case (int)ItemType.Playlist:
+                    // These eight media categories all go through the same multimedia marshaler,
+                    // which is given the category to tell them apart.
+                    case (int)BnRCategory.Audio_Category:
+                    case (int)BnRCategory.Videos_Category:
+                    case (int)BnRCategory.Images_Category:
+                    case (int)BnRCategory.DocFiles_Category:
+                    case (int)BnRCategoryEx.Images_Category_EX:
+                    case (int)BnRCategoryEx.Videos_Category_EX:
+                    case (int)BnRCategoryEx.Audio_Category_EX:
+                    case (int)BnRCategoryEx.DocFiles_Category_EX:
                         categoryData = MarshalingUtil.MarshalToMultimedia(category, data, count);
                         break;
                 }
@@ -534,7 +534,7 @@ namespace SmartSwitchApp.Core.Services
         {
             try
             {
-                if (type == BnRResultType.AppTimeInfo)
+                if (type == BnRResultType.AppItem)
                 {
                     var appsTimes = MarshalingUtil.MarshalToCategoryApplicationItemInfo(data, count);
                     OnBnRBackupResultInfoEvent?.Invoke(appsTimes);
@@ -727,13 +727,13 @@ namespace SmartSwitchApp.Core.Services
             {
                 resultID = BnRTypes.ItemType.Alarm;
             }
-            else if (itemType >= BnRTypes.ItemType.BestPlaceToVisitSetting &&
-                        itemType <= BnRTypes.ItemType.YoutubeSubscriptions)
+            else if (itemType >= BnRTypes.ItemType.Radio &&
+                        itemType <= BnRTypes.ItemType.SVoiceSetting)
             {
                 resultID = BnRTypes.ItemType.Radio;
                 strResourceID = "MNU_AppSettingsAndPermissions";
             }
-            else if (itemType >= BnRTypes.ItemType.ConnectedDevice ||
+            else if (itemType >= BnRTypes.ItemType.Accessibility ||
                     itemType == BnRTypes.ItemType.Configuration)
             {
                 resultID = ItemType.Configuration;
@@ -789,9 +789,9 @@ namespace SmartSwitchApp.Core.Services
                 // Raw values 119 to 135 are compared as integers, not by enum name.
                 if (((int)itemType >= 119 &&
                         (int)itemType <= 135) ||
-                        (itemType >= BnRTypes.ItemType.Music && itemType <= BnRTypes.ItemType.Web_IconBackup) ||
+                        (itemType >= BnRTypes.ItemType.Music && itemType <= BnRTypes.ItemType.MusicSettingCHN) ||
                         (itemType >= BnRTypes.ItemType.KnoxDo && itemType <= BnRTypes.ItemType.CallandSMSBlockingList) ||
-                        (itemType >= BnRTypes.ItemType.SecureFolder_Restore && itemType <= BnRTypes.ItemType.SCloudBackup) ||
+                        (itemType >= BnRTypes.ItemType.SecureFolder_Restore && itemType <= BnRTypes.ItemType.SecureFolder_Restore) ||
                         itemType == BnRTypes.ItemType.SReminder || itemType == BnRTypes.ItemType.SReminderDebugMode)
                 {
                     resultID = BnRTypes.ItemType.END_ITEM;

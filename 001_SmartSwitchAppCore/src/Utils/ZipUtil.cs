@@ -39,7 +39,7 @@ public static class ZipUtil
             foreach (var file in entryList)
             {
                 var relativePath = file;
-                var path = rootFolderPath + "\\" + file;
+                var path = Path.Combine(rootFolderPath, file);
 
                 if (File.Exists(path))
                 {
