@@ -34,7 +34,6 @@ namespace SmartSwitchApp
     /// Provides application-specific behavior to supplement the default Application class.
     /// </summary>
     [global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.IApplicationOverrides")]
-    [global::WinRT.WinRTExposedType(typeof(global::WinRT.SmartSwitchAppVtableClasses.SmartSwitchApp_AppWinRTTypeDetails))]
     public partial class App : global::Microsoft.UI.Xaml.Application, global::Microsoft.UI.Xaml.Markup.IXamlMetadataProvider
     {
         private bool _isFirstTimeRunning = true;
@@ -393,79 +392,3 @@ namespace SmartSwitchApp
     }
 }
 #pragma warning restore CS0105
-namespace SmartSwitchApp
-{
-    /// <summary>
-    /// Provides application-specific behavior to supplement the default Application class.
-    /// </summary>
-    [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-    public partial class App : global::Microsoft.UI.Xaml.Application 
-    {
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        private bool _contentLoaded;
-
-        /// <summary>
-        /// InitializeComponent()
-        /// </summary>
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-                return;
-
-            _contentLoaded = true;
-
-            global::System.Uri resourceLocator = new global::System.Uri("ms-appx:///App.xaml");
-            global::Microsoft.UI.Xaml.Application.LoadComponent(this, resourceLocator);
-        }
-
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        private global::SmartSwitchApp.SmartSwitchApp_XamlTypeInfo.XamlMetaDataProvider __appProvider;
-
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        private global::SmartSwitchApp.SmartSwitchApp_XamlTypeInfo.XamlMetaDataProvider _AppProvider
-        {
-            get
-            {
-                if (__appProvider is null)
-                {
-                    __appProvider = new global::SmartSwitchApp.SmartSwitchApp_XamlTypeInfo.XamlMetaDataProvider();
-                }
-                return __appProvider;
-            }
-        }
-
-        /// <summary>
-        /// GetXamlType(Type)
-        /// </summary>
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public global::Microsoft.UI.Xaml.Markup.IXamlType GetXamlType(global::System.Type type)
-        {
-            return _AppProvider.GetXamlType(type);
-        }
-
-        /// <summary>
-        /// GetXamlType(String)
-        /// </summary>
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public global::Microsoft.UI.Xaml.Markup.IXamlType GetXamlType(string fullName)
-        {
-            return _AppProvider.GetXamlType(fullName);
-        }
-
-        /// <summary>
-        /// GetXmlnsDefinitions()
-        /// </summary>
-        [GeneratedCode("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2506")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        public global::Microsoft.UI.Xaml.Markup.XmlnsDefinition[] GetXmlnsDefinitions()
-        {
-            return _AppProvider.GetXmlnsDefinitions();
-        }
-    }
-}

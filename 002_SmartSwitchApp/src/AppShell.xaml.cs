@@ -1,3 +1,4 @@
+using SmartSwitchApp.DataTypes.Enums;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.Extensions.DependencyInjection;
@@ -78,12 +79,12 @@ namespace SmartSwitchApp
             // Closing is refused while a mail sync or any backup or restore is running. The flags
             // tell the listener which of those blocked the close; sync may be set along with one
             // of the others.
-            if (_outlookSyncService.IsSyncing() || _itemService.GetCurrentBnRAction() != (int)BnRAction.Noop)
+            if (_outlookSyncService.IsSyncing() || _itemService.GetCurrentBnRAction() != (int)BnRActionType.None)
             {
                 _eventAggregator.Publish(new AppCloseEvent
                 {
-                    IsBackuping = (_itemService.GetCurrentBnRAction() == (int)BnRAction.OnBackup),
-                    IsRestoring = (_itemService.GetCurrentBnRAction() == (int)BnRAction.OnRestore),
+                    IsBackuping = (_itemService.GetCurrentBnRAction() == (int)BnRActionType.Backup),
+                    IsRestoring = (_itemService.GetCurrentBnRAction() == (int)BnRActionType.Restore),
                     IsSyncing = _outlookSyncService.IsSyncing(),
                 });
                 // Marking the args handled keeps the window open, so none of the shutdown steps
@@ -159,7 +160,7 @@ namespace SmartSwitchApp
 
                 // A device that needs its phone software updated goes to the backup page and
                 // starts the update; any other ready device lands on the welcome page.
-                if (_deviceManager.GetDeviceStatus() == DeviceEvent.OnSSMRequired)
+                if (_deviceManager.GetDeviceStatus() == DeviceEvent.AllReady)
                 {
                     // The update reset runs off the UI thread after a one second delay, while
                     // navigation to the backup page happens at once.

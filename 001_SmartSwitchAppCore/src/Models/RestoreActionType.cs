@@ -8,5 +8,6 @@ public enum RestoreActionType
     SSM,
     OLD,
     APPLE,
-    ONE_FILE
+    ONE_FILE,
+    Cloud
 }

@@ -1,5 +1,5 @@
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.ViewModels;
@@ -29,7 +29,7 @@ namespace SmartSwitchApp.Converters
 
                 // The IPhone category from an Apple source uses ic_data.png instead of its
                 // dictionary image; the override must follow the lookup to win.
-                if (categoryType.Category == BnRCategory.IPhone && categoryType.IsApple)
+                if (categoryType.Category == BnRCategory.AppleAppList_Category && categoryType.IsApple)
                 {
                     imageName = @"ic_data.png";
                 }

@@ -1,5 +1,5 @@
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Helpers;
@@ -25,7 +25,7 @@ namespace SmartSwitchApp.Converters
 
                 // The key is replaced before localizing, so the override text goes through the
                 // same localization and formatting.
-                if (categoryType.Category == BnRCategory.IPhone && categoryType.IsApple)
+                if (categoryType.Category == BnRCategory.AppleAppList_Category && categoryType.IsApple)
                 {
                     translationKey = "MNU_DataIphoneApps";
                 }

@@ -1,5 +1,5 @@
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Helpers;
@@ -35,11 +35,11 @@ namespace SmartSwitchApp.Converters
                 {
                     translationKey = string.Format(CultureInfo.CurrentCulture, "MNU_RuneStone".GetLocalized());
                 }
-                else if ((ItemType)value == ItemType.Alarm_Uwp || (ItemType)value == ItemType.Alarm_Android)
+                else if ((ItemType)value == ItemType.Alarm || (ItemType)value == ItemType.Worldclock)
                 {
                     translationKey = string.Format(CultureInfo.CurrentCulture, "MNU_Alarm_Clock".GetLocalized());
                 }
-                else if ((ItemType)value == ItemType.GalaxyWearable_Tizen || (ItemType)value == ItemType.GalaxyWearable_Android)
+                else if ((ItemType)value == ItemType.GalaxyWatchCurrent || (ItemType)value == ItemType.GalaxyWatchBackup)
                 {
                     translationKey = string.Format(CultureInfo.CurrentCulture, "MNU_GalaxyWearable".GetLocalized());
                 }

@@ -1,5 +1,5 @@
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Helpers;

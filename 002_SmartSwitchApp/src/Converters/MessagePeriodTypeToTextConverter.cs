@@ -27,16 +27,16 @@ public class MessagePeriodTypeToTextConverter : IValueConverter
                 case MessagePeriodType.All:
                     text = ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodAll");
                     break;
-                case MessagePeriodType.Last2Year:
+                case MessagePeriodType.Last2Years:
                     text = ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast2Years1");
                     break;
-                case MessagePeriodType.Last12Month:
+                case MessagePeriodType.Last1Years:
                     text = ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast12Months");
                     break;
-                case MessagePeriodType.Last6Month:
+                case MessagePeriodType.Last6Months:
                     text = ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast6Months");
                     break;
-                case MessagePeriodType.Last3Month:
+                case MessagePeriodType.Last3Months:
                     text = ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast3Months");
                     break;
                 case MessagePeriodType.Last30Days:
@@ -58,19 +58,19 @@ public class MessagePeriodTypeToTextConverter : IValueConverter
         // while both resources hold the same text.
         if (value.ToString() == ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast2Years"))
         {
-            return MessagePeriodType.Last2Year;
+            return MessagePeriodType.Last2Years;
         }
         else if (value.ToString() == ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast12Months"))
         {
-            return MessagePeriodType.Last12Month;
+            return MessagePeriodType.Last1Years;
         }
         else if (value.ToString() == ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast6Months"))
         {
-            return MessagePeriodType.Last6Month;
+            return MessagePeriodType.Last6Months;
         }
         else if (value.ToString() == ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast3Months"))
         {
-            return MessagePeriodType.Last3Month;
+            return MessagePeriodType.Last3Months;
         }
         else if (value.ToString() == ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast30Days"))
         {

@@ -6,7 +6,7 @@ namespace SmartSwitchApp.Helpers;
 
 public static class FindControl
 {
-    public static T? FindParent<T>(DependencyObject child, string parentName) where T : DependencyObject
+    public static T? FindParent<T>(this DependencyObject child, string parentName) where T : DependencyObject
     {
         if (child == null) return null;
 

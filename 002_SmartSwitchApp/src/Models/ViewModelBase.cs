@@ -3,7 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media.Animation;
-using SmartSwitchApp.Contracts.Services;
 using SmartSwitchApp.Contracts.ViewModels;
 
 namespace SmartSwitchApp.Models

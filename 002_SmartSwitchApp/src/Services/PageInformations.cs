@@ -1,7 +1,6 @@
 using Microsoft.UI.Xaml;
 
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Contracts.Views;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Views;

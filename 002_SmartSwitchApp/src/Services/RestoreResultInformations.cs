@@ -1,13 +1,10 @@
 using System.Text.Json;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.VisualBasic;
-using SmartSwitchApp.Contracts.Services;
-using SmartSwitchApp.Core.Compression;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.DataTypes.Collections;
-using SmartSwitchApp.Helpers.Common.Constant;
 using SmartSwitchApp.Services.Interfaces;
 
 namespace SmartSwitchApp.Services
@@ -49,7 +46,7 @@ namespace SmartSwitchApp.Services
             ApplicationInfos = new List<CategoryApplicationItemInfo>();
             IMList = new List<string>();
             LockedItems = new List<LockedItem>();
-            CurrentBackupStatusType = BackupStatusType.NON;
+            CurrentBackupStatusType = BackupStatusType.None;
             IsOneFile = false;
             IsApple = false;
         }
@@ -70,10 +67,10 @@ namespace SmartSwitchApp.Services
             foreach(var item in restoreResults.ListRestoreItem.OrEmptyIfNull())
             {
                 var category = (BnRCategory)item.itemCategory;
-                var isSuccessed = item.bnrStatus == (int)BackupStatusType.SUCCESS;
+                var isSuccessed = item.bnrStatus == (int)BackupStatusType.AllGood;
                 // A document item that succeeded but is only partly successful is listed both as
                 // succeeded and as failed.
-                var isDocumentSuccessArchiveFailed = item.itemType == (int)ItemType.ITEM_DOCUMENT && item.bPartialSuccess;
+                var isDocumentSuccessArchiveFailed = item.itemType == (int)ItemType.Docs && item.bPartialSuccess;
 
                 if (isSuccessed)
                 {
@@ -112,19 +109,19 @@ namespace SmartSwitchApp.Services
             // Checked first, so an all-success result wins even when the total is zero.
             if (successCount == totalCount)
             {
-                CurrentBackupStatusType = BackupStatusType.SUCCESS;
+                CurrentBackupStatusType = BackupStatusType.AllGood;
             }
             else if (successCount > 0 && successCount < totalCount)
             {
-                CurrentBackupStatusType = BackupStatusType.PARTIAL_SUCCESS;
+                CurrentBackupStatusType = BackupStatusType.NotAllGood;
             }
             else if (failedCount == totalCount)
             {
-                CurrentBackupStatusType = BackupStatusType.FAILED;
+                CurrentBackupStatusType = BackupStatusType.AllBad;
             }
             else
             {
-                CurrentBackupStatusType = BackupStatusType.NON;
+                CurrentBackupStatusType = BackupStatusType.None;
             }
         }
 
@@ -188,7 +185,7 @@ namespace SmartSwitchApp.Services
 
         public void SetBackupDataType(RestoreActionType type)
         {
-            IsOneFile = type == RestoreActionType.ONEFILE;
+            IsOneFile = type == RestoreActionType.ONE_FILE;
             IsApple = type == RestoreActionType.APPLE;
         }
     }

@@ -41,7 +41,7 @@ public static class AppEnvironment
 
     private static void ReadSettingFile()
     {
-        _etcService?.LoadAppSetting((int)LoadSettingType.eGeneralSetting);
+        _etcService?.LoadAppSetting((int)AppSettings.SettingTypes.BackupDefaultFolder);
     }
 
     public static string GetDefaultAppDataPath()
@@ -60,7 +60,7 @@ public static class AppEnvironment
     /// </summary>
     private static void OnLoadSettingEvent(int type, IntPtr result)
     {
-        if (type == (int)LoadSettingType.eGeneralSetting)
+        if (type == (int)AppSettings.SettingTypes.BackupDefaultFolder)
         {
             BasicString basic = Marshal.PtrToStructure<BasicString>(result);
             allSetting.SettingGeneralSettings.DefaultBackupPath = basic.Data;

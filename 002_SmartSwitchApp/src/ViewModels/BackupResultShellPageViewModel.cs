@@ -3,7 +3,7 @@ using Microsoft.UI.Xaml.Controls;
 using Newtonsoft.Json.Linq;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Core.Utils.Logger;
 using SmartSwitchApp.Events;
@@ -196,9 +196,9 @@ namespace SmartSwitchApp.ViewModels
         {
             // The three result queries run before the summary is built, so handlers of the result
             // event can fill the result data first.
-            _bnrService.GetBackupResultInfo(BnRResultType.ApkResult);
-            _bnrService.GetBackupResultInfo(BnRResultType.DataResult);
-            _bnrService.GetBackupResultInfo(BnRResultType.WatchDataResult);
+            _bnrService.GetBackupResultInfo(BnRResultType.AppItem);
+            _bnrService.GetBackupResultInfo(BnRResultType.LockedItem);
+            _bnrService.GetBackupResultInfo(BnRResultType.BigFolderInfo);
             UpdateResultInfo();
         }
 
@@ -207,11 +207,11 @@ namespace SmartSwitchApp.ViewModels
             // A plain success is downgraded when any IM app, locked item or big folder was
             // recorded.
             BackupStatusType statusType = _backupResultInformations.CurrentBackupStatusType;
-            if (statusType == BackupStatusType.Success && (_backupResultInformations.IMList.Count > 0 || _backupResultInformations.LockedItems.Count > 0 ||
+            if (statusType == BackupStatusType.AllGood && (_backupResultInformations.IMList.Count > 0 || _backupResultInformations.LockedItems.Count > 0 ||
                 _backupResultInformations.BigFolders.Count > 0))
             {
                 // it means mark IM apk, locked item, big folders be failed
-                statusType = BackupStatusType.SuccessNeedAttention;
+                statusType = BackupStatusType.NotAllGood;
             }
 
             // Counts are hidden unless the attention case below has a failed count other than "0".
@@ -221,19 +221,19 @@ namespace SmartSwitchApp.ViewModels
             Title = "MNU_BackUpCompletion".GetLocalized();
             switch (statusType)
             {
-                case BackupStatusType.Success:
+                case BackupStatusType.AllGood:
                     Description = "MSG_BackupCompletedAll".GetLocalized();
                     // On full success the failed count is blanked so nothing shows for it.
                     FailedCount = string.Empty;
                     break;
-                case BackupStatusType.SuccessNeedAttention:
+                case BackupStatusType.NotAllGood:
                     Description = "MSG_BackupCompleted".GetLocalized();
                     if (FailedCount != "0")
                     {
                         IsDisplayCount = true;
                     }
                     break;
-                case BackupStatusType.Failure:
+                case BackupStatusType.AllBad:
                     Description = "MSG_BackupFailCompletedAll".GetLocalized();
                     // On failure the succeeded count is blanked.
                     SucceededCount = string.Empty;

@@ -1,3 +1,4 @@
+using SmartSwitchApp.DataTypes.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -11,7 +12,7 @@ using Microsoft.UI.Xaml.Controls;
 using Newtonsoft.Json.Linq;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Models.Backup;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Views;
@@ -48,7 +49,7 @@ public class BackupShellPageViewModel : ScopedViewModel
     private Events.Events<ChangeItemSelectionEvent> _subscribeOfSelection;
     private Events.Events<ChangeCategoryLoadingEvent> _subscribeOfCategoryLoading;
 
-    private BnRPopupFailInfo.PopupFailType _popupType = BnRPopupFailInfo.PopupFailType.TYPE_NONE;
+    private BnRPopupFailInfo.PopupFailType _popupType = BnRPopupFailInfo.PopupFailType.None;
 
     // Backup these collections to check changes at any time
     private ObservableCollection<Category> _prevCategories;
@@ -296,15 +297,15 @@ public class BackupShellPageViewModel : ScopedViewModel
     {
         _uiThreadService.UpdateUIThreadAsync(() =>
         {
-            _itemService.SetCurrentBnRAction(BnRActionMode.NONE);
+            _itemService.SetCurrentBnRAction((int)BnRActionType.None);
             IsPopupForceHide = true;
 
-            if (_popupType != BnRPopupFailInfo.PopupFailType.TYPE_BNR_USB30_UNPLUGGED)
+            if (_popupType != BnRPopupFailInfo.PopupFailType.FailedByUnplug)
             {
                 _dialog?.Hide();
             }
 
-            _popupType = BnRPopupFailInfo.PopupFailType.TYPE_NONE;
+            _popupType = BnRPopupFailInfo.PopupFailType.None;
         });
     }
     #endregion
@@ -357,7 +358,7 @@ public class BackupShellPageViewModel : ScopedViewModel
 
     private void OnBnRCategoryLoadedEvent(int category, object? obj)
     {
-        if (category == (int)BnRCategory.CATEGORY_MAIN)
+        if (category == (int)BnRCategory.None)
         {
             _bnrService.GetSupportCategories();
 
@@ -490,7 +491,7 @@ public class BackupShellPageViewModel : ScopedViewModel
     {
         Logger.Instance.LogMessage($"+ BnRAction: {_itemService.GetCurrentBnRAction()}");
 
-        if (_itemService.GetCurrentBnRAction() != BnRActionMode.NONE)
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.None)
         {
             return;
         }
@@ -503,21 +504,21 @@ public class BackupShellPageViewModel : ScopedViewModel
         // Check to show Talk Backup popup.
         if (await CheckToShowKakaoTalkPopup() == true)
         {
-            _itemService.SetCurrentBnRAction(BnRActionMode.NONE);
+            _itemService.SetCurrentBnRAction((int)BnRActionType.None);
             return;
         }
 
         // Check to show two phone popup.
         if (await CheckTwoPhone() == false)
         {
-            _itemService.SetCurrentBnRAction(BnRActionMode.NONE);
+            _itemService.SetCurrentBnRAction((int)BnRActionType.None);
             return;
         }
 
         // Check to show excluded content popup.
         if (await CheckExcludedContent() == false)
         {
-            _itemService.SetCurrentBnRAction(BnRActionMode.NONE);
+            _itemService.SetCurrentBnRAction((int)BnRActionType.None);
             return;
         }
 
@@ -528,7 +529,7 @@ public class BackupShellPageViewModel : ScopedViewModel
 
     public async Task BackupStart()
     {
-        _itemService.SetCurrentBnRAction(BnRActionMode.BACKUP);
+        _itemService.SetCurrentBnRAction((int)BnRActionType.Backup);
 
         var backupData = _itemService.GetSelectionData4Backup();
 
@@ -560,7 +561,7 @@ public class BackupShellPageViewModel : ScopedViewModel
             }
             else
             {
-                _itemService.SetCurrentBnRAction(BnRActionMode.NONE);
+                _itemService.SetCurrentBnRAction((int)BnRActionType.None);
             }
         });
     }
@@ -587,7 +588,7 @@ public class BackupShellPageViewModel : ScopedViewModel
         {
             Type viewModelType = CategoryHelper.ConvertCategoryToViewModel(c.CategoryNum);
             object? viewModelTypeService = serviceProvider.GetService(viewModelType);
-            bool isExternalStorageCategory = (c.CategoryNum >= (int)BnRCategoryEx.CATEGORY_EX_PHOTO);
+            bool isExternalStorageCategory = (c.CategoryNum >= (int)BnRCategoryEx.Images_Category_EX);
             if (viewModelTypeService is ISelectable viewModelSelectable)
             {
                 var selectedInfo = viewModelSelectable.GetSelectedInfo();
@@ -599,16 +600,16 @@ public class BackupShellPageViewModel : ScopedViewModel
                         // 2024.5.27 For Android 14/15
                         // photo category is managed by EXTERNAL just only once for 14/15.
                         // Implemented FUS folder type: vmgr/bnr/Android15/StorageAccessFramework/**external**/photos.bnr 
-                        if (c.IsExternalItem || (c.CategoryNum >= (int)BnRCategory.CATEGORY_PHOTO && c.CategoryNum <= (int)BnRCategory.CATEGORY_DOCUMENT))
+                        if (c.IsExternalItem || (c.CategoryNum >= (int)BnRCategory.Images_Category && c.CategoryNum <= (int)BnRCategory.DocFiles_Category))
                         {
                             int mediaStorageType = 0;
                             dicMediaStorageType.TryGetValue(item, out mediaStorageType);
                             mediaStorageType |= isExternalStorageCategory ? 2 : 1;
                             dicMediaStorageType[item] = mediaStorageType;
 
-                            if (item == ItemType.TYPE_PHOTO || item == ItemType.TYPE_VIDEO)
+                            if (item == ItemType.Photo || item == ItemType.Video)
                             {
-                                ItemType subItemType = (item == ItemType.TYPE_PHOTO) ? ItemType.TYPE_PHOTO_EXTERNAL : ItemType.TYPE_VIDEO_EXTERNAL;
+                                ItemType subItemType = (item == ItemType.Photo) ? ItemType.TYPE_PHOTO_EXTERNAL : ItemType.TYPE_VIDEO_EXTERNAL;
                                 int typeExternal = 0;
                                 dicMediaStorageType.TryGetValue(subItemType, out typeExternal);
                                 typeExternal |= isExternalStorageCategory ? 2 : 1;
@@ -630,7 +631,7 @@ public class BackupShellPageViewModel : ScopedViewModel
 
         foreach (var item in selectedItems)
         {
-            backupData.BackupSelectedItems.Add(new BnRSelectedItem { ItemType = item, BnrUIType = BnRTypes.BnRUIItemType.BnR_ITEM_NONE });
+            backupData.BackupSelectedItems.Add(new BnRSelectedItem { ItemType = item, BnrUIType = BnRTypes.BnRUIItemType.UI_None });
         }
 
         foreach (var mediaStorage in dicMediaStorageType)
@@ -643,15 +644,15 @@ public class BackupShellPageViewModel : ScopedViewModel
     {
         switch (c.CategoryNum)
         {
-            case (int)BnRCategory.CATEGORY_CALL:
+            case (int)BnRCategory.CallContacts_Category:
                 backupData.ContactSaveType = (CallAndContactsSaveType)info;
                 selectedItems.UnionWith(c.items.OrEmptyIfNull());
                 break;
-            case (int)BnRCategory.CATEGORY_MESSAGE:
+            case (int)BnRCategory.Messages_Category:
                 backupData.Period = (MessagePeriodsItem)info;
                 selectedItems.UnionWith(c.items.OrEmptyIfNull());
                 break;
-            case (int)BnRCategory.CATEGORY_APP:
+            case (int)BnRCategory.Apps_Category:
                 if (info is ValueTuple<List<ItemType>, List<ApkList>, List<SecurefolderCategoryItem>, List<AdaptiveItem>> appInfo)
                 {
                     var (app, apks, securefolderCategory, adaptiveItems) = appInfo;
@@ -691,33 +692,33 @@ public class BackupShellPageViewModel : ScopedViewModel
                     backupData.AdaptiveItems = adaptiveItems;
                 }
                 break;
-            case (int)BnRCategory.CATEGORY_WEAR:
+            case (int)BnRCategory.GalaxyWearable_Category:
                 if (info is List<Wearable> type5List)
                 {
                     foreach (var b in type5List)
                     {
                         selectedItems.Add(b.ItemType);
-                        if (b.ItemType == ItemType.TYPE_WATCH_DATA)
+                        if (b.ItemType == ItemType.GalaxyWatchBackup)
                         {
                             backupData.StrWatchBackupIds = backupData.StrWatchBackupIds + b.WatchBackupId + ";";
                         }
                     }
                 }
                 break;
-            case (int)BnRCategory.CATEGORY_SETTING:
+            case (int)BnRCategory.Settings_Category:
                 if (info is List<ItemType> settings)
                 {
                     selectedItems.UnionWith(settings.OrEmptyIfNull());
                 }
                 break;
-            case (int)BnRCategory.CATEGORY_PHOTO:
-            case (int)BnRCategory.CATEGORY_VIDEO:
-            case (int)BnRCategory.CATEGORY_AUDIO:
-            case (int)BnRCategory.CATEGORY_DOCUMENT:
-            case (int)BnRCategoryEx.CATEGORY_EX_PHOTO:
-            case (int)BnRCategoryEx.CATEGORY_EX_VIDEO:
-            case (int)BnRCategoryEx.CATEGORY_EX_AUDIO:
-            case (int)BnRCategoryEx.CATEGORY_EX_DOCUMENT:
+            case (int)BnRCategory.Images_Category:
+            case (int)BnRCategory.Videos_Category:
+            case (int)BnRCategory.Audio_Category:
+            case (int)BnRCategory.DocFiles_Category:
+            case (int)BnRCategoryEx.Images_Category_EX:
+            case (int)BnRCategoryEx.Videos_Category_EX:
+            case (int)BnRCategoryEx.Audio_Category_EX:
+            case (int)BnRCategoryEx.DocFiles_Category_EX:
                 if (info is ValueTuple<HashSet<ItemType>, List<SFile>, bool> mediaInfo)
                 {
                     var (f, ff, isAndroid15) = mediaInfo;
@@ -747,9 +748,9 @@ public class BackupShellPageViewModel : ScopedViewModel
                             // [Android 14 - audio, docs, photo, video] {AndroidPath}/data0/files/mnt/external/sdcard/**external**/{category name}.bnr
                             if (isAndroid15)
                             {
-                                if (item == ItemType.TYPE_PHOTO || item == ItemType.TYPE_VIDEO)
+                                if (item == ItemType.Photo || item == ItemType.Video)
                                 {
-                                    ItemType subItemType = (item == ItemType.TYPE_PHOTO) ? ItemType.TYPE_PHOTO_EXTERNAL : ItemType.TYPE_VIDEO_EXTERNAL;
+                                    ItemType subItemType = (item == ItemType.Photo) ? ItemType.TYPE_PHOTO_EXTERNAL : ItemType.TYPE_VIDEO_EXTERNAL;
                                     int typeExternal = 0;
                                     dicMediaStorageType.TryGetValue(subItemType, out typeExternal);
                                     typeExternal |= isExternal ? 2 : 1;
@@ -844,8 +845,8 @@ public class BackupShellPageViewModel : ScopedViewModel
     {
         var backupData = _itemService.GetSelectionData4Backup();
 
-        bool isShealthExist = backupData.BackupSelectedItems.Any(item => item.ItemType == ItemType.TYPE_HEALTH);
-        bool isSecureFolderExist = backupData.BackupSelectedItems.Any(item => item.ItemType == ItemType.TYPE_SECURE_FOLDER);
+        bool isShealthExist = backupData.BackupSelectedItems.Any(item => item.ItemType == ItemType.SHealth);
+        bool isSecureFolderExist = backupData.BackupSelectedItems.Any(item => item.ItemType == ItemType.SecureFolder_Self);
 
         JObject? devInfo = _profileService.DevInfo;
         if (devInfo != null && devInfo.ContainsKey("CategoryInfoExtra"))
@@ -868,7 +869,7 @@ public class BackupShellPageViewModel : ScopedViewModel
                         if (objType == "SHEALTH2" && isShealthExist == true)
                         {
                             isShealthUnlocked = true;
-                            lockedList.Add(ItemType.TYPE_HEALTH);
+                            lockedList.Add(ItemType.SHealth);
                         }
                     }
 
@@ -879,7 +880,7 @@ public class BackupShellPageViewModel : ScopedViewModel
                         if (settingsJObj["isUnlocked"].Value<bool>() == false)
                         {
                             isSecureFolderUnlocked = true;
-                            lockedList.Add(ItemType.TYPE_SECURE_FOLDER);
+                            lockedList.Add(ItemType.SecureFolder_Self);
                         }
                     }
                 }
@@ -890,7 +891,7 @@ public class BackupShellPageViewModel : ScopedViewModel
                 CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Middle);
 
                 _dialog.Title = "MNU_ExcludedContent".GetLocalized();
-                _dialog.Content = new BackupAlertExcludedContents(isHandOff: isHandOffUnlocked, isSHealth: isShealthUnlocked, isSecureFolder: isSecureFolderUnlocked, osVersion: GetOsVer());
+                _dialog.Content = new BackupAlertExcludedContents(samsungNote: isHandOffUnlocked, shealth: isShealthUnlocked, securefolder: isSecureFolderUnlocked, osVer: GetOsVer());
                 _dialog.Action1ButtonText = "MNU_Confirm".GetLocalized();
                 _dialog.Action2ButtonText = "MNU_Cancel".GetLocalized();
 
@@ -925,7 +926,7 @@ public class BackupShellPageViewModel : ScopedViewModel
         List<bool> excludeItems = GetBackupExcludeItem();
         CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Middle);
         _dialog.Title = "MNU_ExcludedContent".GetLocalized();
-        _dialog.Content = new BackupAlertExcludedContents(isHandOff: excludeItems[0], isSHealth: excludeItems[1], isSecureFolder: excludeItems[2], osVersion: GetOsVer());
+        _dialog.Content = new BackupAlertExcludedContents(samsungNote: excludeItems[0], shealth: excludeItems[1], securefolder: excludeItems[2], osVer: GetOsVer());
         _dialog.Action1ButtonText = "MNU_Confirm".GetLocalized();
         await _dialog.ShowAsync(null);
         ReleaseDialog();
@@ -934,7 +935,7 @@ public class BackupShellPageViewModel : ScopedViewModel
     private void OnPopupBackupFailedEvent(object? data)
     {
         // Handle only for loading or backup progress shell page
-        if ((IsLoading == false) && (_itemService.GetCurrentBnRAction() != BnRActionMode.BACKUP))
+        if ((IsLoading == false) && (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup))
         {
             return;
         }
@@ -945,7 +946,7 @@ public class BackupShellPageViewModel : ScopedViewModel
             {
                 switch (popup.type)
                 {
-                    case BnRPopupFailInfo.PopupFailType.TYPE_BNR_FAILED:
+                    case BnRPopupFailInfo.PopupFailType.FailedByAsyncWorking:
 
                         CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Middle);
 
@@ -964,7 +965,7 @@ public class BackupShellPageViewModel : ScopedViewModel
 
                         break;
 
-                    case BnRPopupFailInfo.PopupFailType.TYPE_BNR_USB30_UNPLUGGED:
+                    case BnRPopupFailInfo.PopupFailType.FailedByUnplug:
                         string contents = string.Empty;
 
                         if (popup.strMessage == "USB3.0")
@@ -983,14 +984,14 @@ public class BackupShellPageViewModel : ScopedViewModel
                         _dialog.Content = contents;
                         _dialog.Action1ButtonText = "MNU_Confirm".GetLocalized();
 
-                        _popupType = BnRPopupFailInfo.PopupFailType.TYPE_BNR_USB30_UNPLUGGED;
+                        _popupType = BnRPopupFailInfo.PopupFailType.FailedByUnplug;
                         await _dialog.ShowAsync(null);
 
                         ReleaseDialog();
 
                         break;
 
-                    case BnRPopupFailInfo.PopupFailType.TYPE_DISCONNECT:
+                    case BnRPopupFailInfo.PopupFailType.FailedByCancelBackup:
                         
                         if (IsPopupForceHide == false)
                         {
@@ -1068,7 +1069,7 @@ public class BackupShellPageViewModel : ScopedViewModel
     {
         _uiThreadService.UpdateUIThreadAsync(() =>
         {
-            if (e.Category < (int)BnRCategoryEx.CATEGORY_EX_PHOTO)
+            if (e.Category < (int)BnRCategoryEx.Images_Category_EX)
             {
                 // Update internal categroy
                 _categories.FirstOrDefault(c => c.CategoryNum == e.Category).Selected = e.IsSelected;
@@ -1099,10 +1100,10 @@ public class BackupShellPageViewModel : ScopedViewModel
     {
         List<bool> excludeItems = new List<bool> { false, false, false };
 
-        List<ItemType> excludeItemTypes = Categories.OrEmptyIfNull().Where(wh => wh.CategoryNum == (int)BnRCategory.CATEGORY_APP).FirstOrDefault().backupAlertItems;
+        List<ItemType> excludeItemTypes = Categories.OrEmptyIfNull().Where(wh => wh.CategoryNum == (int)BnRCategory.Apps_Category).FirstOrDefault().backupAlertItems;
         excludeItems[0] = excludeItemTypes.OrEmptyIfNull().Any(wh => wh == ItemType.TYPE_HANDOFF_SETTING);
-        excludeItems[1] = excludeItemTypes.OrEmptyIfNull().Any(wh => wh == ItemType.TYPE_INTERNAL_DATA);
-        excludeItems[2] = excludeItemTypes.OrEmptyIfNull().Any(wh => wh == ItemType.TYPE_SECURE_FOLDER);
+        excludeItems[1] = excludeItemTypes.OrEmptyIfNull().Any(wh => wh == ItemType.SHealth);
+        excludeItems[2] = excludeItemTypes.OrEmptyIfNull().Any(wh => wh == ItemType.SecureFolder_Self);
 
         return excludeItems;
     }

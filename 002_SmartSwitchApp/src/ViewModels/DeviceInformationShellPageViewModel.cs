@@ -13,7 +13,6 @@ using Microsoft.UI.Dispatching;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Core.Services;
 using Microsoft.Windows.ApplicationModel.Resources;
-using SmartSwitchApp.Core.Enums;
 using SmartSwitchApp.Core.Models.Device;
 
 namespace SmartSwitchApp.ViewModels
@@ -88,25 +87,25 @@ namespace SmartSwitchApp.ViewModels
 
             // For an available update the next-version text is the default, but a known error code
             // from the update check replaces it with the matching limit or retry message.
-            if (status == FUS_Staus.AVAILABLE || status == FUS_Staus.UPDATE)
+            if (status == FUS_Staus.FUS_SUPPORT_UPDATE || status == FUS_Staus.FUS_SUPPORT_UPDATE)
             {
                 resultValue = string.Format(ResourceExtensions.GetLocalized("MSG_DeviceNextVersion"), latestPDAVersion) + "(" + latestCSCCode + ")";
 
                 switch((FUS_RESULT_CODE)info.m_nErrorCode)
                 {
-                    case FUS_RESULT_CODE.FUS_ERR_EXCEED_LIMIT_DOWNLOAD_COUNT:
+                    case FUS_RESULT_CODE.OverDownloadCount:
                         resultValue = ResourceExtensions.GetLocalized("MSG_FWU_OverDownloadCount");
                         break;
-                    case FUS_RESULT_CODE.FUS_ERR_EXCEED_LIMIT_BINARY:
+                    case FUS_RESULT_CODE.LimitBinary:
                         resultValue = ResourceExtensions.GetLocalized("MSG_FWU_LimitBinary");
                         break;
-                    case FUS_RESULT_CODE.FUS_HIGH_RISK_DOWNGRADE_RESTICT_6HOUR:
+                    case FUS_RESULT_CODE.LimitFusService:
                         resultValue = ResourceExtensions.GetLocalized("FUS_MSG_Upgrade_Later");
                         break;
                 }
 
             }
-            else if (status == FUS_Staus.LATEST)
+            else if (status == FUS_Staus.FUS_NOTSUPPORT_UPDATE)
             {
                 if (info.m_bRollback)
                 {

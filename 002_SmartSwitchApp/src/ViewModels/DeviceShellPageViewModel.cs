@@ -1,12 +1,10 @@
+using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.Windows.ApplicationModel.Resources;
 using Samsung.OneUI.WinUI.Controls;
-using Samsung.OneUI.WinUI.Helpers;
-using Samsung.OneUI.WinUI.Interfaces;
 using SmartSwitchApp.Core.FUS;
-using SmartSwitchApp.Core.FUS.Model;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Services;
@@ -63,7 +61,7 @@ namespace SmartSwitchApp.ViewModels
 
         protected override void Initialize()
         {
-            IsDeviceConnected = _deviceManager.GetDeviceStatus() == DeviceEvent.CONN_ALLREADY;
+            IsDeviceConnected = _deviceManager.GetDeviceStatus() == DeviceEvent.AllReady;
             StringCheckUpdate = ResourceExtensions.GetLocalized("MNU_EmergencyRecoveryFirmWare");
             IsFUSServiceAvailable = _fusService.IsFUSServiceAvailable();
         }
@@ -109,7 +107,7 @@ namespace SmartSwitchApp.ViewModels
         protected virtual void OnLoadNoticeEvent(object obj)
         {
             var status = _deviceManager.GetDeviceStatus();
-            while (status != DeviceEvent.CONN_NONE && status != DeviceEvent.CONN_ALLREADY)
+            while (status != DeviceEvent.None && status != DeviceEvent.AllReady)
             {
                 Thread.Sleep(100);
                 status = _deviceManager.GetDeviceStatus();
@@ -144,7 +142,7 @@ namespace SmartSwitchApp.ViewModels
 
         public void GetNotice()
         {
-            Task.Run(() => { _etcService.GetNotice(); });
+            Task.Run(() => { _etcService.GetNotice(false); });
         }
 
         /// <summary>
@@ -220,7 +218,7 @@ namespace SmartSwitchApp.ViewModels
         /// </summary>
         private void OnFUSPopupEvent(FUSTypesForUI type, int arg, string strarg)
         {
-            if (type == FUSTypesForUI.DisplayPopup_Others)
+            if (type == FUSTypesForUI.FUS_OTHER_TASK_NOTICE)
             {                
                 string str = "";
                 // The argument selects which running task is named in the busy message: 1 backup,
@@ -254,7 +252,7 @@ namespace SmartSwitchApp.ViewModels
                     ReleaseDialog();
                 }));
             }
-            else if(type == FUSTypesForUI.BLed_Popup)
+            else if(type == FUSTypesForUI.FUS_OBEXTEST_RESPONSE)
             {
                 var popupUserData = strarg;
 

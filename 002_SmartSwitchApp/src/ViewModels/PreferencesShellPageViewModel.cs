@@ -3,7 +3,6 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.Datas;
 using SmartSwitchApp.Core.Services;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -92,7 +91,7 @@ namespace SmartSwitchApp.ViewModels
         public void SaveSetting() // 설정페이지에서 저장버튼 클릭시 호출
         {
             _preferenceInformation.SavePreferenceSetting(); //저장하기
-            if (GetDeviceStatus() == DeviceEvent.CONN_ALLREADY)
+            if (GetDeviceStatus() == DeviceEvent.AllReady)
                 NavigateToPage(typeof(BackupAndRestorePage));
             else
                 NavigateToPage(typeof(WelcomePage));
@@ -108,12 +107,12 @@ namespace SmartSwitchApp.ViewModels
 
             switch (deviceStatus)
             {
-                case DeviceEvent.CONN_ALLREADY:
+                case DeviceEvent.AllReady:
                     NavigateToPage(typeof(BackupAndRestorePage));
                     break;
-                case DeviceEvent.UnAuthorizedDevice:
-                case DeviceEvent.MTPFunctionNotFoundDevice:
-                case DeviceEvent.LowAPILevelDevice:
+                case DeviceEvent.SSM_NeedPermission:
+                case DeviceEvent.ErrorDriverNotFound:
+                case DeviceEvent.SSM_Run_Fail:
                     NavigateToPage(typeof(ConnectionFailedPage), deviceStatus);
                     break;
                 default:
@@ -131,26 +130,25 @@ namespace SmartSwitchApp.ViewModels
             bool IsError = true;
             switch (status)
             {
-                case DeviceEvent.USBConnectionFailedDevice:
-                case DeviceEvent.USBModInit6V95FailedDevice:
-                case DeviceEvent.USBModInitUSB3250FailedDevice:
-                case DeviceEvent.USBModOpenISIHFailedDevice:
-                case DeviceEvent.USBModInit8V951FailedDevice:
-                case DeviceEvent.DeviceConnectionLost:
-                case DeviceEvent.DisabledUSBDebuggingDevice:
-                case DeviceEvent.MDMLockedDevice:
-                case DeviceEvent.SwitchLockedECStateDevice:
-                case DeviceEvent.BackupOldVersionDevice:
-                case DeviceEvent.BackupOldVersionSENOnlyDevice:
-                case DeviceEvent.AccountFetchFailureDevice:
-                case DeviceEvent.AccessedStorageInfoFaileDevice:
-                case DeviceEvent.BackupFailedDevice:
-                case DeviceEvent.CannotBackupDevice:
-                case DeviceEvent.OutgoingScreenLockedDevice:
-                case DeviceEvent.OutgoingServiceNotAllowedDevice:
-                case DeviceEvent.InternalErrorDevice:
-                case DeviceEvent.LockedBootloaderDevice:
-                case DeviceEvent.DeviceDiscoveryTimeOut:
+                case DeviceEvent.Locked:
+                case DeviceEvent.MTPLocked:
+                case DeviceEvent.ErrorPtp:
+                case DeviceEvent.ErrorEmergencyMode:
+                case DeviceEvent.ErrorKNOXMode:
+                case DeviceEvent.ErrorMultiDevice:
+                case DeviceEvent.ErrorStorageFull:
+                case DeviceEvent.ErrorNotOwner:
+                case DeviceEvent.SSM_WaitingConnection:
+                case DeviceEvent.Error:
+                case DeviceEvent.ErrorUltraSavingMode:
+                case DeviceEvent.SSM_KIDSMODE:
+                case DeviceEvent.Error_VWZ_Charging:
+                case DeviceEvent.SSM_CANT_GET_MEMORY_INFO:
+                case DeviceEvent.SSM_Connecting_busy:
+                case DeviceEvent.ErrorKTNotOwner:
+                case DeviceEvent.ErrorNotSupport:
+                case DeviceEvent.SSM_DEX:
+                case DeviceEvent.ErrorNoResponse:
                     NavigateToPage(typeof(ConnectingErrorPage), status);
                     break;
                 default:

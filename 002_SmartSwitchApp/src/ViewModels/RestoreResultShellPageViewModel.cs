@@ -97,7 +97,7 @@ namespace SmartSwitchApp.ViewModels
         {
             // The request comes before the read so that result data raised through the backup
             // result event can reach the store before UpdateResultInfo reads it.
-            _bnrService.GetBackupResultInfo(BnRResultType.Restore);
+            _bnrService.GetBackupResultInfo(BnRResultType.AppItem);
             UpdateResultInfo();
         }
 
@@ -106,27 +106,27 @@ namespace SmartSwitchApp.ViewModels
             BackupStatusType currentBackupStatusType = _restoreResultInformations.CurrentBackupStatusType;
             // A run reported as Success still counts as Partial when any item was locked, so the
             // user sees the partial message and the failed count.
-            if (BackupStatusType.Success == currentBackupStatusType && _restoreResultInformations.LockedItems.Count > 0)
+            if (BackupStatusType.AllGood == currentBackupStatusType && _restoreResultInformations.LockedItems.Count > 0)
             {
-                currentBackupStatusType = BackupStatusType.Partial;
+                currentBackupStatusType = BackupStatusType.NotAllGood;
             }
 
             SucceededCount = _restoreResultInformations.SucceededCount;
             FailedCount = _restoreResultInformations.FailedCount;
             switch (currentBackupStatusType)
             {
-                case BackupStatusType.Success:
+                case BackupStatusType.AllGood:
                     Title = ResourceExtensions.GetLocalized("MNU_RestoreStep4Title");
                     Description = ResourceExtensions.GetLocalized("MSG_RestoreCompletedAll");
                     // On full success the failed count is blanked so the view shows no failure
                     // figure; on Fail the succeeded count is blanked instead.
                     FailedCount = string.Empty;
                     break;
-                case BackupStatusType.Partial:
+                case BackupStatusType.NotAllGood:
                     Title = ResourceExtensions.GetLocalized("MNU_RestoreStep4Title");
                     Description = ResourceExtensions.GetLocalized("MSG_RestoreCompleted");
                     break;
-                case BackupStatusType.Fail:
+                case BackupStatusType.AllBad:
                     Title = ResourceExtensions.GetLocalized("MNU_RestoreItem");
                     Description = ResourceExtensions.GetLocalized("MSG_RestoreFailCompletedAll");
                     SucceededCount = string.Empty;

@@ -1,3 +1,4 @@
+using SmartSwitchApp.DataTypes.Enums;
 using System.Collections.ObjectModel;
 using Windows.Storage;
 using Windows.Storage.Pickers;
@@ -19,7 +20,6 @@ using SmartSwitchApp.Core.Utils.Logger;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
-using SmartSwitchApp.Helpers.ControlHelpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Utils;
@@ -300,8 +300,8 @@ public class RestoreShellPageViewModel : ScopedViewModel
 
             // The user chose Skip: restore goes ahead without watch data and watch apps.
             restoreData.ListWatchBackupIds = "";
-            restoreData.ListBnRSupported.Remove((int)ItemType.WatchData);
-            restoreData.ListBnRSupported.Remove((int)ItemType.WatchApp);
+            restoreData.ListBnRSupported.Remove((int)ItemType.GalaxyWatchCurrent);
+            restoreData.ListBnRSupported.Remove((int)ItemType.GalaxyWatchBackup);
         }
 
         if (checkWhatsApp && !await ContinueWithWhatsApp(restoreData.ListSamsungApps, restoreData.BackupFolderPath))
@@ -311,7 +311,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
 
         var ret = false;
         // Preload Transfer Service
-        _itemService.SetCurrentBnRAction((int)BnRAction.Restore);
+        _itemService.SetCurrentBnRAction((int)BnRActionType.Restore);
         LastRestoreFolder = restoreData.BackupFolderPath;
         await Task.Run(() =>
         {
@@ -339,7 +339,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
                 return;
             }
 
-            _itemService.SetCurrentBnRAction((int)BnRAction.None);
+            _itemService.SetCurrentBnRAction((int)BnRActionType.None);
         });
         Logger.Instance.LogMessage($"- BnRAction: {_itemService.GetCurrentBnRAction()}");
     }
@@ -352,13 +352,13 @@ public class RestoreShellPageViewModel : ScopedViewModel
 
         if (backupData.IsApple)
         {
-            restoreData.ActionType = RestoreActionType.FromIPhone;
+            restoreData.ActionType = RestoreActionType.APPLE;
         }
         else
         {
-            restoreData.ActionType = backupData.DataType == BackupDataType.Advertise
-                ? RestoreActionType.Advertise
-                : RestoreActionType.Normal;
+            restoreData.ActionType = backupData.DataType == BackupDataType.DATA_TYPE_OLD
+                ? RestoreActionType.OLD
+                : RestoreActionType.SSM;
         }
 
         restoreData.BackupFolderPath = backupData.Path;
@@ -374,30 +374,30 @@ public class RestoreShellPageViewModel : ScopedViewModel
             restoreData.ListSelectedCategories.Add((int)category.Category);
             switch (category.Category)
             {
-                case BnRCategory.ContactCallLog:
+                case BnRCategory.CallContacts_Category:
                     CreateCallContactCategory(restoreData, backupData);
                     break;
 
-                case BnRCategory.Messages:
+                case BnRCategory.Messages_Category:
                     CreateMessagesCategory(restoreData, backupData);
                     break;
 
-                case BnRCategory.Applications:
+                case BnRCategory.Apps_Category:
                     checkWhatsApp = CreateAppsCategory(restoreData, checkWhatsApp, backupData);
                     break;
 
-                case BnRCategory.GalaxyWearable:
+                case BnRCategory.GalaxyWearable_Category:
                     CreateGalaxyWearableCategory(restoreData, backupData);
                     break;
 
-                case BnRCategory.Settings:
+                case BnRCategory.Settings_Category:
                     CreateSettingsCategory(restoreData, backupData);
                     break;
 
-                case BnRCategory.Music:
-                case BnRCategory.Gallery:
-                case BnRCategory.Videos:
-                case BnRCategory.Document:
+                case BnRCategory.Audio_Category:
+                case BnRCategory.Images_Category:
+                case BnRCategory.Videos_Category:
+                case BnRCategory.DocFiles_Category:
                     // Media from Apple backups adds no file list. The category was already added
                     // to ListSelectedCategories above.
                     if (backupData.IsApple) continue;
@@ -413,7 +413,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
                         // it is set for Music or Documents.
                         if (multimedia.OriginalSelected)
                         {
-                            if (category.Category is BnRCategory.Gallery or BnRCategory.Videos)
+                            if (category.Category is BnRCategory.Images_Category or BnRCategory.Videos_Category)
                             {
                                 restoreData.MediaOriginTypeSelected.Add((int)category.Category);
                             }
@@ -424,12 +424,12 @@ public class RestoreShellPageViewModel : ScopedViewModel
         }
 
         // Runs only when the backup supports AppsData and every category is checked.
-        if (backupData.ListBnRSupportedItems.Any(i => i == (int)BnRCategory.AppsData))
+        if (backupData.ListBnRSupportedItems.Any(i => i == (int)BnRCategory.Apps_Category))
         {
             // 하나라도 선택 안되어있으면 선택해제시킴
             if (!backupData.BackupCategoryItems.Any(c => !c.Selected))
             {
-                restoreData.ListSelectedCategories.Add((int)BnRCategory.Messages);
+                restoreData.ListSelectedCategories.Add((int)BnRCategory.Messages_Category);
             }
         }
     }
@@ -460,7 +460,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
                 if (!items.Selected) continue;
 
                 listWatchItemSelected.Add(items.ItemType);
-                if (items.ItemType == ItemType.WatchApp)
+                if (items.ItemType == ItemType.GalaxyWatchBackup)
                     restoreData.ListWatchBackupIds += items.WatchBackupId + ";";
             }
         }
@@ -484,14 +484,14 @@ public class RestoreShellPageViewModel : ScopedViewModel
             if (!app.Selected) continue;
 
             // 사이드로드 앱들
-            if (app.AppType == AppType.Sideload)
+            if (app.AppType == AppType.ThirdPartyApp)
             {
                 restoreData.ListSamsungApps.Add((int)app.ItemType);
                 if (app.ItemType == ItemType.WhatsApp && backupData.IsApple)
                     checkWhatsApp = true;
             }
             // 어댑티브 앱
-            else if (app.AppType == AppType.AdaptiveApk)
+            else if (app.AppType == AppType.AdaptiveApp)
             {
                 var appName = app.AdaptiveItem.Name;
                 // Adaptive app names and package ids are semicolon-terminated strings, like the
@@ -555,7 +555,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
     /// </summary>
     private static void OneFileRestoreStart(object data, RestoreSelectionData restoreData)
     {
-        restoreData.ActionType = RestoreActionType.OneFile;
+        restoreData.ActionType = RestoreActionType.ONE_FILE;
         var items = data as List<object>;
         var item = items[0] as ManualRestoreItem;
         var csvMapInfo = items[1] as List<CSVMappingSetting>;
@@ -746,10 +746,10 @@ public class RestoreShellPageViewModel : ScopedViewModel
             {
                 // Add and Duplicate both end with the matching entry scrolled into view and
                 // selected.
-                if (result.Status == (int)AddBackupHistoryStatus.Add ||
-                    result.Status == (int)AddBackupHistoryStatus.Duplicate)
+                if (result.Status == (int)AddBackupHistoryStatus.Successfully ||
+                    result.Status == (int)AddBackupHistoryStatus.ErrorDuplicate)
                 {
-                    if (result.Status == (int)AddBackupHistoryStatus.Add)
+                    if (result.Status == (int)AddBackupHistoryStatus.Successfully)
                     {
                         BackupDataLists.Add(result.ItemData);
                         // The list is rebuilt with non-Apple backups first, then Apple ones, each
@@ -796,7 +796,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
                         backupDataListView.SelectedItem = firstItem;
                     }
                 }
-                else if (result.Status == (int)AddBackupHistoryStatus.EmptyHistory)
+                else if (result.Status == (int)AddBackupHistoryStatus.ErrorNoData)
                 {
                     CreateDialog(_xamlRoot, DialogWidthSizeEnum.Size540);
                     _dialog.Title = "MNU_Notice".GetLocalized();
@@ -937,32 +937,32 @@ public class RestoreShellPageViewModel : ScopedViewModel
             {
                 switch(_popupType)
                 {
-                    case AlertPopupType.Line:
+                    case AlertPopupType.Alert_NoData_Line:
                         {
                             CreateDialog(_xamlRoot, DialogWidthSizeEnum.Size540);
                             _dialog.ButtonOrientation = Orientation.Vertical;
                             _dialog.Action1ButtonText = "MNU_Close_SmartSwitch".GetLocalized();
-                            _dialog.Content = new RestoreQRAlert(AlertPopupType.Line);
+                            _dialog.Content = new RestoreQRAlert(AlertPopupType.Alert_NoData_Line);
                             _dialog.Title = (string.Format("MSG_LineIOSRestoration_PopupTitle".GetLocalized(), "MNU_LINE".GetLocalized()));
                             _dialog.Action2ButtonText = string.Format("MSG_LineIOSRestoration5".GetLocalized(), "MNU_LINE".GetLocalized());
                         }
                         break;
-                    case AlertPopupType.WhatsApp:
+                    case AlertPopupType.Alert_NoData_WhatsApp:
                         {
                             CreateDialog(_xamlRoot, DialogWidthSizeEnum.Size540);
                             _dialog.ButtonOrientation = Orientation.Vertical;
                             _dialog.Action1ButtonText = "MNU_Close_SmartSwitch".GetLocalized();
-                            _dialog.Content = new RestoreQRAlert(AlertPopupType.WhatsApp);
+                            _dialog.Content = new RestoreQRAlert(AlertPopupType.Alert_NoData_WhatsApp);
                             _dialog.Title = (string.Format("MSG_WhatsApp_PopupTitle".GetLocalized(), "MNU_WhatsApp".GetLocalized()));
                             _dialog.Action2ButtonText = string.Format("MSG_LineIOSRestoration5".GetLocalized(), "MNU_WhatsApp".GetLocalized());
                         }
                         break;
-                    case AlertPopupType.LineExpired:
+                    case AlertPopupType.Alert_DataExpired_Line:
                         {
                             CreateDialog(_xamlRoot, DialogWidthSizeEnum.Size540);
                             _dialog.ButtonOrientation = Orientation.Vertical;
                             _dialog.Action1ButtonText = "MNU_Close_SmartSwitch".GetLocalized();
-                            _dialog.Content = new RestoreQRAlert(AlertPopupType.LineExpired);
+                            _dialog.Content = new RestoreQRAlert(AlertPopupType.Alert_DataExpired_Line);
                             _dialog.Title = ("MNU_LineBackupExpired".GetLocalized());
                             _dialog.Action2ButtonText = string.Format("MSG_LineIOSRestoration5".GetLocalized(), "MNU_LINE".GetLocalized());
                         }
@@ -977,7 +977,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
                 {
                     if (result == OneUIContentDialogResult.Primary)
                     {
-                        _itemService.SetCurrentBnRAction((int)BnRAction.None);
+                        _itemService.SetCurrentBnRAction((int)BnRActionType.None);
                         App.Current.GetMainWindow()?.Close();
                     }
                     else RestoreContinue();
@@ -990,7 +990,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
     private void OnPopupRestoreFailedEvent(object data)
     {
         // Failure popups are shown only while a restore is running.
-        if(_itemService.GetCurrentBnRAction() != (int)BnRAction.Restore)
+        if(_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
         {
             return;
         }
@@ -1001,7 +1001,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
             {
                 switch (popupInfo.type)
                 {
-                    case BnRPopupFailInfo.PopupFailType.NotAvailToGetBackupDataCause3Tries:
+                    case BnRPopupFailInfo.PopupFailType.FailedByAsyncWorking:
                         CreateDialog(_xamlRoot, DialogWidthSizeEnum.Size540);
                         _dialog.Title = "MNU_Notice".GetLocalized();
                         _dialog.Content = "MSG_RestoreDataFromDeviceTryAgain1".GetLocalized();
@@ -1013,7 +1013,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
                             NavigateToPage(typeof(BackupAndRestorePage));
                         break;
 
-                    case BnRPopupFailInfo.PopupFailType.MsgProviderSendFail:
+                    case BnRPopupFailInfo.PopupFailType.FailedByUnplug:
                         var strMessageID = string.Empty;
                         if (popupInfo.strMessage == "USB3.0")
                         {
@@ -1028,12 +1028,12 @@ public class RestoreShellPageViewModel : ScopedViewModel
                         _dialog.Action1ButtonText = "MNU_Confirm".GetLocalized();
                         // Remembered so that a disconnect that follows does not close this
                         // message.
-                        _popupType = BnRPopupFailInfo.PopupFailType.MsgProviderSendFail;
+                        _popupType = BnRPopupFailInfo.PopupFailType.FailedByUnplug;
                         await _dialog.ShowAsync();
                         ReleaseDialog();
                         break;
 
-                    case BnRPopupFailInfo.PopupFailType.NotEnoughSpace:
+                    case BnRPopupFailInfo.PopupFailType.FailedByFullMemory:
                         if (!IsPopupForceHide)
                             NavigateToPage(typeof(RestoreProgressCancelledPage));
                         break;
@@ -1050,7 +1050,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
     {
         _uiThreadService.UpdateUIThreadAsync(() =>
         {
-            _itemService.SetCurrentBnRAction((int)BnRAction.None);
+            _itemService.SetCurrentBnRAction((int)BnRActionType.None);
             // Data Init
             BackupDataLists?.Clear();
             IsOneFile = false;
@@ -1059,7 +1059,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
             IsPopupForceHide = true;
             IsCheckInstallIOSAppFinished = true;
             // The disconnect message from a failed send stays open. Every other dialog is closed.
-            if (_popupType != BnRPopupFailInfo.PopupFailType.MsgProviderSendFail)
+            if (_popupType != BnRPopupFailInfo.PopupFailType.FailedByUnplug)
                 _dialog?.Hide();
             _popupType = BnRPopupFailInfo.PopupFailType.None;
             // Closes a folder picker that is still open.

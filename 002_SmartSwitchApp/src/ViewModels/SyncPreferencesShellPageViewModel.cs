@@ -272,13 +272,13 @@ public class SyncPreferencesShellPageViewModel : ScopedViewModel
                         int folderCount = 0;
                         switch (c)
                         {
-                            case SyncItemType.ST_CONTACT:
+                            case SyncItemType.Contact:
                                 folderCount = ContactStatus.arrOutlookFolders.Count;
                                 break;
-                            case SyncItemType.ST_CALENDAR:
+                            case SyncItemType.Calendar:
                                 folderCount = CalendarStatus.arrOutlookFolders.Count;
                                 break;
-                            case SyncItemType.ST_MEMOE:
+                            case SyncItemType.Task:
                                 folderCount = TaskStatus.arrOutlookFolders.Count;
                                 break;
                             default:
@@ -295,13 +295,13 @@ public class SyncPreferencesShellPageViewModel : ScopedViewModel
                     SyncItemUIInfo itemInfo = new SyncItemUIInfo();
                     switch (c)
                     {
-                        case SyncItemType.ST_CONTACT:
+                        case SyncItemType.Contact:
                             itemInfo = ContactStatus;
                             break;
-                        case SyncItemType.ST_CALENDAR:
+                        case SyncItemType.Calendar:
                             itemInfo = CalendarStatus;
                             break;
-                        case SyncItemType.ST_MEMOE:
+                        case SyncItemType.Task:
                             itemInfo = TaskStatus;
                             break;
                         default:
@@ -335,11 +335,11 @@ public class SyncPreferencesShellPageViewModel : ScopedViewModel
     {
         switch (type)
         {
-            case SyncItemType.ST_CONTACT:
+            case SyncItemType.Contact:
                 return ContactStatus;
-            case SyncItemType.ST_CALENDAR:
+            case SyncItemType.Calendar:
                 return CalendarStatus;
-            case SyncItemType.ST_MEMOE:
+            case SyncItemType.Task:
                 return TaskStatus;
             default:
                 break;
@@ -351,13 +351,13 @@ public class SyncPreferencesShellPageViewModel : ScopedViewModel
     {
         switch (type)
         {
-            case SyncItemType.ST_CONTACT:
+            case SyncItemType.Contact:
                 ContactStatus = status;
                 break;
-            case SyncItemType.ST_CALENDAR:
+            case SyncItemType.Calendar:
                 CalendarStatus = status;
                 break;
-            case SyncItemType.ST_MEMOE:
+            case SyncItemType.Task:
                 TaskStatus = status;
                 break;
             default:
@@ -410,13 +410,13 @@ public class SyncPreferencesShellPageViewModel : ScopedViewModel
     {
         switch (type)
         {
-            case SyncItemType.ST_CONTACT:
+            case SyncItemType.Contact:
                 _navigationService.NavigateToType(typeof(SyncPreferencesContactsPage));
                 break;
-            case SyncItemType.ST_CALENDAR:
+            case SyncItemType.Calendar:
                 _navigationService.NavigateToType(typeof(SyncPreferencesCalendarPage));
                 break;
-            case SyncItemType.ST_MEMOE:
+            case SyncItemType.Task:
                 _navigationService.NavigateToType(typeof(SyncPreferencesTodoPage));
                 break;
             default:

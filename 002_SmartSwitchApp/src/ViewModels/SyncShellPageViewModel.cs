@@ -133,7 +133,7 @@ namespace SmartSwitchApp.ViewModels
 
         protected override void RegisterHandlers()
         {
-            _popupType = OutlookSyncPopupType.NONE;
+            _popupType = OutlookSyncPopupType.None;
         }
 
         /// <summary>
@@ -466,11 +466,11 @@ namespace SmartSwitchApp.ViewModels
             OulookDataStoreType type = (OulookDataStoreType)info.type;
             string source = "";
 
-            if (type == OulookDataStoreType.STORETYPE_CONTACT_DEVICE_TO_PCPROVIDER || type == OulookDataStoreType.STORETYPE_CONTACT_PCPROVIDER_TO_DEVICE)
+            if (type == OulookDataStoreType.DS_OLCONTACT || type == OulookDataStoreType.DS_OLCONTACTGRP)
             {
                 source = "MSG_Phonebook".GetLocalized();
             }
-            else if (type == OulookDataStoreType.STORETYPE_CALENDAR_DEVICE_TO_PCPROVIDER || type == OulookDataStoreType.STORETYPE_CALENDAR_PCPROVIDER_TO_DEVICE)
+            else if (type == OulookDataStoreType.DS_OLCALENDAR || type == OulookDataStoreType.DS_OLCALENDARGRP)
             {
                 source = "MNU_Schedule1".GetLocalized();
             }
@@ -485,12 +485,12 @@ namespace SmartSwitchApp.ViewModels
 
             // During the first group pass, the reported value is scaled down. For example, 95
             // becomes 5, and no +10 offset is added.
-            if ((type == OulookDataStoreType.STORETYPE_CONTACT_PCPROVIDER_TO_DEVICE || type == OulookDataStoreType.STORETYPE_CALENDAR_PCPROVIDER_TO_DEVICE) && info.bFirstCalendarGroupProgress)
+            if ((type == OulookDataStoreType.DS_OLCONTACTGRP || type == OulookDataStoreType.DS_OLCALENDARGRP) && info.bFirstCalendarGroupProgress)
             {
                 percentage = percentage / 19;
                 title = string.Format("MSG_OutlookSyncStatusGroup".GetLocalized(), deviceName, source);
             }
-            else if ((type == OulookDataStoreType.STORETYPE_CONTACT_BOTH || type == OulookDataStoreType.STORETYPE_CALENDAR_BOTH || type == OulookDataStoreType.STORETYPE_TODO_BOTH) && direction == SyncDirection.SYNCDIRECTION_BOTH)
+            else if ((type == OulookDataStoreType.DS_OLCONTACT || type == OulookDataStoreType.DS_OLCALENDAR || type == OulookDataStoreType.DS_OLTASK) && direction == SyncDirection.SYNCDIR_TWOWAY)
             {
                 // The +10 offset means the bar never starts from 0 during a two-way run. The
                 // thresholds at 55, 100 and 150 then split the range into four phases: device
@@ -513,30 +513,30 @@ namespace SmartSwitchApp.ViewModels
                     title = String.Format("MSG_OutlookSyncStatusDeviceApply".GetLocalized(), deviceName, source);
                 }
             }
-            else if (direction != SyncDirection.SYNCDIRECTION_BOTH)
+            else if (direction != SyncDirection.SYNCDIR_TWOWAY)
             {
                 percentage = 10 + percentage;
-                if (percentage <= 55 && direction == SyncDirection.SYNCDIRECTION_DEVICE_ONLY)
+                if (percentage <= 55 && direction == SyncDirection.SYNCDIR_DEVICE_TO_PC)
                 {
                     title = String.Format("MSG_OutlookSyncStatusDeviceLoad".GetLocalized(), deviceName, source);
                 }
-                else if (percentage <= 55 && direction == SyncDirection.SYNCDIRECTION_PCPROVIDER_ONLY)
+                else if (percentage <= 55 && direction == SyncDirection.SYNCDIR_PC_TO_DEVICE)
                 {
                     title = String.Format("MSG_OutlookSyncStatusOutlookLoad".GetLocalized(), source);
                 }
-                else if (percentage <= 100 && direction == SyncDirection.SYNCDIRECTION_DEVICE_ONLY)
+                else if (percentage <= 100 && direction == SyncDirection.SYNCDIR_DEVICE_TO_PC)
                 {
                     title = String.Format("MSG_OutlookSyncStatusOutlookLoad".GetLocalized(), source);
                 }
-                else if (percentage <= 100 && direction == SyncDirection.SYNCDIRECTION_PCPROVIDER_ONLY)
+                else if (percentage <= 100 && direction == SyncDirection.SYNCDIR_PC_TO_DEVICE)
                 {
                     title = String.Format("MSG_OutlookSyncStatusDeviceLoad".GetLocalized(), deviceName, source);
                 }
-                else if (percentage <= 200 && direction == SyncDirection.SYNCDIRECTION_DEVICE_ONLY)
+                else if (percentage <= 200 && direction == SyncDirection.SYNCDIR_DEVICE_TO_PC)
                 {
                     title = String.Format("MSG_OutlookSyncStatusOutlookApply".GetLocalized(), deviceName, source);
                 }
-                else if (percentage <= 200 && direction == SyncDirection.SYNCDIRECTION_PCPROVIDER_ONLY)
+                else if (percentage <= 200 && direction == SyncDirection.SYNCDIR_PC_TO_DEVICE)
                 {
                     title = String.Format("MSG_OutlookSyncStatusDeviceApply".GetLocalized(), deviceName, source);
                 }
@@ -564,7 +564,7 @@ namespace SmartSwitchApp.ViewModels
         /// </summary>
         private async void OnSyncCompleted(List<OutlookSyncResult> results)
         {
-            if (_popupType != OutlookSyncPopupType.DEVICE_DISCONNECTED)
+            if (_popupType != OutlookSyncPopupType.DisconnectedWhenSyncing)
             {
                 _ = _uiThreadService.UpdateUIThreadAsync(() =>
                 {
@@ -652,7 +652,7 @@ namespace SmartSwitchApp.ViewModels
         {
             _ = _uiThreadService.UpdateUIThreadAsync(() =>
             {
-                if (_popupType != OutlookSyncPopupType.DEVICE_DISCONNECTED)
+                if (_popupType != OutlookSyncPopupType.DisconnectedWhenSyncing)
                 {
                     _dialog?.Hide();
                 }
@@ -708,15 +708,15 @@ namespace SmartSwitchApp.ViewModels
         private string getStrDataType(int type)
         {
             string typeStr = "";
-            if (type == (int)OulookDataStoreType.STORETYPE_CONTACT_DEVICE_TO_PCPROVIDER)
+            if (type == (int)OulookDataStoreType.DS_OLCONTACT)
             {
                 typeStr = "MSG_Phonebook".GetLocalized();
             }
-            else if (type == (int)OulookDataStoreType.STORETYPE_CALENDAR_DEVICE_TO_PCPROVIDER)
+            else if (type == (int)OulookDataStoreType.DS_OLCALENDAR)
             {
                 typeStr = "MNU_Schedule1".GetLocalized();
             }
-            else if (type == (int)OulookDataStoreType.STORETYPE_TODO_DEVICE_TO_PCPROVIDER)
+            else if (type == (int)OulookDataStoreType.DS_OLTASK)
             {
                 typeStr = "MNU_TodoString".GetLocalized();
             }
@@ -777,11 +777,11 @@ namespace SmartSwitchApp.ViewModels
         private int OnMassDeletionPopup(OulookDataStoreType type, string strProvider)
         {
             string strDataType = "";
-            if (type == OulookDataStoreType.STORETYPE_CONTACT_DEVICE_TO_PCPROVIDER || type == OulookDataStoreType.STORETYPE_CONTACT_PCPROVIDER_TO_DEVICE)
+            if (type == OulookDataStoreType.DS_OLCONTACT || type == OulookDataStoreType.DS_OLCONTACTGRP)
             {
                 strDataType = "MSG_Phonebook".GetLocalized();
             }
-            else if (type == OulookDataStoreType.STORETYPE_CALENDAR_DEVICE_TO_PCPROVIDER || type == OulookDataStoreType.STORETYPE_CALENDAR_PCPROVIDER_TO_DEVICE)
+            else if (type == OulookDataStoreType.DS_OLCALENDAR || type == OulookDataStoreType.DS_OLCALENDARGRP)
             {
                 strDataType = "MNU_Schedule1".GetLocalized();
             }
@@ -814,7 +814,7 @@ namespace SmartSwitchApp.ViewModels
 
             // This default also applies when the dialog is dismissed without pressing Action1.
             // Only the "continue" button maps to CANCEL.
-            SyncTypeDecision selectedResult = SyncTypeDecision.SYNCHRONIZATION;
+            SyncTypeDecision selectedResult = SyncTypeDecision.SYNCTYPE_FORCEFULL;
             using AutoResetEvent massDeletionPopupWaitEvent = new AutoResetEvent(false);
 
             _ = _uiThreadService.UpdateUIThreadAsync(async () =>
@@ -831,7 +831,7 @@ namespace SmartSwitchApp.ViewModels
                 // ("reset") keeps SYNCHRONIZATION.
                 if (result == OneUIContentDialogResult.Action1)
                 {
-                    selectedResult = SyncTypeDecision.CANCEL;
+                    selectedResult = SyncTypeDecision.SYNCTYPE_SYNCCANCEL;
                 }
                 _ = massDeletionPopupWaitEvent.Set();
             });
@@ -849,7 +849,7 @@ namespace SmartSwitchApp.ViewModels
             OutlookSyncPopupType type = info.popupType;
             switch (type)
             {
-                case OutlookSyncPopupType.NOT_INSTALL_OUTLOOK:
+                case OutlookSyncPopupType.OutlookNotInstalled:
                     await _uiThreadService.UpdateUIThreadAsync(() => { EnableLoadingPanel = false; });
                     ShowMessagePopup("MNU_Alert1".GetLocalized(), "MSG_SyncNotOutlook2".GetLocalized());
                     BackToMain();
@@ -857,35 +857,35 @@ namespace SmartSwitchApp.ViewModels
                 // The popup type is stored so that OnSyncCompleted skips its summary and
                 // OnDeviceDisconnectedEvent does not hide this message. RegisterHandlers resets it
                 // to NONE.
-                case OutlookSyncPopupType.DEVICE_DISCONNECTED:
+                case OutlookSyncPopupType.DisconnectedWhenSyncing:
                     string error_message = String.Format("{0}\r\n{1}", "MSG_SyncFailByDisconnectMessage1".GetLocalized(), "MSG_SyncFailByDisconnectMessage2".GetLocalized());
                     await HiddenAppCloseWarningPopup();
                     _popupType = type;
                     ShowMessagePopup("MNU_Notify".GetLocalized(), error_message);
                     break;
-                case OutlookSyncPopupType.FIND_OUTLOOK_RC3:
+                case OutlookSyncPopupType.DeviceRestoreState:
                     string message = "MSG_RestoreDataFromDeviceTryAgain1".GetLocalized();
                     ShowMessagePopup("MNU_Notice".GetLocalized(), message);
                     break;
-                case OutlookSyncPopupType.OUTLOOK_FOLDER_LOAD_FAIL:
+                case OutlookSyncPopupType.OutlookFolderLoadFailed:
                     string message2 = String.Format("MSG_SyncOutlookFolderLoadFail2".GetLocalized(), "MNU_Outlook".GetLocalized());
                     ShowMessagePopup("MNU_Notice".GetLocalized(), message2);
                     break;
-                case OutlookSyncPopupType.DEFINED_ERROR:
+                case OutlookSyncPopupType.UndefinedError:
                     ShowMessagePopup("MNU_Notice".GetLocalized(), "error_undefined".GetLocalized());
                     break;
-                case OutlookSyncPopupType.FOLDER_IS_NOT_SELECTED:
+                case OutlookSyncPopupType.SelectionFolderGuide:
                     int type2 = info.intParam;
                     string noticeText = "MSG_CanSyncSelectAtLeastOneFolder".GetLocalized();
                     switch (type2)
                     {
-                        case OutlookProviderDataTypes.CONTACT_SYNC_TYPE:
+                        case (int)OulookDataStoreType.DS_OLCONTACT:
                             noticeText = noticeText + " (" + "MNU_Contact".GetLocalized() + ")";
                             break;
-                        case OutlookProviderDataTypes.CALENDAR_SYNC_TYPE:
+                        case (int)OulookDataStoreType.DS_OLCALENDAR:
                             noticeText = noticeText + " (" + "MNU_Schedule1".GetLocalized() + ")";
                             break;
-                        case OutlookProviderDataTypes.TASK_SYNC_TYPE:
+                        case (int)OulookDataStoreType.DS_OLTASK:
                             noticeText = noticeText + " (" + "MNU_TodoString".GetLocalized() + ")";
                             break;
                         default:

@@ -11,7 +11,6 @@ using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Navigation;
-using SmartSwitchApp.Enums;
 using System.Diagnostics.CodeAnalysis;
 
 namespace SmartSwitchApp.Views;

@@ -1,5 +1,4 @@
 using Samsung.OneUI.WinUI.Controls;
-using Samsung.OneUI.WinUI.Controls.Dialog;
 using SmartSwitchApp.Attributes.PageAttributes;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.ViewModels;

@@ -11,14 +11,10 @@ using Microsoft.UI.Xaml.Media.Animation;
 using Microsoft.UI.Windowing;
 using System;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BackupRestore;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Services;
-using SmartSwitchApp.DataTypes.DataList;
 using SmartSwitchApp.DataTypes.Enums;
-using SmartSwitchApp.UIElements.Controls;
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Core.Services.Interfaces;
 using Samsung.OneUI.WinUI.Controls;
 using Windows.Foundation;
 

@@ -53,4 +53,3 @@ public sealed partial class RestoreResultShellPage : AbstractRestoreResultShellP
 	}
 }
 
-public abstract class AbstractRestoreResultShellPage : BindedPage<ViewModels.RestoreResultShellPageViewModel> { }

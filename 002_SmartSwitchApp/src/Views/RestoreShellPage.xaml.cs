@@ -1,14 +1,9 @@
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Messages.Views.Device.Dialogs;
 using SmartSwitchApp.Utils;
 
 namespace SmartSwitchApp.Views;
 
-[RestoreShellPageAttribute]
 public sealed partial class RestoreShellPage : AbstractRestoreShellPage {
-	public RestoreShellPage() {
-		InitializeComponent();
-	}
 }
 
 /// <summary>

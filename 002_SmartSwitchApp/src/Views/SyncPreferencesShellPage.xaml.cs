@@ -66,9 +66,9 @@ public sealed partial class SyncPreferencesShellPage : AbstractSyncPreferencesSh
             case "Contact":
                 // SelectedSyncIndex uses the SyncItemType value as the ListView row, so enum order
                 // must match item order.
-                ViewModel.SelectedSyncIndex = (int)SyncItemType.Contacts;
-                ViewModel.NavigateToSyncPreferencePage(SyncItemType.Contacts);
-                ViewModel.UpdateViewModelState(SyncItemType.Contacts, chkbox.IsChecked.GetValueOrDefault());
+                ViewModel.SelectedSyncIndex = (int)SyncItemType.Contact;
+                ViewModel.NavigateToSyncPreferencePage(SyncItemType.Contact);
+                ViewModel.UpdateViewModelState(SyncItemType.Contact, chkbox.IsChecked.GetValueOrDefault());
                 break;
             case "Calendar":
                 ViewModel.SelectedSyncIndex = (int)SyncItemType.Calendar;
@@ -76,9 +76,9 @@ public sealed partial class SyncPreferencesShellPage : AbstractSyncPreferencesSh
                 ViewModel.UpdateViewModelState(SyncItemType.Calendar, chkbox.IsChecked.GetValueOrDefault());
                 break;
             case "ToDo":
-                ViewModel.SelectedSyncIndex = (int)SyncItemType.Todo;
-                ViewModel.NavigateToSyncPreferencePage(SyncItemType.Todo);
-                ViewModel.UpdateViewModelState(SyncItemType.Todo, chkbox.IsChecked.GetValueOrDefault());
+                ViewModel.SelectedSyncIndex = (int)SyncItemType.Task;
+                ViewModel.NavigateToSyncPreferencePage(SyncItemType.Task);
+                ViewModel.UpdateViewModelState(SyncItemType.Task, chkbox.IsChecked.GetValueOrDefault());
                 break;
         }
     }

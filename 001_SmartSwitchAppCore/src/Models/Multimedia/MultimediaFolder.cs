@@ -43,6 +43,16 @@ namespace SmartSwitchApp.Core.Models.Multimedia
             }
         }
 
+        /// <summary>
+        /// Copies the files too, so their check boxes are kept apart from the original's.
+        /// </summary>
+        public override object Clone()
+        {
+            var copy = (MultimediaFolder)base.Clone();
+            copy._files = new ObservableCollection<MultimediaFile>(Files.Select(file => (MultimediaFile)file.Clone()));
+            return copy;
+        }
+
         public void RefeshCoverImage()
         {
             Cover = ThumbnailPath;

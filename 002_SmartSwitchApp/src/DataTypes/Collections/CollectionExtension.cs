@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,15 @@ public static class CollectionExtension
         }
         return sum;
     }
+    /// <summary>
+    /// A new collection of copies of the items, so changes to the copies leave the source as it
+    /// was.
+    /// </summary>
+    public static ObservableCollection<T> Clone<T>(this ObservableCollection<T> source) where T : ICloneable
+    {
+        return new ObservableCollection<T>(source.Select(item => (T)item.Clone()));
+    }
+
     /// <summary>
     /// Lets callers enumerate a null sequence as if it were empty.
     /// </summary>

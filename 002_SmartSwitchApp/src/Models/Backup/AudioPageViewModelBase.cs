@@ -1,6 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using SmartSwitchApp.Core.IServices;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.DataTypes.Collections;
@@ -10,7 +10,6 @@ using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Models.Backup.Interface;
 using SmartSwitchApp.DataTypes.Enums;
 using SmartSwitchApp.Converters;
-using static SmartSwitchApp.CommonDefine;
 using CommunityToolkit.WinUI;
 using SmartSwitchApp.Utils;
 

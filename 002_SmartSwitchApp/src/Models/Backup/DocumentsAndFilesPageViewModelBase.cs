@@ -1,14 +1,13 @@
 using CommunityToolkit.WinUI;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
 using System;
-using static SmartSwitchApp.CommonDefine;
 using SmartSwitchApp.Services.Interfaces;
 
 namespace SmartSwitchApp.Models.Backup

@@ -1,6 +1,6 @@
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Helpers;
@@ -9,7 +9,6 @@ using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Models.Backup.Interface;
 using SmartSwitchApp.DataTypes.Enums;
 using SmartSwitchApp.Converters;
-using static SmartSwitchApp.CommonDefine;
 using CommunityToolkit.WinUI;
 
 namespace SmartSwitchApp.Models.Backup

@@ -3,7 +3,7 @@ using CommunityToolkit.WinUI;
 using Microsoft.UI.Dispatching;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.Models.Backup.Interface;
 using SmartSwitchApp.Converters;
@@ -18,7 +18,6 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using static SmartSwitchApp.CommonDefine;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Utils;
 

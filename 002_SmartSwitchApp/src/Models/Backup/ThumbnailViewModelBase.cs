@@ -4,7 +4,7 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Helpers;
@@ -60,7 +60,7 @@ namespace SmartSwitchApp.Models.Backup
             MultimediaFilesLoadThumbnailQueue = new Queue<IEnumerable<MultimediaFile>>();
             ItemActualWidth = WIDTH_OF_ITEM_IMAGE_OR_VIDEO;
             // Fallback cell size, used until a realized container reports its real size.
-            ItemActualHeight = category == (int)BnRCategory.Audio ? HEIGHT_OF_ITEM_AUDIO : HEIGHT_OF_ITEM_IMAGE_OR_VIDEO;
+            ItemActualHeight = category == (int)BnRCategory.Audio_Category ? HEIGHT_OF_ITEM_AUDIO : HEIGHT_OF_ITEM_IMAGE_OR_VIDEO;
         }
 
         protected override void Initialize()

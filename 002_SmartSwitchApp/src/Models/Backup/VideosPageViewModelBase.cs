@@ -7,7 +7,6 @@ using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.DataTypes.Collections;
-using SmartSwitchApp.Enums;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models.Backup;
 using SmartSwitchApp.Services.Interfaces;

@@ -53,7 +53,7 @@ namespace SmartSwitchApp.Models.Restore
             ItemActualWidth = WIDTH_OF_ITEM_IMAGE_OR_VIDEO;
             // Audio rows are shorter than image or video tiles. This default holds until a real
             // container is measured.
-            ItemActualHeight = _nCategory == Core.Models.BnRTypes.BnRCategory.Audio ? HEIGHT_OF_ITEM_AUDIO : HEIGHT_OF_ITEM_IMAGE_OR_VIDEO;
+            ItemActualHeight = _nCategory == Core.Models.BnRTypes.BnRCategory.Audio_Category ? HEIGHT_OF_ITEM_AUDIO : HEIGHT_OF_ITEM_IMAGE_OR_VIDEO;
         }
 
         #region BindableObjectAbstractMehtod
@@ -101,7 +101,7 @@ namespace SmartSwitchApp.Models.Restore
             }
 
             // Widgets get no thumbnails.
-            if (_nCategory != Core.Models.BnRTypes.BnRCategory.Widget)
+            if (_nCategory != Core.Models.BnRTypes.BnRCategory.HomeScreen_Category)
             {
                 MakeThumbnailStart();
             }
@@ -477,7 +477,7 @@ namespace SmartSwitchApp.Models.Restore
             MultimediaFolders = null;
             _backupMultiMediaInfo = null;
 
-            if (_nCategory != Core.Models.BnRTypes.BnRCategory.Widget)
+            if (_nCategory != Core.Models.BnRTypes.BnRCategory.HomeScreen_Category)
             {
                 // Stopping clears the queue and makes running thumbnail tasks return at their next
                 // check.
@@ -648,7 +648,7 @@ namespace SmartSwitchApp.Models.Restore
                 SetProperty(ref _selectedMultimediaFolder, value, nameof(SelectedMultimediaFolder));
 
                 // Each newly selected folder starts a thumbnail request for its visible files.
-                if (value != null && _nCategory != Core.Models.BnRTypes.BnRCategory.Widget)
+                if (value != null && _nCategory != Core.Models.BnRTypes.BnRCategory.HomeScreen_Category)
                 {
                     SetItemsToRequestThumbnail();
                 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 
 namespace SmartSwitchApp.Services.Interfaces;
 /// <summary>

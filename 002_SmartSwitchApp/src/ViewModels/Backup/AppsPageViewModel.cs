@@ -2,7 +2,7 @@ using Microsoft.UI.Dispatching;
 using Microsoft.Windows.ApplicationModel.Resources;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Models.Backup;
 using SmartSwitchApp.Helpers;
@@ -14,12 +14,8 @@ using System.Globalization;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using SmartSwitchApp.Converters;
-using SmartSwitchApp.Core.Managers;
-using SmartSwitchApp.Core.Models.PayloadTypes.Request;
-using SmartSwitchApp.Core.Models.PayloadTypes.Response;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Models.Backup.Interface;
-using SmartSwitchApp.Services.Messages;
 using SmartSwitchApp.ViewModels.Backup.Second;
 using Samsung.OneUI.WinUI.Controls;
 
@@ -86,7 +82,7 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
 
             foreach (var app in _applications.OrEmptyIfNull())
             {
-                if (app.ItemType == ItemType.com_samsung_android_scs)
+                if (app.ItemType == ItemType.SecureFolder_Self)
                 {
                     // A disabled secure folder entry shows the unlock notice instead of a count
                     // and size.
@@ -223,7 +219,7 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
         CreateDialog(root, DialogWidthSizeEnum.Small);
         
         // System app names are resource keys and get localized; other names are shown as they are.
-        _dialog.Title = (app.AppType == AppType.System) ? app.Name.GetLocalized() : app.Name; // AppType.Local -> ApkFile.Extras.Lable // Issue #2048
+        _dialog.Title = (app.AppType == AppType.QuavilorApp) ? app.Name.GetLocalized() : app.Name; // AppType.Local -> ApkFile.Extras.Lable // Issue #2048
         _dialog.Content = GetAlertContent(app);
         _dialog.Action1ButtonText = "MNU_SSPC_Close".GetLocalized();
         
@@ -379,11 +375,11 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
         {
             if (app.Selected)
             {
-                if (app.AppType == AppType.System)
+                if (app.AppType == AppType.QuavilorApp)
                 {
                     itemTypeList.Add(app.ItemType);
             
-                    if (app.ItemType == ItemType.com_samsung_android_scs)
+                    if (app.ItemType == ItemType.SecureFolder_Self)
                     {
                         // SecureFolders is not null-checked here; a selected secure folder item
                         // with no children would throw.
@@ -396,7 +392,7 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
                         }
                     }
                 }
-                else if(app.AppType == AppType.Adaptive)
+                else if(app.AppType == AppType.AdaptiveApp)
                 {
                     adaptiveTypeList.Add(app.AdaptiveItem);
                 }

@@ -32,8 +32,8 @@ public class CallAndContactsPageViewModel : BackupViewModelBase, ISelectable
         // layout.
         CallAndContacts = new ObservableCollection<CallAndContact>
         {
-            new() { SaveType = CallAndContactsSaveType.Merge, Description = null, Selected = true },
-            new() { SaveType = CallAndContactsSaveType.Overwrite, Description = "MSG_DescrptionOfContactFormat1".GetLocalized() + " " + "MSG_DescrptionOfContactFormat2".GetLocalized(), IsLastItem = true }
+            new() { SaveType = CallAndContactsSaveType.OnlySpbm, Description = null, Selected = true },
+            new() { SaveType = CallAndContactsSaveType.SpbmAndCsv, Description = "MSG_DescrptionOfContactFormat1".GetLocalized() + " " + "MSG_DescrptionOfContactFormat2".GetLocalized(), IsLastItem = true }
         };
 
         // Snapshots the defaults so a revert before any load returns to Merge.
@@ -88,7 +88,7 @@ public class CallAndContactsPageViewModel : BackupViewModelBase, ISelectable
             }
         }
 
-        return CallAndContactsSaveType.Merge;
+        return CallAndContactsSaveType.OnlySpbm;
     }
 
     protected override void OnBnRCategoryLoadedEvent(object obj)

@@ -1,7 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models.Backup;
 using SmartSwitchApp.Models.Backup.Interface;
@@ -48,7 +48,7 @@ namespace SmartSwitchApp.ViewModels.Backup
             set => SetProperty(ref _personal, value);
         }
 
-        public SettingsPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, CategoryType.Settings)
+        public SettingsPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 7)
         {
             InitializeBase();
         }

@@ -1,5 +1,5 @@
 using SmartSwitchApp.Core.IServices;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Models.Backup;
 using SmartSwitchApp.Services.Interfaces;
 
@@ -11,7 +11,7 @@ namespace SmartSwitchApp.ViewModels.Backup
     /// </summary>
     public class VideosExtPageViewModel : VideosPageViewModelBase
     {
-        public VideosExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, CategoryType.VideoExt)
+        public VideosExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 13)
         {
             InitializeBase();
         }

@@ -119,7 +119,7 @@ namespace SmartSwitchApp.ViewModels.Device
             {
                 switch (status)
                 {
-                    case BOTTOM_UI_STATUS.BOTTOM_UI_STATUS_UPDATE_AVAILABLE:
+                    case BOTTOM_UI_STATUS.BOTTOMUI_FUSUPDATE:
                         FUSStatus = "1";
                         if (text.Length > 0)
                         {
@@ -132,7 +132,7 @@ namespace SmartSwitchApp.ViewModels.Device
                         FUSButtonText = "MNU_Update".GetLocalized();
                         break;
 
-                    case BOTTOM_UI_STATUS.BOTTOM_UI_STATUS_SELF_UPGRADE_NEEDED:
+                    case BOTTOM_UI_STATUS.BOTTOMUI_FUSAGENTUPDATE:
                         FUSStatus = "2";
                         if (text.Length > 0)
                         {
@@ -149,7 +149,7 @@ namespace SmartSwitchApp.ViewModels.Device
                             "Smart Switch");
                         break;
 
-                    case BOTTOM_UI_STATUS.BOTTOM_UI_STATUS_DOWNGRADE_NEEDED:
+                    case BOTTOM_UI_STATUS.BOTTOMUI_FUSDOWNGRADE:
                         FUSStatus = "3";
                         FUSGuideMessageText = "MSG_NeedDowngrade2".GetLocalized();
                         FUSButtonText = "MSG_Downgrade".GetLocalized();
@@ -190,12 +190,12 @@ namespace SmartSwitchApp.ViewModels.Device
         {
             switch (type)
             {
-                case FUSTypesForUI.FUS_REQUEST_TYPE_START_BACKUP_PAGE:
+                case FUSTypesForUI.UM_BACKUP_FOR_DEVICE_INIT:
                     _bnrService.SetFUSBnRMode(true);
                     _navigationService.Navigate<BackupShellPage>();
                     break;
 
-                case FUSTypesForUI.FUS_REQUEST_TYPE_EXIT_UI:
+                case FUSTypesForUI.FUS_REQUEST_TO_CLOSE_MAINWINDOW:
                     using (Process currentProcess = Process.GetCurrentProcess())
                     {
                         currentProcess.Kill();

@@ -53,7 +53,7 @@ namespace SmartSwitchApp.ViewModels.Device
             _connectingErrorHyberLinkText = "MNU_CheckSupportedDevice".GetLocalized();
             _connectingErrorHyberLinkVisibility = true;
             _isShowContentBottomInformations = true;
-            _state = DeviceEvent.DEVICE_EVENT_NONE;
+            _state = DeviceEvent.None;
         }
 
         protected override void Uninitialize()
@@ -87,64 +87,64 @@ namespace SmartSwitchApp.ViewModels.Device
             _state = state;
             switch (state)
             {
-                case DeviceEvent.DEVICE_EVENT_CONNECT_UNSUPPORTED_DEVICE:                    // unsupported
-                case DeviceEvent.DEVICE_EVENT_UNSUPPORTED_USB2:                              // 미지원 USB2.0 케이블 사용
+                case DeviceEvent.ErrorNotSupport:                    // unsupported
+                case DeviceEvent.ErrorPtp:                              // 미지원 USB2.0 케이블 사용
                     _connectingErrorPageTitle = "MSG_UnsupportedUSB2".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MNU_UnsupportedConnectionMode".GetLocalized(),"MNU_SmartSwitch".GetLocalized());
                     _connectingErrorPageSubTitle = _connectingErrorPageSubTitle + "\r\n" + "MNU_ChangeConnectionMode".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingFailed"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_SWITCH_DOWNLOAD_MODE:                         // emergency mode
+                case DeviceEvent.ErrorEmergencyMode:                         // emergency mode
                     _connectingErrorPageTitle = "MSG_ErrorEmergencyMode3".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_ErrorEmergencyMode".GetLocalized(), "MNU_SmartSwitch".GetLocalized());
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingEmergencyMode"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_KNOX_MDM_SERVICE:                              // mdm
+                case DeviceEvent.ErrorKNOXMode:                              // mdm
                     _connectingErrorPageTitle = "MSG_SecurityPolicyConnect".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_SecurityPolicyConnect1".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingKnox"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_KIDS_MODE:                                     // kids
+                case DeviceEvent.SSM_KIDSMODE:                                     // kids
                     _connectingErrorPageTitle = "MSG_KidsModeOn".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_TurnOffKidsMode".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingKidsMode"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_MULTI_SESSION:                                // multi - session
+                case DeviceEvent.ErrorMultiDevice:                                // multi - session
                     _connectingErrorPageTitle = "MSG_MultiDeviceConnectionAlert".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_ConnectToKiesOnlyOneDevice1".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingMultiple"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_DEVICE_FULL:                                  // memory full
+                case DeviceEvent.ErrorStorageFull:                                  // memory full
                     _connectingErrorPageTitle = "MSG_StorageFull1".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_FreeUpDeviceStorage".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["DownloadFailed"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_BLOCKED_BY_ETC:
+                case DeviceEvent.ErrorNotOwner:
                     _connectingErrorPageTitle = "MSG_NotAuthUser1".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_NotAuthUser".GetLocalized(),"MNU_SmartSwitch".GetLocalized());
                     _connectingErrorPageImageSource = App.Current.Resources["DownloadFailed"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_SET_DEX_MODE:                                 // DeX mode
+                case DeviceEvent.SSM_DEX:                                 // DeX mode
                     // Literal text, not localized like the other cases.
                     _connectingErrorPageTitle = "Samsung DeX mode on";
                     _connectingErrorPageSubTitle = "Turn off Samsung DeX mode to start Smart Switch Mobile.";
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingDex"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_CONNECTION_ISSUE_RETRY_UI:                    // CONNECTION_ISSUE_RETRY_UI_REQUEST_EVENT
+                case DeviceEvent.ErrorNoResponse:                    // CONNECTION_ISSUE_RETRY_UI_REQUEST_EVENT
                     _connectingErrorPageTitle = "IDS_DEVICE_CONNECTION_FAILED".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_DisconnectAndTryAgain".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingFailed"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_SSM_BUSY:                                     // SSM_IS_BUSY
+                case DeviceEvent.SSM_Connecting_busy:                                     // SSM_IS_BUSY
                     _connectingErrorPageTitle = "MSG_SSMBusy".GetLocalized() + "\r\n" + "MSG_Wait4SSMBusy".GetLocalized();
                     _connectingErrorPageSubTitle = "";
                     _connectingErrorPageImageSource = App.Current.Resources["SmmDownloadInprocess"] as SvgImageSource;
@@ -153,13 +153,13 @@ namespace SmartSwitchApp.ViewModels.Device
                     _isLoadingIcon = true;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_DEVICE_LOCKED:                                // locked
+                case DeviceEvent.Locked:                                // locked
                     _connectingErrorPageTitle = "MSG_ConnectedDeviceLocked1".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_ConnectedDeviceLocked".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingLocked"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_DEVICE_MTP_LOCKED:                            // MTPLOCKED
+                case DeviceEvent.MTPLocked:                            // MTPLOCKED
                     _connectingErrorPageTitle = "MSG_DeviceLocked_MTPLOCKED".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_NotAllowedTransferToUSBDesc1".GetLocalized()+"\r\n";
                     _connectingErrorPageSubTitle += "MSG_NotAllowedTransferToUSBDesc3".GetLocalized();
@@ -168,7 +168,7 @@ namespace SmartSwitchApp.ViewModels.Device
 
                 // Hides the hint link and the bottom information block, and swaps the link text
                 // for the two-phone guide.
-                case DeviceEvent.DEVICE_EVENT_USE_ANOTHER_DEVICE_FOR_TWO_PHONE:             // ONLY_ONE_SUPPORT_TWO_PHONE
+                case DeviceEvent.ErrorKTNotOwner:             // ONLY_ONE_SUPPORT_TWO_PHONE
                     _connectingErrorPageTitle = "MSG_NotAuthUser1".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_NotAuthUser".GetLocalized(), "MNU_SmartSwitch".GetLocalized())+"\r\n";
                     _connectingErrorPageSubTitle += "MSG_TwoPhoneMode".GetLocalized();
@@ -178,7 +178,7 @@ namespace SmartSwitchApp.ViewModels.Device
                     _isShowContentBottomInformations = false;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_ULTRAPOWERSAVING:                             // Ultrasaving mode
+                case DeviceEvent.ErrorUltraSavingMode:                             // Ultrasaving mode
                     _connectingErrorPageTitle = "MSG_UltraSavingMode1".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_ErrorEmergencyMode1".GetLocalized(), "MNU_NoramlMode".GetLocalized());
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingOnUltrasavingMode"] as SvgImageSource;
@@ -187,7 +187,7 @@ namespace SmartSwitchApp.ViewModels.Device
                     _isShowContentBottomInformations = false;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_MISSING_PLATFORM:                              // MISSING_PLATFORM
+                case DeviceEvent.SSM_CANT_GET_MEMORY_INFO:                              // MISSING_PLATFORM
                     _connectingErrorPageTitle = "MNU_NotSupportedDevice1".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_NotSupportDevice2".GetLocalized(), "MNU_SmartSwitch".GetLocalized());
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingFailed"] as SvgImageSource;
@@ -198,13 +198,13 @@ namespace SmartSwitchApp.ViewModels.Device
                     _isShowContentBottomInformations = false;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_WAIT_CONNECTION:
+                case DeviceEvent.SSM_WaitingConnection:
                     _connectingErrorPageTitle = "MSG_WaitingConnection".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_WaitingConnection1".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingLockedNotAllowed"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.DEVICE_EVENT_CONNECTION_TIMEOUT:                                 //CONNECTION_ISSUE_TIMEOUT
+                case DeviceEvent.Error_VWZ_Charging:                                 //CONNECTION_ISSUE_TIMEOUT
                     _connectingErrorPageTitle = "IDS_DEVICE_CONNECTION_FAILED".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_DeviceConnectionFailNotice".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingFailed"] as SvgImageSource;
@@ -212,7 +212,7 @@ namespace SmartSwitchApp.ViewModels.Device
 
                 // Keeps the title and image from Initialize or from an earlier state; only the
                 // subtitle changes.
-                case DeviceEvent.DEVICE_EVENT_ERROR_OCCURRED:
+                case DeviceEvent.Error:
                     _connectingErrorPageSubTitle = "MSG_ConnectionTimeout".GetLocalized() + " " + "MSG_ConnectionRetry".GetLocalized();
                     break;
 

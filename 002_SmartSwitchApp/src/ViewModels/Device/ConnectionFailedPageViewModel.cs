@@ -44,24 +44,24 @@ namespace SmartSwitchApp.ViewModels.Device
 
         public void DeviceErrorState(DeviceEvent state)
         {
-            if (state == DeviceEvent.USB_CONNECTION_PERMISSION_ERROR)
+            if (state == DeviceEvent.SSM_NeedPermission)
             {
                 //If the device is not recognized & connection is failed due to not going to the file transmission mode 
                 //Message - Popup Need Permissions
-                ConnectionFailedTitle = MSG_SSMNeedPermissions.GetLocalized();
-                ConnectionFailedDescription = MSG_SSMNeedPermissionsNotice1.GetLocalized();
+                ConnectionFailedTitle = "MSG_SSMNeedPermissions".GetLocalized();
+                ConnectionFailedDescription = "MSG_SSMNeedPermissionsNotice1".GetLocalized();
                 ShowRetry = Visibility.Visible;
             }
             else
             {
-                ConnectionFailedTitle = MSG_ConnectionFailed.GetLocalized();
+                ConnectionFailedTitle = "MSG_ConnectionFailed".GetLocalized();
                 ConnectionFailedDescription = string.Format(CultureInfo.CurrentCulture,
                     "{0}\n{1}\n{2}\n{3}\n{4}",
-                    MSG_ConnectionFailed_Notice.GetLocalized(),
-                    string.Format(CultureInfo.CurrentCulture, MSG_ConnectionFailed_Notice1.GetLocalized(), 1),
-                    string.Format(CultureInfo.CurrentCulture, MSG_ConnectionFailed_Notice2.GetLocalized(), 2),
-                    string.Format(CultureInfo.CurrentCulture, MSG_ConnectionFailed_Notice3.GetLocalized(), 3),
-                    string.Format(CultureInfo.CurrentCulture, MSG_ConnectionFailed_Notice4.GetLocalized(), 4));
+                    "MSG_ConnectionFailed_Notice".GetLocalized(),
+                    string.Format(CultureInfo.CurrentCulture, "MSG_ConnectionFailed_Notice1".GetLocalized(), 1),
+                    string.Format(CultureInfo.CurrentCulture, "MSG_ConnectionFailed_Notice2".GetLocalized(), 2),
+                    string.Format(CultureInfo.CurrentCulture, "MSG_ConnectionFailed_Notice3".GetLocalized(), 3),
+                    string.Format(CultureInfo.CurrentCulture, "MSG_ConnectionFailed_Notice4".GetLocalized(), 4));
 
                 ShowRetry = Visibility.Visible;
             }

@@ -27,14 +27,14 @@ namespace SmartSwitchApp.ViewModels.Device
 
         public ManualDownloadSmartSwitchApkPageViewModel()
         {
-            var mnu_ss = MNU_SmartSwitch.GetLocalized();
+            var mnu_ss = "MNU_SmartSwitch".GetLocalized();
 
             ManualDownloadSmartSwitchApkTitle = string.Format(CultureInfo.CurrentCulture,
-                @MSG_DownloadSSMRequire1.GetLocalized(), mnu_ss);
+                @"MSG_DownloadSSMRequire1".GetLocalized(), mnu_ss);
 
             ManualDownloadSmartSwitchApkDescription = string.Format(CultureInfo.CurrentCulture,
-                    @MSG_DownloadSSM4BnRSuggestion2.GetLocalized(), mnu_ss)
-                + " " + MSG_DonwloadSSM4BnRPetition.GetLocalized();
+                    @"MSG_DownloadSSM4BnRSuggestion2".GetLocalized(), mnu_ss)
+                + " " + "MSG_DonwloadSSM4BnRPetition".GetLocalized();
 
         }
     }

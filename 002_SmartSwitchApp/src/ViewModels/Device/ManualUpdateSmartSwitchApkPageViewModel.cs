@@ -1,3 +1,4 @@
+using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Core.Utils.Logger;
@@ -26,14 +27,14 @@ namespace SmartSwitchApp.ViewModels.Device
 
         public ManualUpdateSmartSwitchApkPageViewModel()
         {
-            var mnu_ss = Helpers.ResourceExtensions.MNU_SmartSwitch.GetLocalized();
+            var mnu_ss = "MNU_SmartSwitch".GetLocalized();
 
             ManualUpdateSmartSwitchApkTitle = string.Format(CultureInfo.CurrentCulture,
-                @Helpers.ResourceExtensions.MSG_UpdateSSMRequire1.GetLocalized(), mnu_ss);
+                @"MSG_UpdateSSMRequire1".GetLocalized(), mnu_ss);
 
             ManualUpdateSmartSwitchApkDescription = string.Format(CultureInfo.CurrentCulture,
-                    @Helpers.ResourceExtensions.MSG_UpdateSSM4BnRSuggestion2.GetLocalized(), mnu_ss)
-                + " " + Helpers.ResourceExtensions.MSG_UpdateSSM4BnRPetition2.GetLocalized();
+                    @"MSG_UpdateSSM4BnRSuggestion2".GetLocalized(), mnu_ss)
+                + " " + "MSG_UpdateSSM4BnRPetition2".GetLocalized();
         }
     }
 }

@@ -39,6 +39,16 @@ namespace SmartSwitchApp.ViewModels.Device
             _navigationService.NavigateToType(page, parameter);
         }
 
+        /// <summary>
+        /// Opens the guide in the language passed in, else in the window's language.
+        /// </summary>
+        public void ParseParameter(object parameter)
+        {
+            string language = parameter as string ?? System.Globalization.CultureInfo.CurrentUICulture.Name;
+            int end = PhoneRecoverGuideHyperLink.IndexOf("lang=", StringComparison.Ordinal) + "lang=".Length;
+            PhoneRecoverGuideHyperLink = PhoneRecoverGuideHyperLink.Substring(0, end) + language;
+        }
+
         protected override void Initialize()
         {
             PhoneRecoverGuideHyperLink = "https://guide.example/recovery_guide/firmware/emergencyrecovery/?lang=";

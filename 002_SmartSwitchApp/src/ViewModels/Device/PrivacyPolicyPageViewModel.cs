@@ -88,11 +88,11 @@ namespace SmartSwitchApp.ViewModels.Device
 
         protected override void Initialize()
         {
-            Tuple<string, string> firstPrivacyNoticeText = GetTextFromResources(MSG_CheckOurPrivacyNotice1.GetLocalized());
+            Tuple<string, string> firstPrivacyNoticeText = GetTextFromResources("MSG_CheckOurPrivacyNotice1".GetLocalized());
             FirstPrivacyNoticeText = firstPrivacyNoticeText.Item1;
             SecondPrivacyNoticeText = firstPrivacyNoticeText.Item2;
 
-            Tuple<string, string> firstAcceptTermText = GetTextFromResources(MSG_AcceptTheTermsOfTheLicense.GetLocalized());
+            Tuple<string, string> firstAcceptTermText = GetTextFromResources("MSG_AcceptTheTermsOfTheLicense".GetLocalized());
             FirstAcceptTermText = firstAcceptTermText.Item1;
             SecondAcceptTermText = firstAcceptTermText.Item2;
         }
@@ -132,7 +132,7 @@ namespace SmartSwitchApp.ViewModels.Device
         {
             CreateDialog(root, DialogWidthSizeEnum.Medium);
             _dialog.Content = content;
-            _dialog.Action2ButtonText = MNU_Confirm.GetLocalized();
+            _dialog.Action2ButtonText = "MNU_Confirm".GetLocalized();
             await _dialog.ShowAsync();
 
             ReleaseDialog();

@@ -33,7 +33,7 @@ namespace SmartSwitchApp.ViewModels.Device
 
         protected override void Initialize()
         {
-            if (GetDeviceStatus() == DeviceEvent.OPERATION_ERROR_NONE)
+            if (GetDeviceStatus() == DeviceEvent.None)
             {
                 _isEnableInstall = true;
             }
@@ -57,7 +57,7 @@ namespace SmartSwitchApp.ViewModels.Device
             }
             set
             {
-                if (this.GetDeviceStatus() == DeviceEvent.OPERATION_ERROR_NONE)
+                if (this.GetDeviceStatus() == DeviceEvent.None)
                 {
                     _isEnableInstall = true;
                 }

@@ -84,7 +84,7 @@ namespace SmartSwitchApp.ViewModels.Device
 
         private void OnDeviceConnectingErrorEvent(DeviceEvent deviceEvent)
         {
-            if (deviceEvent != DeviceEvent.OPERATION_ERROR_DEVICE_AIN)
+            if (deviceEvent != DeviceEvent.ErrorDriverNotFound)
             {
                 _uiThreadService.UpdateUIThreadAsync(() =>
                 {

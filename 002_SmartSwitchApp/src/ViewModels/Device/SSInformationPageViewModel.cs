@@ -1,3 +1,4 @@
+using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
 using CommunityToolkit.Mvvm.ComponentModel;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Utils.Logger;

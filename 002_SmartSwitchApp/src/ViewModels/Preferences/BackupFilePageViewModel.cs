@@ -1,14 +1,12 @@
-using CommunityToolkit.WinUI.Extensions;
+using SmartSwitchApp.DataTypes.Enums;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml.Controls;
 using Newtonsoft.Json;
 using Samsung.OneUI.WinUI.Controls;
-using Samsung.OneUI.WinUI.Controls.Design;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Parts;
 using SmartSwitchApp.Core.Utils.Logger;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
@@ -74,7 +72,7 @@ public class BackupFilePageViewModel : ScopedViewModel
 
         // "7.0" is passed in as the format argument of the localized notice, not read from the
         // device.
-        EncryptedNoticeText = string.Format(GetLocalized("MSG_CannotRestoreEncryotedDataLowerVersion"), "7.0") + " " + GetLocalized("MSG_CheckDeviceVersionBeforeEncrypting");
+        EncryptedNoticeText = string.Format("MSG_CannotRestoreEncryotedDataLowerVersion".GetLocalized(), "7.0") + " " + "MSG_CheckDeviceVersionBeforeEncrypting".GetLocalized();
         BackupFiles = new ObservableCollection<BackupInfo>();
         EncryptOpacity = 1.0;
         // Starts true so the first SetBackupFilesData call always reads the history file.
@@ -222,7 +220,7 @@ public class BackupFilePageViewModel : ScopedViewModel
                             DeviceName = deviceName,
                             FileSize = filesize,
                             DateTime = DateTime.ParseExact(savedTime, "yyyy'-'MM'-'dd'T'HH':'mm':'ss", null),
-                            Type = encBackupVersion == "1.0" ? BackupType.Encrypted : BackupType.Default,
+                            Type = encBackupVersion == "1.0" ? BackupType.Encrypt : BackupType.Normal,
                             BackupLocation = backupLocation,
                             ItemList = itemList,
                             IsLastItem = false,
@@ -278,10 +276,10 @@ public class BackupFilePageViewModel : ScopedViewModel
         else
         {
             CreateDialog(root);
-            _dialog.Title = GetLocalized("MNU_Notice");
-            _dialog.Content = GetLocalized("MSG_CannotSaveInSelectedFolder") + "\n" + GetLocalized("MSG_SelectAnotherFolder");
-            _dialog.Action1ButtonText = GetLocalized("MNU_MusicStoreRetry");
-            _dialog.Action2ButtonText = GetLocalized("FUS_MNU_Cancel");
+            _dialog.Title = "MNU_Notice".GetLocalized();
+            _dialog.Content = "MSG_CannotSaveInSelectedFolder".GetLocalized() + "\n" + "MSG_SelectAnotherFolder".GetLocalized();
+            _dialog.Action1ButtonText = "MNU_MusicStoreRetry".GetLocalized();
+            _dialog.Action2ButtonText = "FUS_MNU_Cancel".GetLocalized();
             OneUIContentDialogResult result = await _dialog.ShowAsync();
             // The dialog is released before the retry opens a new one.
             ReleaseDialog();
@@ -303,7 +301,7 @@ public class BackupFilePageViewModel : ScopedViewModel
     /// </summary>
     public async void DeleteBackupFile()
     {
-        LoadingText = GetLocalized("MSG_DeletingBackupFiles");
+        LoadingText = "MSG_DeletingBackupFiles".GetLocalized();
         IsLoadingData = true;
         // The selection is copied before the await so later UI changes cannot change what is
         // deleted.
@@ -416,22 +414,22 @@ public class BackupFilePageViewModel : ScopedViewModel
         // unchanged.
         switch (_preferenceInformation.CurrentSetting.EncryptedTextCase)
         {
-            case (int)EncryptionCase.OnlyDefaultBackup:
-                EncryptedDescription = GetLocalized("MSG_EncryptBackup2");
+            case (int)EncryptedText.EncryptBackup:
+                EncryptedDescription = "MSG_EncryptBackup2".GetLocalized();
                 break;
-            case (int)EncryptionCase.DefaultAndOSBackup:
-                EncryptedDescription = GetLocalized("MSG_EncryptBackup2") + GetLocalized("MSG_EncryptBackup3");
+            case (int)(EncryptedText.EncryptBackup | EncryptedText.ExceptMulti):
+                EncryptedDescription = "MSG_EncryptBackup2".GetLocalized() + "MSG_EncryptBackup3".GetLocalized();
                 break;
-            case (int)EncryptionCase.OnlyDefaultPasswordBackup:
-                EncryptedDescription = GetLocalized("MSG_EncryptBackup2") + " " + GetLocalized("MSG_BnREmailAccountIfEncryption");
+            case (int)(EncryptedText.EncryptBackup | EncryptedText.EmailAccount):
+                EncryptedDescription = "MSG_EncryptBackup2".GetLocalized() + " " + "MSG_BnREmailAccountIfEncryption".GetLocalized();
                 break;
-            case (int)EncryptionCase.DefaultPasswordAndOSBackup:
-                EncryptedDescription = GetLocalized("MSG_EncryptBackup2") + GetLocalized("MSG_EncryptBackup3") + " " + GetLocalized("MSG_BnREmailAccountIfEncryption");
+            case (int)(EncryptedText.EncryptBackup | EncryptedText.ExceptMulti | EncryptedText.EmailAccount):
+                EncryptedDescription = "MSG_EncryptBackup2".GetLocalized() + "MSG_EncryptBackup3".GetLocalized() + " " + "MSG_BnREmailAccountIfEncryption".GetLocalized();
                 break;
         }
 
         BackupFolderLocationLink = _preferenceInformation.CurrentSetting.BackupFolderLocation;
-        IsEnableEncrypted = GetDeviceStatus() == DeviceEvent.DeviceConnected;
+        IsEnableEncrypted = GetDeviceStatus() == DeviceEvent.AllReady;
         // Encryption can only be set while a device is connected; otherwise it is shown unchecked
         // and dimmed. The setter writes false into the current setting.
         IsEncryptedChecked = IsEnableEncrypted ? _preferenceInformation.CurrentSetting.EncryptBackupData : false;
@@ -451,10 +449,10 @@ public class BackupFilePageViewModel : ScopedViewModel
     public async Task ShowPopupForDeleteBackupData(XamlRoot root)
     {
         CreateDialog(root);
-        _dialog.Title = GetLocalized("MNU_Notice");
-        _dialog.Content = GetLocalized("MSG_WarningDeleteBackupFile");
-        _dialog.Action1ButtonText = GetLocalized("FUS_MNU_Confirm");
-        _dialog.Action2ButtonText = GetLocalized("MNU_Cancel");
+        _dialog.Title = "MNU_Notice".GetLocalized();
+        _dialog.Content = "MSG_WarningDeleteBackupFile".GetLocalized();
+        _dialog.Action1ButtonText = "FUS_MNU_Confirm".GetLocalized();
+        _dialog.Action2ButtonText = "MNU_Cancel".GetLocalized();
         OneUIContentDialogResult result = await _dialog.ShowAsync();
         ReleaseDialog();
         if (result == OneUIContentDialogResult.Primary)

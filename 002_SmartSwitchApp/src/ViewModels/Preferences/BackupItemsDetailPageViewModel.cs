@@ -2,7 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Newtonsoft.Json.Linq;
 using SmartSwitchApp.Core.Utils;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -108,7 +108,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
             int osversion = 0;
             // OS version is only read for Android devices. Otherwise osversion stays 0 and the
             // newer description table is never used.
-            if (_deviceManager.GetDeviceStatus() == Core.Models.DeviceEvent.DeviceTypeAndroid)
+            if (_deviceManager.GetDeviceStatus() == Core.Models.DeviceEvent.AllReady)
             {
                 isAndroidDevice = true;
                 osversion = GetOsVer();
@@ -119,7 +119,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
             ItemList.Clear();
             foreach (var item in CategoryDetail.SetItemType)
             {
-                if (item == ItemType.Appmanager_SelectAll)
+                if (item == ItemType.Application)
                 {
                     applist = GetAdaptiveApps();
                 }
@@ -197,7 +197,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
                     // Entries without AppName or IsSelected, or not selected, are skipped.
                     if (subCategory["IsSelected"].Value<bool>() == false)
                         continue;
-                    list.Add(new ItemBackedUp() { ItemType = ItemType.Appmanager_SelectAll, ItemName = subCategory["AppName"].ToString() });
+                    list.Add(new ItemBackedUp() { ItemType = ItemType.Application, ItemName = subCategory["AppName"].ToString() });
                 }
                 break;
             }
@@ -211,7 +211,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
             // When both wallpaper items are present in personalization, UsefulWallpaperApp is
             // dropped so only WallpaperSuggestion is listed. This removes it from the caller's set
             // itself.
-            if (Category == BnRCategory.Ui_Personalization && CategoryDetail.SetItemType.Contains(ItemType.UsefulWallpaperApp) && CategoryDetail.SetItemType.Contains(ItemType.WallpaperSuggestion))
+            if (Category == BnRCategory.HomeScreen_Category && CategoryDetail.SetItemType.Contains(ItemType.UsefulWallpaperApp) && CategoryDetail.SetItemType.Contains(ItemType.WallpaperSuggestion))
                 CategoryDetail.SetItemType.Remove(ItemType.UsefulWallpaperApp);
             
             FillBackupData();

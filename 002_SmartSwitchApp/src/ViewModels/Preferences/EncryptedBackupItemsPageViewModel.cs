@@ -1,13 +1,11 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SmartSwitchApp.Core.Utils;
-using SmartSwitchApp.Core.Models.BnRItemTypes;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
-using SmartSwitchApp.ViewModels.SubViewModels;
 using SmartSwitchApp.Views.Preferences;
 using System;
 using System.Collections.Generic;
@@ -133,7 +131,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 ItemType uiitemType = _bnRService.ConvertBnRItemToUIItem(bnritemType, 1 /* We are currently only backing up from main user */, ref bnrItem);
                 var cat = _bnRService.GetBnRItemCategory(bnritemType);
                 // Items that convert to Unknown or have no known category are dropped.
-                if (uiitemType != ItemType.Unknown && cat != BnRCategory.Unknown)
+                if (uiitemType != ItemType.END_ITEM && cat != BnRCategory.END_CATEGORY)
                 {
                     catUsed.Add(cat);
 
@@ -142,7 +140,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
                         // Each category's set is ordered by that category's own TypeOrder
                         // comparer, so TypeOrder needs an entry for every category that can appear
                         // here, or the lookup throws.
-                        UIItemBackedUps.Add(cat, new SortedSet<ItemType>(SortCriteria.TypeOrder[cat]));
+                        UIItemBackedUps.Add(cat, new SortedSet<ItemType>(SortCriteria[cat]));
                     }
 
                     // Several UI items can share a representative type. The set keeps only one of
@@ -157,16 +155,16 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 switch (category)
                 {
                     // Unknown and Records never get a row.
-                    case BnRCategory.Unknown:
+                    case BnRCategory.END_CATEGORY:
                         break;
-                    case BnRCategory.Records:
+                    case BnRCategory.None:
                         break;
                     default:
                         CategoryItems.Add(
                             new CategoryBackedUp
                             {
                                 Category = category,
-                                HasDetailPage = (BackupFile.Type != BackupType.Encrypted),
+                                HasDetailPage = (BackupFile.Type != BackupType.Encrypt),
                                 IsLastItem = true,
                                 Selected = false
                             });
@@ -190,7 +188,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 EncryptedBackupItemsDescription2Text = ResourceExtensions.GetLocalized("MNU_CurrentBakcupFileDate") + ": " + BackupFile.DateTime.ToString("F", CultureInfo.CurrentCulture);
             // Set after the list is filled, from the same BackupFile.Type that drives
             // HasDetailPage.
-            IsEncrypted = (BackupFile.Type == BackupType.Encrypted);
+            IsEncrypted = (BackupFile.Type == BackupType.Encrypt);
         }
 
         [RelayCommand]
@@ -224,7 +222,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 if (kvp.Value.StrItemType == strType)
                     return kvp.Key;
 
-            return ItemType.Unknown;
+            return ItemType.END_ITEM;
         }
 #pragma warning restore C1000 // Cyclomatic Complexity is too high.
 

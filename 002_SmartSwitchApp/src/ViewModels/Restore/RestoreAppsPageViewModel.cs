@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 using Samsung.OneUI.WinUI.Controls;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
@@ -126,7 +126,7 @@ public class RestoreAppsPageViewModel : ScopedViewModel
                         element.ItemType != ItemType.APPLIST)
                     {
                         strCountText = string.Format("MNU_Count_Items".GetLocalized(), element.Count.ToString());
-                        if ((element.ItemType == ItemType.CAMERA) && (element.Size >= 1024))
+                        if ((element.ItemType == ItemType.Camera) && (element.Size >= 1024))
                         {
                             strCountText +=
                                 " / " + SizeInBytesToHumanReadableConverter.Convert(element.Size);
@@ -264,7 +264,7 @@ public class RestoreAppsPageViewModel : ScopedViewModel
         Task.Run(() =>
             _eventAggregator.Publish(new RestoreItemSelectionEvent
             {
-                Category = BnRCategory.Apps,
+                Category = (int)BnRCategory.Apps_Category,
                 IsSelected = count > 0,
                 SizeOfCategory = SelectedSize,
                 CountOfCategory = count
@@ -279,7 +279,7 @@ public class RestoreAppsPageViewModel : ScopedViewModel
     public string GetAlertContent(Application app)
     {
         var strContent = string.Empty;
-        if (app.AppType == AppType.SystemApp)
+        if (app.AppType == AppType.QuavilorApp)
         {
             if (app.ItemType == ItemType.MEMO_SSNOTE || app.ItemType == ItemType.MEMO_GALAXY_NOTE ||
                 app.ItemType == ItemType.MEMO_FAVORITE ||
@@ -328,7 +328,7 @@ public class RestoreAppsPageViewModel : ScopedViewModel
                     }
                 }
             }
-            else if (app.ItemType == ItemType.KIDS_HOME)
+            else if (app.ItemType == ItemType.KidsMode)
             {
                 var osVersion = GetOsVer();
                 var kidsHomeAppName = app.Name;
@@ -350,7 +350,7 @@ public class RestoreAppsPageViewModel : ScopedViewModel
                 strContent = string.Format("MSG_KidsModeRestoreTooltipNotInstalled".GetLocalized(), kidsHomeAppName,
                     kidsHomeAppName);
             }
-            else if (app.ItemType == ItemType.SECURE_FOLDER)
+            else if (app.ItemType == ItemType.SecureFolder_Self)
             {
                 strContent = "MSG_AppListRestoreNoti".GetLocalized();
             }
@@ -446,7 +446,7 @@ public class RestoreAppsPageViewModel : ScopedViewModel
         CreateDialog(root);
 
         // System app names are localization keys, while other app names are shown as they are.
-        _dialog.Title = app.AppType == AppType.SystemApp ? app.Name.GetLocalized() : app.Name;
+        _dialog.Title = app.AppType == AppType.QuavilorApp ? app.Name.GetLocalized() : app.Name;
         _dialog.Content = GetAlertContent(app);
         _dialog.Action1ButtonText = "MNU_SSPC_Close".GetLocalized();
         await _dialog.ShowAsync();

@@ -1,6 +1,6 @@
 #region
 
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models.Restore;
 using SmartSwitchApp.Services.Interfaces;
@@ -16,7 +16,7 @@ public class RestoreAudiosPageViewModel : RestoreMultimeidaViewModelBase
 {
     public RestoreAudiosPageViewModel(IUIThreadService uiThreadService, INavigationService navigationService,
         IEventAggregator eventAggregator) : base(uiThreadService, navigationService, eventAggregator,
-        BnRCategory.Audios)
+        BnRCategory.Audio_Category)
     {
         // InitializeBase runs before the description is set, so the localized playlist notice is
         // not overwritten by base initialization.

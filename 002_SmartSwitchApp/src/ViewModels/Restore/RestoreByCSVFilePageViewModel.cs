@@ -5,7 +5,6 @@ using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Pages.Restore;
-using SmartSwitchApp.Pages.Wait;
 using SmartSwitchApp.Services.Interfaces;
 using System;
 using System.Collections.Generic;

@@ -177,7 +177,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 {
                     FileSelected = _fileSelected;
                     // CSV export is offered only for call and contact backups.
-                    IsEnableSaveCSV = _fileSelected.ItemType == BnRTypes.ItemType.Call_n_Contacts;
+                    IsEnableSaveCSV = _fileSelected.ItemType == BnRTypes.ItemType.Contact;
                     // The format notice is cleared once a file is loaded.
                     RestoreByFileNotice = string.Empty;
                     _eventAggregator.Publish(new RestoreAvailableEvent { IsAvailable = true, IsRestoreCSV = false });
@@ -193,14 +193,14 @@ namespace SmartSwitchApp.ViewModels.Restore
         {
             switch (fileInfo.csvFileInfo)
             {
-                case BnRCSVFileInfo.CSVFielInfo.Valid:
+                case BnRCSVFileInfo.CSVFielInfo.Success:
                     // The selected file path is copied into the info so the CSV restore page knows
                     // which file to read.
                     fileInfo.filePath = FileSelected.Path;
                     _navigationService.NavigateToType(typeof(Views.Restore.RestoreByCSVFilePage), fileInfo);
                     break;
 
-                case BnRCSVFileInfo.CSVFielInfo.WrongFormat:
+                case BnRCSVFileInfo.CSVFielInfo.FailByInvalid:
                     CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Dynamic);
                     _dialog.Title = "MNU_Notice".GetLocalized();
                     _dialog.Content = "MSG_WrongCSVFileFormat".GetLocalized();
@@ -209,7 +209,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                     ReleaseDialog();
                     break;
 
-                case BnRCSVFileInfo.CSVFielInfo.FileInUse:
+                case BnRCSVFileInfo.CSVFielInfo.FailByAnotherProgram:
                     CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Dynamic);
                     _dialog.Title = "MNU_Notice".GetLocalized();
                     _dialog.Content = $"{"MSG_InuseFile1".GetLocalized()} {"MSG_InuseFile2".GetLocalized()}";

@@ -5,13 +5,11 @@ using Microsoft.UI.Xaml.Media;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
-using SmartSwitchApp.Core.Models.Messages;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Models.Multimedia;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.DataTypes.Collections;
-using SmartSwitchApp.DataTypes.Collections.Dictionaries;
-using SmartSwitchApp.Enumerations;
+using static SmartSwitchApp.DataTypes.Collections.Dictionaries;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -42,7 +40,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
     private string? _estimatedFreeSpace;
     private BackupDataItem? _backupDataItem;
     private ObservableCollection<BackupCategoryItem>? _backupCategoryItems = null;
-    private DeviceMemoryInfo? _deviceMemoryInfo;
+    private DeviceMemoryInfo _deviceMemoryInfo;
     private string? _strInternalAvailable;
     private string? _strInternalLackMemory;
     private bool _bInternalExceed = false;
@@ -214,16 +212,16 @@ public class RestoreContentPageViewModel : ScopedViewModel
             {
                 var notice = "None";
                 var emFillBackupDataStatus = (FillBackupDataStatus)_bnrService.FillBackupCategoryData(_backupDataItem.Path!);
-                if (emFillBackupDataStatus == FillBackupDataStatus.EncryptedData)
+                if (emFillBackupDataStatus == FillBackupDataStatus.NotSupportEncryptData)
                     notice = "NotSupportEncryptData";
-                if (emFillBackupDataStatus == FillBackupDataStatus.Apple_DataNoItem ||
-                    emFillBackupDataStatus == FillBackupDataStatus.Apple_ManifestNoItem ||
-                    emFillBackupDataStatus == FillBackupDataStatus.NoContentsWithManifestDB)
+                if (emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData ||
+                    emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData ||
+                    emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData)
                     notice = "AppleDataNoItem";
 
                 // Only failures are handled here. On success the screen is filled later by
                 // OnFillBackupCategoryDataEvent, which the service raises.
-                if (emFillBackupDataStatus != FillBackupDataStatus.Success)
+                if (emFillBackupDataStatus != FillBackupDataStatus.Successfully)
                 {
                     _uiThreadService.UpdateUIThreadAsync(() =>
                     {
@@ -261,8 +259,8 @@ public class RestoreContentPageViewModel : ScopedViewModel
                 {
                     categoryItem.CountOfCategoryItems = categoryItem.BackupResetState.CountAllFirst;
                     categoryItem.SizeOfCategoryItems = categoryItem.BackupResetState.SizeAllFirst;
-                    if (categoryItem.Category == BnRCategory.Message)
-                        categoryItem.MessPeriodType = (int)MessagePeriodType.AllMessages; // 멤버 초기화
+                    if (categoryItem.Category == BnRCategory.Messages_Category)
+                        categoryItem.MessPeriodType = (int)MessagePeriodType.All; // 멤버 초기화
                 }
                 IsSelectAllChecked = true;
                 SelectAll(IsSelectAllChecked);
@@ -383,8 +381,8 @@ public class RestoreContentPageViewModel : ScopedViewModel
         
         // Relies on Image..Document being a contiguous enum range. Categories outside it, or with
         // no parsed multimedia, keep their summary values.
-        if (category < BnRCategory.Image ||
-            category > BnRCategory.Document ||
+        if (category < BnRCategory.Images_Category ||
+            category > BnRCategory.DocFiles_Category ||
             !backupData.Multimedia.ContainsKey(category))
             return false;
 
@@ -411,7 +409,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
                 if (_backupDataItem.IsApple)
                 {
                     //Apple 일경우 Multimedia, Device Settings 상세설정 화면 없음
-                    if (IsMutilmedia(item.Category) || item.Category == BnRCategory.DeviceSetting)
+                    if (IsMutilmedia(item.Category) || item.Category == BnRCategory.Settings_Category)
                         item.HasDetailPage = false;
                 }
 
@@ -449,14 +447,14 @@ public class RestoreContentPageViewModel : ScopedViewModel
         if (ConstValues.BackupCategoriesShowCountSize.Any(c => c == categoryItem.Category))
         {
             // 0 / 0, 0.00KB 형식으로 지정 (ex: 506 / 11.36 MB)
-            if (categoryItem.Category == BnRCategory.Message)
+            if (categoryItem.Category == BnRCategory.Messages_Category)
             {
                 //2022-07-30 메시지의 경우 iOS 일 경우 카운트 되지 않아야 함
                 if (_backupDataItem.ListBnRSupportedItems.Any(wh => wh == 10))
                 {
                     strCategoryName = SizeInBytesToHumanReadableConverter.Convert(categoryItem.SizeOfCategoryItems);
                 }
-                else if (_backupDataItem.DataType == BackupDataType.AppleIncremental && categoryItem.CountOfCategoryItems > 0)
+                else if (_backupDataItem.DataType == BackupDataType.DATA_TYPE_APPLE && categoryItem.CountOfCategoryItems > 0)
                 {
                     strCategoryName = $"{string.Format("MNU_Count_Items".GetLocalized(), categoryItem.CountOfCategoryItems)} / {SizeInBytesToHumanReadableConverter.Convert(categoryItem.SizeOfCategoryItems)}";
                 }
@@ -495,7 +493,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
         // and size.
         switch (category)
         {
-            case BnRCategory.Contact:
+            case BnRCategory.CallContacts_Category:
                 if (_backupDataItem.IsApple)
                 {
                     foreach (var contactAccount in _backupDataItem.ContactItems.OrEmptyIfNull())
@@ -512,16 +510,16 @@ public class RestoreContentPageViewModel : ScopedViewModel
                     return;
                 }
                 break;
-            case BnRCategory.App:
+            case BnRCategory.Apps_Category:
                 UpdateCategoryItemSize_Apps(out countOfCategory, out sizeOfCategory);
                 break;
-            case BnRCategory.GalaxyWearable:
+            case BnRCategory.GalaxyWearable_Category:
                 UpdateCategoryItemSize_GalaxyWearable(out countOfCategory, out sizeOfCategory);
                 break;
-            case BnRCategory.Image:
-            case BnRCategory.Music:
-            case BnRCategory.Video:
-            case BnRCategory.Document:
+            case BnRCategory.Images_Category:
+            case BnRCategory.Audio_Category:
+            case BnRCategory.Videos_Category:
+            case BnRCategory.DocFiles_Category:
                 UpdateCategoryItemSize_MultimediaFiles(categoryItem, category, out countOfCategory, out sizeOfCategory);
                 break;
             default:
@@ -623,7 +621,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
     {
         switch (category)
         {
-            case BnRCategory.Contact:
+            case BnRCategory.CallContacts_Category:
                 if (!_backupDataItem.IsApple)
                 {
                     break;
@@ -637,14 +635,14 @@ public class RestoreContentPageViewModel : ScopedViewModel
                     }
                 }
                 break;
-            case BnRCategory.Message:
+            case BnRCategory.Messages_Category:
                 foreach (var message in _backupDataItem.MessagePeriods.OrEmptyIfNull())
                 {
                     // Messages ignore bSelected and always go back to the all-messages period.
-                    message.Selected = message.PeriodType == MessagePeriodType.AllMessages;
+                    message.Selected = message.PeriodType == MessagePeriodType.All;
                 }
                 break;
-            case BnRCategory.App:
+            case BnRCategory.Apps_Category:
                 foreach (var app in _backupDataItem.Applications.OrEmptyIfNull())
                 {
                     if (app.Enable)
@@ -653,16 +651,16 @@ public class RestoreContentPageViewModel : ScopedViewModel
                     }
                 }
                 break;
-            case BnRCategory.GalaxyWearable:
+            case BnRCategory.GalaxyWearable_Category:
                 UpdateCategorySelection_GalaxyWearable(bSelected);
                 break;
-            case BnRCategory.Setting:
+            case BnRCategory.Settings_Category:
                 UpdateCategorySelection_Settings(bSelected);
                 break;
-            case BnRCategory.Image:
-            case BnRCategory.Music:
-            case BnRCategory.Video:
-            case BnRCategory.Document:
+            case BnRCategory.Images_Category:
+            case BnRCategory.Audio_Category:
+            case BnRCategory.Videos_Category:
+            case BnRCategory.DocFiles_Category:
                 UpdateCategorySelection_MultimediaFiles(category, bSelected);
                 break;
             default:
@@ -830,7 +828,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
                 ullTotalSize += item.SizeOfCategoryItems;
 
                 //Storage에서 정상으로 표시되는 사용량 총합 계산, [bnr.SizeOfCategoryItems]는 실제 파일 사이즈 합산 저장되어짐.
-                if (item.Category >= BnRCategory.Image && item.Category <= BnRCategory.Document)
+                if (item.Category >= BnRCategory.Images_Category && item.Category <= BnRCategory.DocFiles_Category)
                     ullInternalMultiSize += itemSize;
             }
         }
@@ -932,7 +930,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
 
     private bool IsMutilmedia(BnRCategory category)
     {
-        if (category >= BnRCategory.Image && category <= BnRCategory.Document)
+        if (category >= BnRCategory.Images_Category && category <= BnRCategory.DocFiles_Category)
             return true;
         return false;
     }
@@ -1071,13 +1069,13 @@ public class RestoreContentPageViewModel : ScopedViewModel
 
         switch ((MessagePeriodType)type)
         {
-            case MessagePeriodType.AllMessages:
+            case MessagePeriodType.All:
                 strTypeText = "MMU_SelectMsgPeriodAll".GetLocalized();
                 break;
             case MessagePeriodType.Last2Years:
                 strTypeText = "MMU_SelectMsgPeriodLast2Years".GetLocalized();
                 break;
-            case MessagePeriodType.Last12Months:
+            case MessagePeriodType.Last1Years:
                 strTypeText = "MMU_SelectMsgPeriodLast12Months".GetLocalized();
                 break;
             case MessagePeriodType.Last6Months:

@@ -1,4 +1,4 @@
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models.Restore;
 using SmartSwitchApp.Services.Interfaces;
@@ -13,7 +13,7 @@ namespace SmartSwitchApp.ViewModels.Restore
     {
         public RestoreDocumentsAndFilesPageViewModel(IUIThreadService uiThreadService, INavigationService navigationService,
             IEventAggregator eventAggregator) :
-            base(uiThreadService, navigationService, eventAggregator, BnRCategory.SsmCategoryDocument)
+            base(uiThreadService, navigationService, eventAggregator, BnRCategory.DocFiles_Category)
         {
             // Runs before the description is set, so this text is what the page shows.
             InitializeBase();

@@ -1,4 +1,4 @@
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models.Restore;
 using SmartSwitchApp.Services.Interfaces;
@@ -13,7 +13,7 @@ namespace SmartSwitchApp.ViewModels.Restore
     {
         public RestoreImagesPageViewModel(IUIThreadService uiThreadService, INavigationService navigationService,
             IEventAggregator eventAggregator) : base(uiThreadService, navigationService, eventAggregator,
-            BnRCategory.SsmCategoryImage)
+            BnRCategory.Images_Category)
         {
             InitializeBase();
             // The category name is lowercased before it goes into the shared description template.

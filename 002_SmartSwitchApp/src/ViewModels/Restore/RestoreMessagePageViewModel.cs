@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -46,7 +46,7 @@ namespace SmartSwitchApp.ViewModels.Restore
             if (data is not BackupDataItem backupData) return;
             var msgCategory = backupData.BackupCategoryItems.FirstOrDefault(s => s.Category ==
                                                                                  SmartSwitchApp.Core.Models.BnRTypes.BnRCategory
-                                                                                     .SsmCategorySms);
+                                                                                     .Messages_Category);
             // Takes the backup item's own collection, so selection changes made here mark the
             // items in that backup.
             Messages = backupData.MessagePeriods;
@@ -113,7 +113,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 _eventAggregator.Publish(
                     new RestoreItemSelectionEvent
                     {
-                        Category = (int)BnRCategory.SsmCategorySms,
+                        Category = (int)BnRCategory.Messages_Category,
                         IsSelected = true,
                         SizeOfCategory = size,
                         CountOfCategory = count,

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
@@ -81,7 +81,7 @@ namespace SmartSwitchApp.ViewModels.Restore
             }
 
             // Size is hidden only for summary data.
-            IsSelectedSizeShown = settingData.DataType != BackupDataType.SUMMARY;
+            IsSelectedSizeShown = settingData.DataType != BackupDataType.DATA_TYPE_OLD;
             // Recomputes the totals and publishes them once the lists are loaded.
             IsSelectAll();
         }
@@ -127,7 +127,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 _eventAggregator.Publish(
                     new RestoreItemSelectionEvent
                     {
-                        Category = (int)BnRCategory.SsmCategorySettings,
+                        Category = (int)BnRCategory.Settings_Category,
                         CountOfCategory = count,
                         SizeOfCategory = size,
                         IsSelected = count > 0
@@ -169,7 +169,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 _eventAggregator.Publish(
                     new RestoreItemSelectionEvent
                     {
-                        Category = (int)BnRCategory.SsmCategorySettings,
+                        Category = (int)BnRCategory.Settings_Category,
                         CountOfCategory = count,
                         SizeOfCategory = size,
                         IsSelected = count > 0

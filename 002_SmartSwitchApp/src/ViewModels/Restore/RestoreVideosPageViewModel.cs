@@ -1,4 +1,4 @@
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models.Restore;
 using SmartSwitchApp.Services.Interfaces;
@@ -9,7 +9,7 @@ namespace SmartSwitchApp.ViewModels.Restore
     {
         public RestoreVideosPageViewModel(IUIThreadService uiThreadService, INavigationService navigationService,
             IEventAggregator eventAggregator) : base(uiThreadService, navigationService, eventAggregator,
-            BnRCategory.SsmCategoryVideo)
+            BnRCategory.Videos_Category)
         {
             InitializeBase();
             CategoryDescription = string.Format("MSG_RestoreImagesDescription".GetLocalized(), "MNU_Video".GetLocalized().ToLowerInvariant()); 

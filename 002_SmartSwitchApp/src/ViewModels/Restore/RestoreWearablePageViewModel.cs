@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
@@ -107,7 +107,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 _eventAggregator.Publish(
                     new RestoreItemSelectionEvent
                     {
-                        Category = (int)BnRCategory.SsmCategoryPhonePlugin,
+                        Category = (int)BnRCategory.GalaxyWearable_Category,
                         IsSelected = count > 0,
                         SizeOfCategory = size,
                         CountOfCategory = count
@@ -148,7 +148,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 _eventAggregator.Publish(
                     new RestoreItemSelectionEvent
                     {
-                        Category = (int)BnRCategory.SsmCategoryPhonePlugin,
+                        Category = (int)BnRCategory.GalaxyWearable_Category,
                         IsSelected = count > 0,
                         SizeOfCategory = size,
                         CountOfCategory = count

@@ -64,13 +64,13 @@ namespace SmartSwitchApp.ViewModels.Sync
             string typeName = "MSG_Phonebook".GetLocalized();
             switch(data.type)
             {
-                case OulookDataStoreType.OUTLOOK_DATA_STORE_CONTACT:
+                case OulookDataStoreType.DS_OLCONTACT:
                     typeName = "MSG_Phonebook".GetLocalized();
                     break;
-                case OulookDataStoreType.OUTLOOK_DATA_STORE_CALENDAR:
+                case OulookDataStoreType.DS_OLCALENDAR:
                     typeName = "MNU_Schedule1".GetLocalized();
                     break;
-                case OulookDataStoreType.OUTLOOK_DATA_STORE_TASK:
+                case OulookDataStoreType.DS_OLTASK:
                     typeName = "MNU_TodoString".GetLocalized();
                     break;
                 default :
@@ -93,7 +93,7 @@ namespace SmartSwitchApp.ViewModels.Sync
         {
             // If the device went away while the page was open, a fixed result is still reported,
             // so whoever waits on the popup service gets an answer.
-            if(_deviceManager.GetDeviceStatus() == DeviceEvent.DEVICE_Disconnected)
+            if(_deviceManager.GetDeviceStatus() == DeviceEvent.Disconnected)
             {
                 int result = 131072;
                 _syncDuplicationPopupService.UpdateResult(result);

@@ -98,7 +98,7 @@ namespace SmartSwitchApp.ViewModels.Sync
 
         public void GetOutlookFolderItemList()
         {
-            _outlookSyncService.GetOutlookFolderItemList(SyncItemType.SYNC_ITEM_CALENDAR);
+            _outlookSyncService.GetOutlookFolderItemList(SyncItemType.Calendar);
         }
 
         public void UpdateText()
@@ -161,7 +161,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                     var method = type.GetMethod("GetCurrentUIStatus");
                     if (method != null)
                     {
-                        Status = (SyncItemUIInfo)method.Invoke(viewModel, new object[] { SyncItemType.SYNC_ITEM_CALENDAR });
+                        Status = (SyncItemUIInfo)method.Invoke(viewModel, new object[] { SyncItemType.Calendar });
                         IsEnable = Status.bEnabled;
                         // Setting through the property raises the folder-selection change; a
                         // disabled item is then forced to not-all-selected.
@@ -185,7 +185,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                     var method = type.GetMethod("SetCurrentUIStatus");
                     if (method != null)
                     {
-                        method.Invoke(viewModel, new object[] { SyncItemType.SYNC_ITEM_CALENDAR, Status });
+                        method.Invoke(viewModel, new object[] { SyncItemType.Calendar, Status });
                     }
                 }
             });
@@ -209,7 +209,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                         var param = new SyncServiceItemInfo();
                         param._bEnabled = true;
                         param._bAllChecked = true;
-                        _outlookSyncService.ReloadOutlookFolder(SyncItemType.SYNC_ITEM_CALENDAR, param, false);
+                        _outlookSyncService.ReloadOutlookFolder(SyncItemType.Calendar, param, false);
                     }
                     else
                     {
@@ -223,7 +223,7 @@ namespace SmartSwitchApp.ViewModels.Sync
         {
             // Runs on the save event, outside the UI thread dispatch, and converts the current
             // Status as it stands.
-            _outlookSyncService.UpdateSyncUISetting(SyncItemType.SYNC_ITEM_CALENDAR, Status.ConvertSyncItemUIInfo2SyncServiceItemInfo());
+            _outlookSyncService.UpdateSyncUISetting(SyncItemType.Calendar, Status.ConvertSyncItemUIInfo2SyncServiceItemInfo());
         }
 
         private void OnSyncSettingUpdateEvent(SyncServiceUIStatus status)

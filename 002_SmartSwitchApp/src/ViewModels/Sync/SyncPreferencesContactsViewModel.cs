@@ -172,7 +172,7 @@ namespace SmartSwitchApp.ViewModels.Sync
         }
         public void GetOutlookFolderItemList()
         {
-            _outlookSyncService.GetOutlookFolderItemList(SyncItemType.typeContact);
+            _outlookSyncService.GetOutlookFolderItemList(SyncItemType.Contact);
         }
 
         public void UpdateText()
@@ -237,7 +237,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                     {
                         // Status is replaced with the object the shell returns. Every later
                         // handler reads and changes this object in place.
-                        Status = (SyncItemUIInfo)methodInfo.Invoke(parentViewModel, [SyncItemType.typeContact]);
+                        Status = (SyncItemUIInfo)methodInfo.Invoke(parentViewModel, [SyncItemType.Contact]);
                         IsEnable = Status.bEnabled;
 
                         // A change here also raises EnableSelectOutlookFolder and
@@ -270,7 +270,7 @@ namespace SmartSwitchApp.ViewModels.Sync
 
                     if (methodInfo is not null)
                     {
-                        methodInfo.Invoke(parentViewModel, [SyncItemType.typeContact, Status]);
+                        methodInfo.Invoke(parentViewModel, [SyncItemType.Contact, Status]);
                     }
                 }
             });
@@ -294,7 +294,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                         outlookFolderItemStatus._bEnabled = true;
                         outlookFolderItemStatus._bAllChecked = true;
 
-                        _outlookSyncService.ReloadOutlookFolder(SyncItemType.typeContact, outlookFolderItemStatus, false);
+                        _outlookSyncService.ReloadOutlookFolder(SyncItemType.Contact, outlookFolderItemStatus, false);
                     }
                     else
                     {
@@ -308,7 +308,7 @@ namespace SmartSwitchApp.ViewModels.Sync
         {
             // When the shell confirms, the current Status is converted and passed to the service
             // as the contact setting.
-            _outlookSyncService.UpdateSyncUISetting(SyncItemType.typeContact, Status.ConvertSyncItemUIInfo2SyncServiceItemInfo());
+            _outlookSyncService.UpdateSyncUISetting(SyncItemType.Contact, Status.ConvertSyncItemUIInfo2SyncServiceItemInfo());
         }
         public void UpdateSyncDirection()
         {
@@ -334,17 +334,17 @@ namespace SmartSwitchApp.ViewModels.Sync
                 }
                 // The direction decides which side's control is usable. Devices-to-Outlook locks
                 // the target folder, and Outlook-to-devices locks the source folder choice.
-                switch (Status.syncDirection)
+                switch ((SyncDirection)Status.syncDirection)
                 {
-                    case SyncDirection.vos_direction_bidirection:
+                    case SyncDirection.SYNCDIR_TWOWAY:
                         IsEnableSelectedTargetFolder = true;
                         IsEnableSelectOutlookSync = true;
                         break;
-                    case SyncDirection.vos_direction_client2outlook:
+                    case SyncDirection.SYNCDIR_DEVICE_TO_PC:
                         IsEnableSelectedTargetFolder = false;
                         IsEnableSelectOutlookSync = true;
                         break;
-                    case SyncDirection.vos_direction_outlook2client:
+                    case SyncDirection.SYNCDIR_PC_TO_DEVICE:
                         IsEnableSelectedTargetFolder = true;
                         IsEnableSelectOutlookSync = false;
                         break;

@@ -65,16 +65,16 @@ namespace SmartSwitchApp.ViewModels.Sync
             // Any type other than Calendar or Contact takes the to-do title.
             string SigifiedName = syncItemType switch
             {
-                SyncItemType.Calendar => GetLocalized("MNU_Schedule1"),
-                SyncItemType.Contact => GetLocalized("MNU_Contact"),
-                _ => GetLocalized("MNU_TodoString")
+                SyncItemType.Calendar => "MNU_Schedule1".GetLocalized(),
+                SyncItemType.Contact => "MNU_Contact".GetLocalized(),
+                _ => "MNU_TodoString".GetLocalized()
             };
 
             _syncItemType = syncItemType;
             SyncPreferencesSelectFolderTitle = SigifiedName;
-            SyncPreferencesSelectFolderDescription = string.Format(System.Globalization.CultureInfo.CurrentCulture, GetLocalized("MSG_SelectTheSyncFolder"), GetLocalized("MNU_Outlook"), SigifiedName);
+            SyncPreferencesSelectFolderDescription = string.Format(System.Globalization.CultureInfo.CurrentCulture, "MSG_SelectTheSyncFolder".GetLocalized(), "MNU_Outlook".GetLocalized(), SigifiedName);
             SyncPreferencesSelectFolderDescription += "\n";
-            SyncPreferencesSelectFolderDescription += string.Format(System.Globalization.CultureInfo.CurrentCulture, GetLocalized("MSG_SelectTheSyncFolder2"), SigifiedName);
+            SyncPreferencesSelectFolderDescription += string.Format(System.Globalization.CultureInfo.CurrentCulture, "MSG_SelectTheSyncFolder2".GetLocalized(), SigifiedName);
         }
         private void FillList()
         {
@@ -317,7 +317,7 @@ namespace SmartSwitchApp.ViewModels.Sync
             // UpdateTargetFolderInfo found no selected folder to use.
             if (Status?.bEnabled == true && string.IsNullOrEmpty(Status?._targetFolder.strFolderPath))
             {
-                ShowAlertNoticePopup(GetLocalized("MSG_CanSyncSelectAtLeastOneFolder"));
+                ShowAlertNoticePopup("MSG_CanSyncSelectAtLeastOneFolder".GetLocalized());
                 return true;
             }
             return false;
@@ -327,7 +327,7 @@ namespace SmartSwitchApp.ViewModels.Sync
         /// </summary>
         private int ShowAlertNoticePopup(string noticeText)
         {
-            return (int)ShowNoticePopup(GetLocalized("MNU_Alert1"), noticeText, GetLocalized("MNU_Confirm"));
+            return (int)ShowNoticePopup("MNU_Alert1".GetLocalized(), noticeText, "MNU_Confirm".GetLocalized());
         }
 
         /// <summary>
@@ -386,7 +386,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                 // so the alert is shown and true is returned.
                 if (IsSelectAll == false && SelectCount == 0)
                 {
-                    ShowAlertNoticePopup(GetLocalized("MSG_CanSyncSelectAtLeastOneFolder"));
+                    ShowAlertNoticePopup("MSG_CanSyncSelectAtLeastOneFolder".GetLocalized());
                     return true;
                 }
                 else
@@ -418,7 +418,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                         }
                         // Shows the first ticked folder plus how many others are ticked; for 3
                         // ticked folders the count argument is 2.
-                        return string.Format(System.Globalization.CultureInfo.CurrentCulture, GetLocalized("MSG_UserSelectFolder"), FolderName, SelectCount - 1);
+                        return string.Format(System.Globalization.CultureInfo.CurrentCulture, "MSG_UserSelectFolder".GetLocalized(), FolderName, SelectCount - 1);
                     }
                     return "";
                 }

@@ -59,14 +59,14 @@ namespace SmartSwitchApp.ViewModels.Sync
             _syncIemType = syncItemType;
             // Only Contact gets its own title; every other type, Calendar included, uses the to-do
             // title.
-            SyncPreferencesSelectTargetTitle = syncItemType == SyncItemType.Contact ? GetLocalized("MNU_Contact") : GetLocalized("MNU_TodoString");
+            SyncPreferencesSelectTargetTitle = syncItemType == SyncItemType.Contact ? "MNU_Contact".GetLocalized() : "MNU_TodoString".GetLocalized();
             SyncPreferencesSelectTargetDescription =
-                string.Format(System.Globalization.CultureInfo.CurrentCulture, GetLocalized("MSG_SelectTheSyncFolder3"),
-                (syncItemType == SyncItemType.Contact) ? GetLocalized("MNU_Contact") : GetLocalized("MNU_Task"),
-                GetLocalized("MNU_Outlook"));
+                string.Format(System.Globalization.CultureInfo.CurrentCulture, "MSG_SelectTheSyncFolder3".GetLocalized(),
+                (syncItemType == SyncItemType.Contact) ? "MNU_Contact".GetLocalized() : "MNU_Task".GetLocalized(),
+                "MNU_Outlook".GetLocalized());
             SyncPreferencesSelectTargetDescription += "\n";
             SyncPreferencesSelectTargetDescription = SyncPreferencesSelectTargetDescription + string.Format(System.Globalization.CultureInfo.CurrentCulture,
-                            GetLocalized("MSG_SyncDeviceItem"), (syncItemType == SyncItemType.Contact) ? GetLocalized("MNU_Contact") : GetLocalized("MNU_Task"));
+                            "MSG_SyncDeviceItem".GetLocalized(), (syncItemType == SyncItemType.Contact) ? "MNU_Contact".GetLocalized() : "MNU_Task".GetLocalized());
 
             TargetList.Clear();
         }
@@ -92,7 +92,7 @@ namespace SmartSwitchApp.ViewModels.Sync
                 allFolders = Status.arrOutlookFolders;
 
                 // for contact or Todo
-                if (_syncIemType == SyncItemType.Contact || _syncIemType == SyncItemType.ToDo)
+                if (_syncIemType == SyncItemType.Contact || _syncIemType == SyncItemType.Task)
                 {
                     if (Status._targetFolder.strFolderPath != null)
                     {

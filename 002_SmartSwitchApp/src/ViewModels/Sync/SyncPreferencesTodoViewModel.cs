@@ -86,7 +86,7 @@ public class SyncPreferencesTodoViewModel : ScopedViewModel
 
     public void GetOutlookFolderItemList()
     {
-        _outlookSyncService.GetOutlookFolderItemList(SyncItemType.Todo);
+        _outlookSyncService.GetOutlookFolderItemList(SyncItemType.Task);
     }
 
     public void UpdateText()
@@ -150,7 +150,7 @@ public class SyncPreferencesTodoViewModel : ScopedViewModel
                 var getCurrentUIStatusMethod = shellType.GetMethod("GetCurrentUIStatus");
                 if (getCurrentUIStatusMethod != null)
                 {
-                    Status = (SyncItemUIInfo)getCurrentUIStatusMethod.Invoke(shell, new object[] { SyncItemType.Todo });
+                    Status = (SyncItemUIInfo)getCurrentUIStatusMethod.Invoke(shell, new object[] { SyncItemType.Task });
                     IsEnable = Status.bEnabled;
                     // Only a disabled item forces IsSelectedAll to false, which keeps
                     // IsSelectTodoFolder false while sync is off.
@@ -174,7 +174,7 @@ public class SyncPreferencesTodoViewModel : ScopedViewModel
                 var setCurrentUIStatusMethod = shellType.GetMethod("SetCurrentUIStatus");
                 if (setCurrentUIStatusMethod != null)
                 {
-                    setCurrentUIStatusMethod.Invoke(shell, new object[] { SyncItemType.Todo, Status });
+                    setCurrentUIStatusMethod.Invoke(shell, new object[] { SyncItemType.Task, Status });
                 }
             }
         });
@@ -202,7 +202,7 @@ public class SyncPreferencesTodoViewModel : ScopedViewModel
                     var contactStatus = new SyncServiceItemInfo();
                     contactStatus._bEnabled = true;
                     contactStatus._bAllChecked = true;
-                    _outlookSyncService.ReloadOutlookFolder(SyncItemType.Todo, contactStatus, false);
+                    _outlookSyncService.ReloadOutlookFolder(SyncItemType.Task, contactStatus, false);
                 }
                 else
                 {
@@ -214,7 +214,7 @@ public class SyncPreferencesTodoViewModel : ScopedViewModel
 
     private void OnClickOKButton()
     {
-        _outlookSyncService.UpdateSyncUISetting(SyncItemType.Todo, Status.ConvertSyncItemUIInfo2SyncServiceItemInfo());
+        _outlookSyncService.UpdateSyncUISetting(SyncItemType.Task, Status.ConvertSyncItemUIInfo2SyncServiceItemInfo());
     }
 
     private void UpdateTargetFolderText()

@@ -42,7 +42,7 @@ namespace SmartSwitchApp.Views.Backup
     
         private void SecureFolder_Tapped(object sender, global::Microsoft.UI.Xaml.Input.TappedRoutedEventArgs e)
         {
-            if ((sender as global::Microsoft.UI.Xaml.FrameworkElement)?.DataContext is global::SmartSwitchApp.Core.Models.Application app && app.ItemType == global::SmartSwitchApp.Core.Models.BnRTypes.ItemType.SecureFolder)
+            if ((sender as global::Microsoft.UI.Xaml.FrameworkElement)?.DataContext is global::SmartSwitchApp.Core.Models.Application app && app.ItemType == global::SmartSwitchApp.Core.Models.BnRTypes.ItemType.SecureFolder_Self)
             {
                 ViewModel.NavigateToPage(typeof(global::SmartSwitchApp.Views.Backup.Second.SecureFolderPage), null);
             }

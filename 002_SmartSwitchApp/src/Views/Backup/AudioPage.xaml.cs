@@ -7,15 +7,6 @@ using SmartSwitchApp.ViewModels.Backup;
 
 namespace SmartSwitchApp.Views.Backup;
 
-/// <summary>
-/// The x:Class root in XAML needs a non-generic base; this class exists so ViewModel is available
-/// to x:Bind before InitializeComponent runs.
-/// </summary>
-public abstract class AbstractAudioPage : Page
-{
-    public AudioPageViewModel ViewModel { get; } = App.GetService<AudioPageViewModel>();
-}
-
 [BackupPage]
 public sealed partial class AudioPage : AbstractAudioPage
 {

@@ -1,7 +1,6 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Helpers.GlobalHelpers;
 using SmartSwitchApp.Models;
 using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ using Microsoft.UI;
 using Microsoft.UI.Xaml.Automation;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
-using static SmartSwitchApp.Utils.SmartSwitchUtils;
 
 namespace SmartSwitchApp.Views.Device
 {

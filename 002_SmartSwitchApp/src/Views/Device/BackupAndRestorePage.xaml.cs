@@ -6,7 +6,6 @@ using SmartSwitchApp.ViewModels.Device;
 using CommunityToolkit.Mvvm.Input;
 using SmartSwitchApp.Attributes.PageAttributes;
 using System;
-using SmartSwitchApp.Models.Device;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
 using Windows.Storage;
@@ -16,10 +15,6 @@ using Microsoft.UI.Xaml.Media;
 using Windows.UI;
 using UnauthorizedAccessException = System.UnauthorizedAccessException;
 using WinRT.Interop;
-using SmartSwitchApp.Services.DataSource;
-using SmartSwitchApp.DataSources;
-using SmartSwitchApp.Dtos;
-using SmartSwitchApp.Exceptions.Service;
 using SmartSwitchApp.Utils;
 
 namespace SmartSwitchApp.Views.Device;

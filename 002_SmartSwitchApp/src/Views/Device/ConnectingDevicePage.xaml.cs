@@ -1,16 +1,9 @@
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Constants.Device;
-using SmartSwitchApp.ConsoleApp.Client;
-using SmartSwitchApp.ConsoleApp.Manager;
-using SmartSwitchApp.Devices.Common.ModelClass;
-using SmartSwitchApp.Extensions;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Imaging;
-using static SmartSwitchApp.Utils.SmartSwitchUtils;
-using Logger = SmartSwitchApp.Extensions.SmartSwitchLogger;
 
 namespace SmartSwitchApp.Views.Device
 {

@@ -44,7 +44,7 @@ public sealed partial class ConnectingErrorPage : AbstractConnectingErrorPage
         {
             // Being online opens the recovery guide in the app; being offline shows the connection
             // popup instead of navigating.
-            case DeviceEvent.UnableToDetectDevice:
+            case DeviceEvent.ErrorNoResponse:
 
                 if (ViewModel.IsNetWorkConnectionCheck())
                 {
@@ -56,13 +56,13 @@ public sealed partial class ConnectingErrorPage : AbstractConnectingErrorPage
                 }
 
                 break;
-            case DeviceEvent.NotSupportedSourceDevice:
+            case DeviceEvent.ErrorNotSupport:
 
                 // Setting NavigateUri inside Click affects where the button points on the next
                 // activation, not necessarily on this click.
                 ConnectingErrorHyperlinkButton.NavigateUri = new Uri("https://www.vendor.example/transfer-app");
                 break;
-            case DeviceEvent.CardSlotNotDetected:
+            case DeviceEvent.ErrorKTNotOwner:
 
                 ConnectingErrorHyperlinkButton.NavigateUri = new Uri("https://pack.carrier.example/CardNews/twoPhone/");
                 break;

@@ -1,18 +1,11 @@
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.ConsoleApp.Manager;
-using SmartSwitchApp.Devices.Common.ModelClass;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
-using SmartSwitchApp.Vue;
-using static SmartSwitchApp.Utils.SmartSwitchUtils;
 
 namespace SmartSwitchApp.Views.Device
 {
-    [DevicePage]
     public sealed partial class ConnectingErrorPage : AbstractConnectingErrorPage
     {
-        // Constructors
-        public ConnectingErrorPage() => InitializeComponent();
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using SmartSwitchApp.Attributes.PageAttributes;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
-using SmartSwitchApp.ViewModels.Dialog;
 using System.Diagnostics.CodeAnalysis;
 
 namespace SmartSwitchApp.Views.Device;

@@ -4,7 +4,6 @@ using SmartSwitchApp.Attributes.PageAttributes;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
-using static SmartSwitchApp.Utils.DebugUtil;
 
 namespace SmartSwitchApp.Views.Device;
 

@@ -2,7 +2,6 @@ using Microsoft.UI.Xaml;
 using SmartSwitchApp.Attributes.PageAttributes;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
-using static SmartSwitchApp.Utils.DebugUtil;
 
 namespace SmartSwitchApp.Views.Device
 {

@@ -5,10 +5,8 @@ using Microsoft.UI.Xaml.Automation;
 using Microsoft.UI.Xaml.Controls;
 
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Logging;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
-using SmartSwitchApp.Views.Home;
 
 
 namespace SmartSwitchApp.Views.Device
@@ -25,10 +23,4 @@ namespace SmartSwitchApp.Views.Device
             InitializeComponent();
         }
     }
-
-    /// <summary>
-    /// Non-generic base so the XAML root element can name this page type, since XAML cannot declare
-    /// a generic base class.
-    /// </summary>
-    public abstract class AbstractManualDownloadSmartSwitchApkPage : BindedPage<ManualDownloadSmartSwitchApkPageViewModel>;
 }

@@ -5,10 +5,8 @@ using Microsoft.UI.Xaml.Automation;
 using Microsoft.UI.Xaml.Controls;
 
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Logging;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Device;
-using SmartSwitchApp.Views.Home;
 
 
 namespace SmartSwitchApp.Views.Device

@@ -10,7 +10,6 @@ using SmartSwitchApp.ViewModels.Device;
 
 namespace SmartSwitchApp.Views.Device
 {
-    [DevicePage]
     public sealed partial class PhoneRecoveryGuidePage : AbstractPhoneRecoveryGuidePage
     {
         /// <summary>

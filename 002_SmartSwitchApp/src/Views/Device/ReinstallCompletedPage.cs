@@ -24,7 +24,7 @@ public sealed partial class ReinstallCompletedPage : AbstractReinstallCompletedP
     {
         // Only the BootLoaderForwardLock state goes on to backup and restore; every other device
         // state returns to the start.
-        if (ViewModel.GetDeviceStatus() == DeviceEvent.BootLoaderForwardLock)
+        if (ViewModel.GetDeviceStatus() == DeviceEvent.AllReady)
         {
             ViewModel.NavigateToPage(typeof(BackupAndRestorePage), null);
         }

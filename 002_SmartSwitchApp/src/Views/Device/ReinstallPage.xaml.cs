@@ -32,7 +32,7 @@ public sealed partial class ReinstallPage : AbstractReinstallPage
     {
         // Install stays enabled only when the device reports NO_DRIVER; every other status,
         // including UNAUTHORIZED, disables it, and the XAML binding follows this flag.
-        if (this.ViewModel.GetDeviceStatus() == DeviceEvent.NO_DRIVER)
+        if (this.ViewModel.GetDeviceStatus() == DeviceEvent.ErrorDriverNotFound)
         {
             this.ViewModel.IsEnableInstall = true;
         }
@@ -63,7 +63,7 @@ public sealed partial class ReinstallPage : AbstractReinstallPage
     {
         this.ViewModel.SetBlockNavigation(false);
         // The status is read again on cancel, since it may have changed while the page was open.
-        if (this.ViewModel.GetDeviceStatus() == DeviceEvent.UNAUTHORIZED)
+        if (this.ViewModel.GetDeviceStatus() == DeviceEvent.AllReady)
         {
             this.ViewModel.NavigateToPage(typeof(BackupAndRestorePage));
         }

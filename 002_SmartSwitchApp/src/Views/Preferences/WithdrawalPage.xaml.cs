@@ -2,7 +2,6 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Navigation;
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Views.Initial.Setup;
 using SmartSwitchApp.ViewModels.Preferences;
 using SmartSwitchApp.Utils;
 

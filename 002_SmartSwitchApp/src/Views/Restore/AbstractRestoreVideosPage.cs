@@ -4,7 +4,6 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Navigation;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels;
-using SmartSwitchApp.ViewModels.BnR;
 using SmartSwitchApp.ViewModels.Restore;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.Foundation;

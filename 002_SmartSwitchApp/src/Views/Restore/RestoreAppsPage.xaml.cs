@@ -1,7 +1,6 @@
 using Samsung.OneUI.WinUI.Controls;
 using SmartSwitchApp.Attributes.PageAttributes;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Helpers.Extension;
 using SmartSwitchApp.ViewModels.Backup;
 using SmartSwitchApp.ViewModels.Restore;
 using SmartSwitchApp.Views.Backup;

@@ -4,9 +4,7 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media.Animation;
 using Samsung.OneUI.WinUI.Controls;
-using SmartSwitchApp.Ui;
 using SmartSwitchApp.Utils;
-using SmartSwitchApp.Utils.Data;
 using SmartSwitchApp.ViewModels.Restore;
 
 namespace SmartSwitchApp.Views.Restore;

@@ -3,11 +3,8 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media.Animation;
-using SmartSwitchApp.Ui;
 using SmartSwitchApp.Utils;
-using SmartSwitchApp.Utils.Data;
 using SmartSwitchApp.ViewModels.Restore;
-using SmartSwitchApp.Common.Restore;
 
 namespace SmartSwitchApp.Views.Restore
 {

@@ -4,9 +4,6 @@ using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Restore;
 using System;
 using Microsoft.UI.Xaml.Controls;
-using SmartSwitchApp.Resources;
-using SmartSwitchApp.Utils.QR;
-using SmartSwitchApp.Ui;
 
 namespace SmartSwitchApp.Views.Restore ;
 

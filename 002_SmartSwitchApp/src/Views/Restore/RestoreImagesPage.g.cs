@@ -2,7 +2,6 @@ namespace SmartSwitchApp.Views.Restore
 {
     [global::SmartSwitchApp.Attributes.PageAttributes.RestorePage]
     [global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.IUIElementOverrides")]
-    [global::WinRT.WinRTExposedType(typeof(global::WinRT.SmartSwitchAppVtableClasses.SmartSwitchApp_Views_Device_Dialogs_SmartSwitchUpdateDialogWinRTTypeDetails))]
     public sealed partial class RestoreImagesPage : global::SmartSwitchApp.Views.Restore.AbstractRestoreImagesPage
     {
         public RestoreImagesPage()

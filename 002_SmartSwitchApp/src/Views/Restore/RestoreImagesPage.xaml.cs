@@ -5,14 +5,11 @@ using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Restore;
 using SmartSwitchApp.Attributes.PageAttributes;
 using Microsoft.UI.Xaml.Input;
-using SmartSwitchApp.Ui;
 using Newtonsoft.Json;
-using SmartSwitchApp.Utils.Weather;
 using Samsung.OneUI.WinUI.Controls;
 
 namespace SmartSwitchApp.Views.Restore ;
 
-[RestorePage]
 public sealed partial class RestoreImagesPage : AbstractRestoreImagesPage
 {
 

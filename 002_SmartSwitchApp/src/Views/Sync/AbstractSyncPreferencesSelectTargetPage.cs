@@ -5,7 +5,6 @@ using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Navigation;
 using Samsung.OneUI.WinUI.Controls;
-using SmartSwitchApp.Context;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Sync;
 

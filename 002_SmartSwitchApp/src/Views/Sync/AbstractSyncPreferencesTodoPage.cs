@@ -1,4 +1,3 @@
-using SmartSwitchApp.Context;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Sync;
 

@@ -4,7 +4,6 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Navigation;
 using Samsung.OneUI.WinUI.Controls;
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Context;
 using SmartSwitchApp.Core.Models.OutlookSync;
 using SmartSwitchApp.Utils;
 using System;

@@ -28,12 +28,12 @@ namespace SmartSwitchApp.Views.Sync
 
         private void SelectFolder_Hyperlink_Button_Click(Hyperlink sender, HyperlinkClickEventArgs args)
         {
-            ViewModel.NavigateToPage(typeof(SyncPreferencesSelectFolderPage), SyncItemType.TODO);
+            ViewModel.NavigateToPage(typeof(SyncPreferencesSelectFolderPage), SyncItemType.Task);
         }
 
         private void SelectTarget_Hyperlink_Click(Hyperlink sender, HyperlinkClickEventArgs args)
         {
-            ViewModel.NavigateToPage(typeof(SyncPreferencesSelectTargetPage), SyncItemType.TODO);
+            ViewModel.NavigateToPage(typeof(SyncPreferencesSelectTargetPage), SyncItemType.Task);
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.DataTypes.Collections;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -46,7 +46,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Detail
             ObservableCollection<ItemBackedUp> appList = [];
 
             // With no silent-backup entry the page shows an empty list rather than failing.
-            if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRTypes.BnRCategory.backup_silent, out List<Core.Models.BackupItemResult> backupFinishedList))
+            if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRTypes.BnRCategory.Apps_Category, out List<Core.Models.BackupItemResult> backupFinishedList))
             {
                 var appPkg = _backupResultInformations.ApplicationInfos;
                 // Clone and Application entries are left out here because they are expanded into
@@ -88,7 +88,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Detail
 
                         string detailText = "";
 
-                        if ((itemType == ItemType.Apk) || (itemType == ItemType.Bookmark) || (itemType == ItemType.Playlist))
+                        if ((itemType == ItemType.Application) || (itemType == ItemType.Bookmark) || (itemType == ItemType.Playlist))
                             detailText = string.Format(CultureInfo.CurrentCulture, "MNU_Count_Items".GetLocalized(), item.nItemCount);
 
                         // Sizes under 1024 bytes are not shown; for example 3 bookmarks of 2048

@@ -1,6 +1,6 @@
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -72,9 +72,9 @@ namespace SmartSwitchApp.ViewModels.Backup.Detail
 
             // The indexer throws when there is no silent-backup entry; unlike the success page
             // there is no TryGetValue guard.
-            foreach (var item in _backupResultInformations.FailedItemsBackedUp[BnRTypes.BnRCategory.backup_silent])
+            foreach (var item in _backupResultInformations.FailedItemsBackedUp[BnRTypes.BnRCategory.Apps_Category])
             {
-                if (item.bnrStatus != (int)BNRStatusCode.NoData)
+                if (item.bnrStatus != (int)BnRItemStatus.STATUS_NODATA)
                 {
                     ItemType itemType = (ItemType)item.itemType;
                   
@@ -164,11 +164,11 @@ namespace SmartSwitchApp.ViewModels.Backup.Detail
         {
             ObservableCollection<ItemBackedUp> nodataItemList = [];
 
-            foreach (var item in _backupResultInformations.FailedItemsBackedUp[BnRTypes.BnRCategory.backup_silent])
+            foreach (var item in _backupResultInformations.FailedItemsBackedUp[BnRTypes.BnRCategory.Apps_Category])
             {
                 // No-data results go only to this list, and the failed list skips them, so each
                 // result shows on exactly one of the two.
-                if (item.bnrStatus == (int)BNRStatusCode.NoData)
+                if (item.bnrStatus == (int)BnRItemStatus.STATUS_NODATA)
                 {
                     ItemBackedUp temp = new ItemBackedUp();
 

@@ -1,9 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -51,7 +50,7 @@ public class AudioDetailPageViewModel : ScopedViewModel
 
         // TryGetValue leaves the list empty when no audio entry exists, so the indexing below only
         // runs inside this branch.
-        if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRCategory.Audio,
+        if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRCategory.Audio_Category,
                 out var backedUp))
         {
             foreach (var item in backedUp)

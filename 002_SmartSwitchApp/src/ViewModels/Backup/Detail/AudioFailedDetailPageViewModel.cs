@@ -1,7 +1,6 @@
 using Samsung.OneUI.WinUI.Controls;
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
@@ -25,7 +24,7 @@ public class AudioFailedDetailPageViewModel : MultimediaBaseFailedDetailPageView
         // The base initializes first, then CategoryType is set to Audio so UpdateItemList reads
         // the audio results.
         base.Initialize();
-        CategoryType = BnRCategory.Audio;
+        CategoryType = BnRCategory.Audio_Category;
     }
 
     public void UpdateItemListAudio()

@@ -8,14 +8,12 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml.Controls;
 using Samsung.OneUI.WinUI.Controls;
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils.Logger;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
-using SmartSwitchApp.Mapper;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Utils;
@@ -139,7 +137,7 @@ public class CallAndContactsDetailPageViewModel : ScopedViewModel
         // Uses the indexer, not TryGetValue, so a missing CallsAndContacts entry throws
         // KeyNotFoundException.
         var succeededItemBackedUp =
-            _backupResultInformations.SucceededItemsBackedUp[BnRCategory.CallsAndContacts];
+            _backupResultInformations.SucceededItemsBackedUp[BnRCategory.CallContacts_Category];
 
         foreach (var item in succeededItemBackedUp)
         {

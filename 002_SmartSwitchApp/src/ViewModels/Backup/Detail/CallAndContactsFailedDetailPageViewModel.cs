@@ -1,8 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
@@ -60,7 +59,7 @@ public class CallAndContactsFailedDetailPageViewModel : ScopedViewModel
     public ObservableCollection<ItemBackedUp> GetFailedItemList()
     {
         // Throws KeyNotFoundException when the category has no failed entries.
-        var itemFailedList = _backupResultInformations.FailedItemsBackedUp[BnRCategory.CallsAndContacts];
+        var itemFailedList = _backupResultInformations.FailedItemsBackedUp[BnRCategory.CallContacts_Category];
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
         foreach (var item in itemFailedList)
         {
@@ -87,7 +86,7 @@ public class CallAndContactsFailedDetailPageViewModel : ScopedViewModel
 
     public ObservableCollection<ItemBackedUp> GetNodataItemList()
     {
-        var notExistFailedItemList = _backupResultInformations.FailedItemsBackedUp[BnRCategory.CallsAndContacts];
+        var notExistFailedItemList = _backupResultInformations.FailedItemsBackedUp[BnRCategory.CallContacts_Category];
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
         foreach (var item in notExistFailedItemList)
         {

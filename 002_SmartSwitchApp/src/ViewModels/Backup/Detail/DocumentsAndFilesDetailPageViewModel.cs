@@ -1,9 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -46,7 +45,7 @@ public class DocumentsAndFilesDetailPageViewModel : ScopedViewModel
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
 
         // When no documents entry exists, an empty list is returned.
-        if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRCategory.DocumentsAndFiles,
+        if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRCategory.DocFiles_Category,
                 out var backedUp))
         {
             foreach (var item in backedUp)

@@ -1,6 +1,5 @@
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
@@ -23,7 +22,7 @@ public class DocumentsAndFilesFailedDetailPageViewModel : MultimediaBaseFailedDe
     {
         base.Initialize();
         // Set after base.Initialize so UpdateItemList reads documents-and-files results.
-        CategoryType = BnRCategory.DocumentsAndFiles;
+        CategoryType = BnRCategory.DocFiles_Category;
     }
 
     public void UpdateItemsListDocumentAndFile()

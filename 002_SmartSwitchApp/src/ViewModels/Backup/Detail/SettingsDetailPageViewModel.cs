@@ -32,7 +32,7 @@ public class SettingsDetailPageViewModel : ScopedViewModel
     {
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
 
-        if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRCategory.Settings, out var list))
+        if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRCategory.Settings_Category, out var list))
         {
             foreach (var backupItemResult in list)
             {

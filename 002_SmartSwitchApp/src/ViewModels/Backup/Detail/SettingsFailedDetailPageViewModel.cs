@@ -41,7 +41,7 @@ public class SettingsFailedDetailPageViewModel : ScopedViewModel
     {
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
 
-        foreach (var backupItemResult in _backupResultInformations.FailedItemsBackedUp[BnRCategory.Settings])
+        foreach (var backupItemResult in _backupResultInformations.FailedItemsBackedUp[BnRCategory.Settings_Category])
         {
             // Only status 5 is excluded, so every other status value lands in this list.
             if (backupItemResult.bnrStatus != 5)
@@ -91,7 +91,7 @@ public class SettingsFailedDetailPageViewModel : ScopedViewModel
     {
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
 
-        foreach (var backupItemResult in _backupResultInformations.FailedItemsBackedUp[BnRCategory.Settings])
+        foreach (var backupItemResult in _backupResultInformations.FailedItemsBackedUp[BnRCategory.Settings_Category])
         {
             // Any status other than 3 is kept, so a result can appear in both this list and the
             // failed list.

@@ -1,3 +1,4 @@
+using SmartSwitchApp.DataTypes.Enums;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml.Controls;
 using Samsung.OneUI.WinUI.Controls;
@@ -88,10 +89,10 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     protected override void Initialize()
     {
-        this.BackupInProgressPageTitle = string.Format(System.Globalization.CultureInfo.CurrentCulture, GetLocalized("MSG_PreparingBacupData"), _deviceManager.GetDeviceName());
-        this.BackupInProgressPageDescription = GetLocalized("MSG_DontCloseSSMDuringBackingUp") + Environment.NewLine + GetLocalized("MSG_OpenBackupFileIndex");
+        this.BackupInProgressPageTitle = string.Format(System.Globalization.CultureInfo.CurrentCulture, "MSG_PreparingBacupData".GetLocalized(), _deviceManager.GetDeviceName());
+        this.BackupInProgressPageDescription = "MSG_DontCloseSSMDuringBackingUp".GetLocalized() + Environment.NewLine + "MSG_OpenBackupFileIndex".GetLocalized();
 
-        this.BackupStep = GetLocalized("MSG_LoadingMessage");
+        this.BackupStep = "MSG_LoadingMessage".GetLocalized();
 
         this.BackupPercentage = "";
         this.BackupTimeRemainig = "";
@@ -161,10 +162,10 @@ public class BackupInProgressPageViewModel : TransientViewModel
             // declines to close.
             HoldBnRService();
             CreateDialog(_xamlRoot, (DialogWidthSizeEnum)DialogWidth);
-            _dialog.Title = GetLocalized("MNU_Notify");
-            _dialog.Content = string.Format(GetLocalized("MSG_WarnCloseWhileWorking"));
-            _dialog.Action1ButtonText = GetLocalized("MNU_Confirm");
-            _dialog.Action2ButtonText = GetLocalized("MNU_Cancel");
+            _dialog.Title = "MNU_Notify".GetLocalized();
+            _dialog.Content = string.Format("MSG_WarnCloseWhileWorking".GetLocalized());
+            _dialog.Action1ButtonText = "MNU_Confirm".GetLocalized();
+            _dialog.Action2ButtonText = "MNU_Cancel".GetLocalized();
             var action = await _dialog.ShowAsync(null);
             ReleaseDialog();
 
@@ -218,7 +219,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
                 {
                     if(apk.ApkPkgName == "jp.naver.line.android")
                     {
-                        chatApp.Description = GetLocalized("MSG_LineBackupWillExpire");
+                        chatApp.Description = "MSG_LineBackupWillExpire".GetLocalized();
                     }
                     
                     autoItems.Add(chatApp);
@@ -251,13 +252,13 @@ public class BackupInProgressPageViewModel : TransientViewModel
         {
             // For SIM card contacts the localized CSV headers are handed to the service before the
             // backup starts, so the export uses them.
-            if (backupData.ContactSaveType == CallAndContactsSaveType.SIMCard)
+            if (backupData.ContactSaveType == CallAndContactsSaveType.SpbmAndCsv)
             {
                 var localizedData = new List<StringStringKey>();
                 var localizationKeys = ConstValues.CSVHeadersList;
                 foreach (var key in localizationKeys)
                 {
-                    localizedData.Add(new StringStringKey() { Key = key, Value = GetLocalized(key) });
+                    localizedData.Add(new StringStringKey() { Key = key, Value = key.GetLocalized() });
                 }
                 this._bnrService.SetMapResourceTemp(localizedData.ToArray(), localizedData.Count);
             }
@@ -311,7 +312,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnBnRProgressEvent(double percentage)
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup)
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup)
         {
             return;
         }
@@ -323,10 +324,10 @@ public class BackupInProgressPageViewModel : TransientViewModel
             if (!this.BackupInitialized)
             {
                 this.BackupInitialized = true;
-                this.BackupInProgressPageTitle = string.Format(System.Globalization.CultureInfo.CurrentCulture, GetLocalized("MSG_DataBackup"), _deviceManager.GetDeviceName());
+                this.BackupInProgressPageTitle = string.Format(System.Globalization.CultureInfo.CurrentCulture, "MSG_DataBackup".GetLocalized(), _deviceManager.GetDeviceName());
 
-                var str1 = GetLocalized("MSG_BackupingNotify");
-                var str2 = GetLocalized("MSG_ThereareTooManyFilesInFolder");
+                var str1 = "MSG_BackupingNotify".GetLocalized();
+                var str2 = "MSG_ThereareTooManyFilesInFolder".GetLocalized();
                 // The extra note about folders with many files is added only when a multimedia
                 // item is selected.
                 this.BackupInProgressPageDescription = string.Format(System.Globalization.CultureInfo.CurrentCulture, str1 + (_backupData.BackupSelectedItems.Any(wh => ItemCategoryMultimediaFiles.Contains(wh.ItemType)) ? Environment.NewLine + str2 : ""));
@@ -340,7 +341,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnDeviceSSMBackupRemainigTimeEvent(ulong seconds)
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup) {
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup) {
             return;
         }
 
@@ -364,20 +365,20 @@ public class BackupInProgressPageViewModel : TransientViewModel
         {
             strTimeLeftHour = string.Format(
                 System.Globalization.CultureInfo.CurrentCulture,
-                $"{hours}{GetLocalized("MNU_Hour")}"
+                $"{hours}{"MNU_Hour".GetLocalized()}"
             );
         }
 
         // 분 표시
         strTimeLeftMinute = string.Format(
             System.Globalization.CultureInfo.CurrentCulture,
-            $"{minutes}{GetLocalized("MNU_DetailWindowMinute")}"
+            $"{minutes}{"MNU_DetailWindowMinute".GetLocalized()}"
         );
 
         // 최종 문자열 생성
         strTimeLeft = string.Format(
             System.Globalization.CultureInfo.CurrentCulture,
-            GetLocalized("MNU_RemainTime"),
+            "MNU_RemainTime".GetLocalized(),
             strTimeLeftHour,
             strTimeLeftMinute);
 
@@ -391,7 +392,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
     
     private void OnBnRFilenameChangedEvent(FileNameJobChangedInfo fileInfo)
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup) {
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup) {
             return;
         }
 
@@ -407,7 +408,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnBnRLoadingEvent(FileNameListingChangedInfo fileInfo)
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup)
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup)
         {
             return;
         }
@@ -419,8 +420,8 @@ public class BackupInProgressPageViewModel : TransientViewModel
                 string formatStepMessage = "";
                 if (fileInfo.FileName.Length > 0)
                 {
-                    var stepDisplayText = GetLocalized(fileInfo.DisplayText);
-                    var stepFileName = GetLocalized(fileInfo.FileName);
+                    var stepDisplayText = fileInfo.DisplayText.GetLocalized();
+                    var stepFileName = fileInfo.FileName.GetLocalized();
                     // When the file name has no localized text, the raw name is shown instead.
                     if (stepFileName.Length <= 0)
                     {
@@ -431,7 +432,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
                 }
                 else
                 {
-                    formatStepMessage = GetLocalized(fileInfo.DisplayText);
+                    formatStepMessage = fileInfo.DisplayText.GetLocalized();
                 }
 
                 if (formatStepMessage != "")
@@ -444,13 +445,13 @@ public class BackupInProgressPageViewModel : TransientViewModel
                     {
                         formatPercentText = $"{(parsePercent / 100).ToString("P0", System.Globalization.CultureInfo.CurrentCulture)}";
                     }
-                    this.BackupStep = $"{GetLocalized("MSG_LoadingMessage")} ({formatStepMessage} : {formatPercentText})";
+                    this.BackupStep = $"{"MSG_LoadingMessage".GetLocalized()} ({formatStepMessage} : {formatPercentText})";
                 }
                 
             }
             else
             {
-                this.BackupStep = GetLocalized("MSG_LoadingMessage") + " " + fileInfo.FileName;
+                this.BackupStep = "MSG_LoadingMessage".GetLocalized() + " " + fileInfo.FileName;
             }
         }));
     }
@@ -459,20 +460,20 @@ public class BackupInProgressPageViewModel : TransientViewModel
     {
         // This handler checks the action carried by the event rather than the item service's
         // current action.
-        if (info.bnrActionType != (int)BackupRestoreAction.BnRActTypeBackup)
+        if (info.bnrActionType != (int)BnRActionType.Backup)
         {
             return;
         }
 
-        string strItemStatus = string.Format(GetLocalized("MSG_BackupProgress"), GetLocalized(info.strResID));
+        string strItemStatus = string.Format("MSG_BackupProgress".GetLocalized(), info.strResID.GetLocalized());
 
-        if (info.nTotalItemCountDisplay > 0 && (info.isMultimediaType || info.itemType == (int)BackupRestoreItemType.BnRTypeApp))
+        if (info.nTotalItemCountDisplay > 0 && (info.isMultimediaType || info.itemType == (int)ItemType.Application))
         {
             if (info.isMultimediaType)
             {
                 strItemStatus = string.Format($"{strItemStatus} {info.nCurrentItemCountDisplay}/{info.nTotalItemCountDisplay}");
             }
-            else if (info.itemType == (int)BackupRestoreItemType.BnRTypeApp)
+            else if (info.itemType == (int)ItemType.Application)
             {
                 // For apps an empty status is kept when no file name is known, and the handler
                 // below then leaves the previous step text unchanged.
@@ -480,17 +481,17 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
                 if (info.strCurrentFileNameTransfer != "")
                 {
-                    var appInfo = string.Format(GetLocalized("MNU_Application") + " (" + info.strCurrentFileNameTransfer + ")");
-                    strItemStatus = string.Format(GetLocalized("MSG_BackupProgress"), appInfo);
+                    var appInfo = string.Format("MNU_Application".GetLocalized() + " (" + info.strCurrentFileNameTransfer + ")");
+                    strItemStatus = string.Format("MSG_BackupProgress".GetLocalized(), appInfo);
                     strItemStatus = string.Format($"{strItemStatus} {info.nCurrentItemCountDisplay}/{info.nTotalItemCountDisplay}");
                 }
             }
         }
         else
         {
-            if (info.itemType == (int)BackupRestoreItemType.BnRTypeMusic)
+            if (info.itemType == (int)ItemType.Music)
             {
-                strItemStatus = string.Format(GetLocalized("MSG_BackupProgress"), info.strCurrentFileNameTransfer);
+                strItemStatus = string.Format("MSG_BackupProgress".GetLocalized(), info.strCurrentFileNameTransfer);
             }
         }
 
@@ -517,7 +518,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnFailed()
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup)
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup)
         {
             return;
         }
@@ -526,7 +527,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnPopupBackupFailedEvent(object data)
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup) {
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup) {
             return;
         }
 
@@ -534,7 +535,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
         {
             if (data is BnRPopupFailInfo info)
             {
-                if (info.type == BnRPopupFailInfo.PopupFailType.BnRFailReasonUnknownPCRestoreError)
+                if (info.type == BnRPopupFailInfo.PopupFailType.FailedByCancelBackup)
                 {
                     NavigateToPage(typeof(BackupProgressCancelledPage));
                 }
@@ -545,14 +546,14 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnPopupEventArrived(BnRPopupInfo info)
     {
-        if (_itemService.GetCurrentBnRAction() != (int)BackupRestoreAction.BnRActTypeBackup) {
+        if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Backup) {
             return;
         }
         _uiThreadService.UpdateUIThreadAsync(new DispatcherQueueHandler(async () =>
         {
             switch (info.action)
             {
-                case BnRPopupInfo.PopupAction.Show:
+                case BnRPopupInfo.PopupAction.StartAction:
                     {
                         // A new prompt replaces any dialog already showing.
                         _dialog?.Hide();
@@ -562,13 +563,13 @@ public class BackupInProgressPageViewModel : TransientViewModel
                         _dialog.Action1ButtonText = "";
                         switch (info.type)
                         {
-                            case BnRPopupInfo.PopupType.BackupInsufficient:
+                            case BnRPopupInfo.PopupType.PCMemoryFullType:
                                 {
-                                    var strReason = GetLocalized("MSG_BackupInsufficient2") + " ";
-                                    strReason += string.Format(GetLocalized("MSG_BackupInsufficient3"), SizeInBytesToHumanReadableConverter.Convert(info.lackSize));
-                                    _dialog.Title = GetLocalized("MNU_BackupInsufficient");
+                                    var strReason = "MSG_BackupInsufficient2".GetLocalized() + " ";
+                                    strReason += string.Format("MSG_BackupInsufficient3".GetLocalized(), SizeInBytesToHumanReadableConverter.Convert(info.lackSize));
+                                    _dialog.Title = "MNU_BackupInsufficient".GetLocalized();
                                     _dialog.Content = strReason;
-                                    _dialog.Action2ButtonText = GetLocalized("MNU_Confirm");
+                                    _dialog.Action2ButtonText = "MNU_Confirm".GetLocalized();
                                     await _dialog.ShowAsync(null);
                                     ReleaseDialog();
                                     if (IsPopupForceHide)
@@ -583,15 +584,15 @@ public class BackupInProgressPageViewModel : TransientViewModel
                                     NavigateToPage(typeof(SmartSwitchApp.Views.Device.BackupAndRestorePage));
                                 }
                                 break;
-                            case BnRPopupInfo.PopupType.BackupInsufficientSDCard:
+                            case BnRPopupInfo.PopupType.DeviceMemoryFullType:
                                 {
                                     var defaultFolderPath = _etcService.GetDefaultFolder();
                                     SmartSwitchApp.Views.Backup.Dialogs.FullMemoryAlert popupContent = new SmartSwitchApp.Views.Backup.Dialogs.FullMemoryAlert(defaultFolderPath);
 
-                                    _dialog.Title = GetLocalized("MNU_BackupInsufficient");
+                                    _dialog.Title = "MNU_BackupInsufficient".GetLocalized();
                                     _dialog.Content = popupContent;
-                                    _dialog.Action1ButtonText = GetLocalized("MNU_MusicStoreRetry");
-                                    _dialog.Action2ButtonText = GetLocalized("FUS_MNU_Cancel");
+                                    _dialog.Action1ButtonText = "MNU_MusicStoreRetry".GetLocalized();
+                                    _dialog.Action2ButtonText = "FUS_MNU_Cancel".GetLocalized();
 
                                     var action = await _dialog.ShowAsync(null);
                                     ReleaseDialog();
@@ -623,11 +624,11 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
                                 }
                                 break;
-                            case BnRPopupInfo.PopupType.SecureFolderBackupConfirm:
+                            case BnRPopupInfo.PopupType.SecureFolderType:
                                 {
-                                    _dialog.Title = GetLocalized("MSG_SecureFolder_Allow1");
-                                    _dialog.Content = new SmartSwitchApp.Views.Backup.Dialogs.BackupAlertSetPassword(GetLocalized("MSG_SecureFolder_Allow2"));
-                                    _dialog.Action2ButtonText = GetLocalized("MNU_Cancel");
+                                    _dialog.Title = "MSG_SecureFolder_Allow1".GetLocalized();
+                                    _dialog.Content = new SmartSwitchApp.Views.Backup.Dialogs.BackupAlertSetPassword("MSG_SecureFolder_Allow2".GetLocalized());
+                                    _dialog.Action2ButtonText = "MNU_Cancel".GetLocalized();
                                     var action = await _dialog.ShowAsync(null);
                                     ReleaseDialog();
                                     // The backup is cancelled only on an explicit Cancel, or on
@@ -640,11 +641,11 @@ public class BackupInProgressPageViewModel : TransientViewModel
                                     IsConfirmPassWordOnMobile = false;
                                     break;
                                 }
-                            case BnRPopupInfo.PopupType.BackupEncryptionConfirm:
+                            case BnRPopupInfo.PopupType.PasswordType:
                                 {
-                                    _dialog.Title = GetLocalized("MNU_Password");
-                                    _dialog.Content = new SmartSwitchApp.Views.Backup.Dialogs.BackupAlertSetPassword(GetLocalized("MSG_Password1"));
-                                    _dialog.Action2ButtonText = GetLocalized("MNU_Cancel");
+                                    _dialog.Title = "MNU_Password".GetLocalized();
+                                    _dialog.Content = new SmartSwitchApp.Views.Backup.Dialogs.BackupAlertSetPassword("MSG_Password1".GetLocalized());
+                                    _dialog.Action2ButtonText = "MNU_Cancel".GetLocalized();
                                     var action = await _dialog.ShowAsync(null);
                                     ReleaseDialog();
                                     // Same rule as the secure folder prompt: Close alone cancels
@@ -659,11 +660,11 @@ public class BackupInProgressPageViewModel : TransientViewModel
                         }
                     }
                     break;
-                case BnRPopupInfo.PopupAction.Hide:
+                case BnRPopupInfo.PopupAction.EndAction:
                     IsConfirmPassWordOnMobile = true;
                     _dialog?.Hide();
                     break;
-                case BnRPopupInfo.PopupAction.ExceptionPopShow:
+                case BnRPopupInfo.PopupAction.FailAction:
                     _dialog?.Hide();
                     // Exception popups lead to the cancelled page unless the device was
                     // disconnected.
@@ -679,7 +680,7 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
     private void OnBnRStartEvent(int nBnRActionType)
     {
-        if (nBnRActionType != (int)BackupRestoreAction.BnRActTypeBackup)
+        if (nBnRActionType != (int)BnRActionType.Backup)
         {
             return;
         }
@@ -741,10 +742,10 @@ public class BackupInProgressPageViewModel : TransientViewModel
     {
         HoldBnRService();
         CreateDialog(_xamlRoot, (DialogWidthSizeEnum)DialogWidth);
-        _dialog.Title = GetLocalized("MNU_CancelBackup");
-        _dialog.Content = GetLocalized("MSG_BackupCancelWarning");
-        _dialog.Action1ButtonText = GetLocalized("MNU_Yes");
-        _dialog.Action2ButtonText = GetLocalized("FUS_MNU_No");
+        _dialog.Title = "MNU_CancelBackup".GetLocalized();
+        _dialog.Content = "MSG_BackupCancelWarning".GetLocalized();
+        _dialog.Action1ButtonText = "MNU_Yes".GetLocalized();
+        _dialog.Action2ButtonText = "FUS_MNU_No".GetLocalized();
         var action = await _dialog.ShowAsync(null);
         ReleaseDialog();
         // After a disconnect the answer is ignored and the service is not restarted.

@@ -1,7 +1,8 @@
+using SmartSwitchApp.Pages.Restore;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json.Linq;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Services.Interfaces;
@@ -18,7 +19,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
         private readonly IProfileService _profileService;
         private bool _isLockedItemFirst;
         private bool _isFailedItemFirst;
-        private ObservableCollection<IMInfo> _imList;
+        private ObservableCollection<ChatAppInfo> _imList;
         private ObservableCollection<ItemBackedUp> _lockedItemList;
 
         public bool IsLockedItemFirst
@@ -33,7 +34,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
             set => SetProperty(ref _isFailedItemFirst, value);
         }
 
-        public ObservableCollection<IMInfo> IMList
+        public ObservableCollection<ChatAppInfo> IMList
         {
             get => _imList;
             set => SetProperty(ref _imList, value);
@@ -59,7 +60,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
         protected override void Initialize()
         {
             CategoriesBackedUpList = new ObservableCollection<CategoryBackedUp>();
-            IMList = new ObservableCollection<IMInfo>();
+            IMList = new ObservableCollection<ChatAppInfo>();
             LockedItemList = new ObservableCollection<ItemBackedUp>();
         }
 
@@ -109,15 +110,15 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
 
         private void GetIMList()
         {
-            var imList = new ObservableCollection<IMInfo>();
+            var imList = new ObservableCollection<ChatAppInfo>();
             foreach (var imName in _backupResultInformations.IMList)
             {
-                imList.Add(new IMInfo { Name = imName });
+                imList.Add(new ChatAppInfo { Name = imName });
             }
 
             // The list is replaced rather than cleared, so bindings get one property change
             // instead of one event per item.
-            IMList = new ObservableCollection<IMInfo>(imList.OrderBy(i => i.Name));
+            IMList = new ObservableCollection<ChatAppInfo>(imList.OrderBy(i => i.Name));
             if (IMList.Count > 0)
             {
                 IMList[IMList.Count - 1].IsLastItem = true;
@@ -144,7 +145,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
                     // With OS version 35 or higher, every item takes the new name. With 34, every
                     // item except Wi-Fi settings does. With 33 or lower, or with an unknown
                     // version (0), items keep the old name.
-                    if (osVersion >= 35 || (osVersion >= 34 && lockedItem.ItemType != ItemType.exItemWifiSettings))
+                    if (osVersion >= 35 || (osVersion >= 34 && lockedItem.ItemType != ItemType.WiFi))
                     {
                         itemName = itemNameNew;
                     }

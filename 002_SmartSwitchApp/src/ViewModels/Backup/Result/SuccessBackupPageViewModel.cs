@@ -1,7 +1,8 @@
+using SmartSwitchApp.Pages.Restore;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Helpers;
@@ -57,7 +58,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
                 res = s.GetLocalized();
                 // Only the Finished status gets the "backup completed" prefix. Statuses missing
                 // from the dictionary give an empty description.
-                if (_backupResultInformations.CurrentBackupStatusType == BackupStatusType.Finished)
+                if (_backupResultInformations.CurrentBackupStatusType == BackupStatusType.AllGood)
                 {
                     res = "MSG_BackupCompleted".GetLocalized() + " " + res;
                 }
@@ -78,7 +79,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
                     // Each regular app counts as one item. Big-file app entries, entries without
                     // an APK and all other categories add their nItemCount instead. For example,
                     // two apps plus a contact entry with nItemCount 50 gives 52.
-                    if (item.itemCategory == (int)BackupItemCategoriesType.app && item.itemType != (int)ItemType.app_bigfile &&
+                    if (item.itemCategory == (int)BnRCategory.Apps_Category && item.itemType != (int)ItemType.app_bigfile &&
                         item.itemType != (int)ItemType.appNoAPK)
                     {
                         cb.CountOfCategoryItems = ++cb.CountOfCategoryItems;
@@ -99,7 +100,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
                 // the text to size only, because a mixed count would be misleading.
                 if (ConstValues.BackupCategoriesShowCountSize.Any(c => c == cb.Category))
                 {
-                    if (result.Value.Any(wh => wh.itemType == (int)ItemType.ftPhoto))
+                    if (result.Value.Any(wh => wh.itemType == (int)ItemType.Photo))
                         computedText = sizeText ?? "";
                     else
                         computedText = countText + " / " + sizeText;

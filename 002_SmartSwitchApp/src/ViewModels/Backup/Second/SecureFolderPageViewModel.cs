@@ -1,5 +1,5 @@
 using SmartSwitchApp.Core.IServices;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Utils;
 using System.Collections.ObjectModel;
@@ -23,7 +23,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Second
     {
         private readonly INavigationService _navigationService;
 
-        public SecureFolderPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, INavigationService navigationService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, CategoryType.SecureFolder)
+        public SecureFolderPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, INavigationService navigationService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 4)
         {
             _navigationService = navigationService;
             InitializeBase();
@@ -69,7 +69,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Second
 
                 if (!File.Exists(folder.IconPath))
                 {
-                    if (folder.AppType == AppType.BUILTIN_APPLICATION_TYPE)
+                    if (folder.AppType == AppType.QuavilorApp)
                     {
                         folder.IconPath = folder.Name;
                     }
@@ -106,7 +106,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Second
                 // Only the first SECURE_FOLDER entry is used, and if there is none the page stays
                 // in its loading state.
                 App = _apps
-                    ?.FirstOrDefault(a => a.ItemType == SECURE_FOLDER);
+                    ?.FirstOrDefault(a => a.ItemType == SecureFolder_Self);
             }
         }
 

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Media.Imaging;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Views.Dialogs.Restore;
 using Windows.Media.Core;
 using Windows.UI;
 using static SmartSwitchApp.Helpers.ResourceExtensions;
@@ -24,40 +23,40 @@ public class RestoreQRAlertViewModel : ObservableObject
     {
         switch (type)
         {
-            case AlertPopupType.LineAlert: {
-                    string lineString = GetLocalized("MNU_LINE");
+            case AlertPopupType.Alert_NoData_Line: {
+                    string lineString = "MNU_LINE".GetLocalized();
                     // The trailing space joins the two localized sentences into one paragraph.
-                    DescriptionLine1 = string.Format(GetLocalized("MSG_LineIOSRestoration6"), lineString) + " ";
-                    DescriptionLine1 += string.Format(GetLocalized("MSG_LineIOSRestoration1"), lineString);
+                    DescriptionLine1 = string.Format("MSG_LineIOSRestoration6".GetLocalized(), lineString) + " ";
+                    DescriptionLine1 += string.Format("MSG_LineIOSRestoration1".GetLocalized(), lineString);
 
                     // The steps are numbered here rather than in the resources, so each step
                     // string carries no number of its own.
                     DescriptionLine2 = string.Format("1. {0}\n2. {1}\n3. {2}\n4. {3}",
-                        string.Format(GetLocalized("MSG_LineIOSRestoration2"), lineString),
-                        GetLocalized("MNU_Close_SmartSwitch"), 
-                        GetLocalized("MSG_LineIOSRestoration3"),
-                        GetLocalized("MSG_LineIOSRestoration4"));
+                        string.Format("MSG_LineIOSRestoration2".GetLocalized(), lineString),
+                        "MNU_Close_SmartSwitch".GetLocalized(), 
+                        "MSG_LineIOSRestoration3".GetLocalized(),
+                        "MSG_LineIOSRestoration4".GetLocalized());
                     QrPath = "ms-appx:///Assets/Images/Restore/LineQR.png";
                     QRCodeVisibility = true;
                 }
                 break;
-            case AlertPopupType.WhatsappAlert: {
-                    string whatsappString = GetLocalized("MNU_WhatsApp");
+            case AlertPopupType.Alert_NoData_WhatsApp: {
+                    string whatsappString = "MNU_WhatsApp".GetLocalized();
                     // Here a newline, not a space, puts the second sentence on its own line.
-                    DescriptionLine1 = string.Format(GetLocalized("MSG_WhatsappIOSRestorePopup7"), whatsappString) + "\n";
-                    DescriptionLine1 += string.Format(GetLocalized("MSG_WhatsappIOSRestorePopup2"), GetLocalized("MNU_SmartSwitch"));
+                    DescriptionLine1 = string.Format("MSG_WhatsappIOSRestorePopup7".GetLocalized(), whatsappString) + "\n";
+                    DescriptionLine1 += string.Format("MSG_WhatsappIOSRestorePopup2".GetLocalized(), "MNU_SmartSwitch".GetLocalized());
                     DescriptionLine2 = string.Format("1. {0} {1}\n2. {2}\n3. {3}",
-                        string.Format(GetLocalized("MSG_WhatsappIOSRestorePopup3"), whatsappString),
-                        string.Format(GetLocalized("MSG_WhatsappIOSRestorePopup8"), whatsappString),
-                        string.Format(GetLocalized("MSG_WhatsappIOSRestorePopup4"), GetLocalized("MSG_iTunes")),
-                        string.Format(GetLocalized("MSG_WhatsappIOSRestorePopup5"), GetLocalized("MNU_SmartSwitch")));
+                        string.Format("MSG_WhatsappIOSRestorePopup3".GetLocalized(), whatsappString),
+                        string.Format("MSG_WhatsappIOSRestorePopup8".GetLocalized(), whatsappString),
+                        string.Format("MSG_WhatsappIOSRestorePopup4".GetLocalized(), "MSG_iTunes".GetLocalized()),
+                        string.Format("MSG_WhatsappIOSRestorePopup5".GetLocalized(), "MNU_SmartSwitch".GetLocalized()));
                     QrPath = "ms-appx:///Assets/Images/Restore/qr_ss_whatsapp_consumer.png";
                     QRCodeVisibility = true;
                 }
                 break;
             // Default clears both texts and hides the QR code; the path is still set so the image
             // source is never left empty.
-            case AlertPopupType.Default: {
+            case AlertPopupType.Alert_None: {
                     DescriptionLine1 = "";
                     DescriptionLine2 = "";
                     QrPath = "ms-appx:///Assets/Images/Restore/qr_ss_whatsapp_consumer.png"; 

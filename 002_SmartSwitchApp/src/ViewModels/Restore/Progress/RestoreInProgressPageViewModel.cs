@@ -1,3 +1,4 @@
+using SmartSwitchApp.DataTypes.Enums;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Xaml.Controls;
 using Newtonsoft.Json;
@@ -186,7 +187,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                 if (result == OneUIContentDialogResult.Primary)
                 {
                     // The current action is cleared before exiting, so BnR callbacks still
-                    // arriving are ignored by the checks against Constant.BnRActionTransfer.
+                    // arriving are ignored by the checks against (int)BnRActionType.Restore.
                     _itemService.SetCurrentBnRAction(-1);
 
                     App.Current.Exit();
@@ -206,13 +207,13 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
         public async void StartRestore()
         {
             var data = _itemService.GetSelectionData4Restore();
-            var isCsv = data.ActionType == RestoreActionType.CSV;
+            var isCsv = data.ActionType == RestoreActionType.ONE_FILE;
             RestoreTitle = isCsv ? string.Format("MSG_RestoreItem".GetLocalized(), data.BackupName) : "MSG_DataRestore3".GetLocalized();
 
             RestoreDescription = string.Format("{0} {1} {2}", "MSG_SSMBackingUpNotify1".GetLocalized(), "MSG_SSMBackingUpNotify2".GetLocalized(), "MSG_DontCloseSSMDuringRestoring".GetLocalized());
             RestoreStep = "MSG_RestoringReady".GetLocalized();
             // This goes through the percent handler, so 0% appears only when the current action is
-            // already Constant.BnRActionTransfer. Line 207 sets 0% directly in every case.
+            // already (int)BnRActionType.Restore. Line 207 sets 0% directly in every case.
             OnDeviceSSMRestoreEvent(0);
             RestoreTimeRemainig = "";
             RestorePercentage = string.Format("{0}", 0.ToString("P0", CultureInfo.CurrentCulture));
@@ -227,7 +228,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                 // title.
                 var selectionData = _itemService.GetSelectionData4Restore();
 
-                if (selectionData.ActionType == RestoreActionType.CSV)
+                if (selectionData.ActionType == RestoreActionType.ONE_FILE)
                 {
                     // Localized CSV header names are passed to the service only when there are
                     // column mappings. An empty mapping sends no resources.
@@ -259,7 +260,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
         /// </summary>
         private void OnDeviceSSMRestoreEvent(double percentage)
         {
-            if (_itemService.GetCurrentBnRAction() != Constant.BnRActionTransfer)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -272,8 +273,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnDeviceSSMRestoreFileEvent(FileNameJobChangedInfo fileInfo)
         {
-            // This compares with 0 rather than Constant.BnRActionTransfer like the other handlers.
-            if (_itemService.GetCurrentBnRAction() != 0)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -287,7 +287,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnDeviceSSMRestoreLoadingEvent(FileNameListingChangedInfo fileInfo)
         {
-            if (_itemService.GetCurrentBnRAction() != Constant.BnRActionTransfer)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -326,7 +326,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnRestoreBnRRemainingTimeEvent(ulong seconds)
         {
-            if (_itemService.GetCurrentBnRAction() != Constant.BnRActionTransfer)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -367,7 +367,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
         {
             // This filters on the action type carried in info, not on the item service's current
             // action.
-            if (info.bnrActionType != Constant.BnRActionTransfer)
+            if (info.bnrActionType != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -377,11 +377,11 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
             // Counts are appended only for multimedia and app items that have a display total.
             // Other items get the plain localized item name, and voice records get the current
             // file name.
-            if (info.nTotalItemCountDisplay > 0 && (info.isMultimediaType || info.itemType == Constant.DataTypeApp))
+            if (info.nTotalItemCountDisplay > 0 && (info.isMultimediaType || info.itemType == (int)BnRTypes.ItemType.Application))
             {
                 if (info.isMultimediaType)
                 {
-                    if (info.itemType == Constant.DataTypeGallery)
+                    if (info.itemType == (int)BnRTypes.ItemType.Photo)
                     {
                         string galleryItemInfo = string.Format("MNU_Image1".GetLocalized() + "/" + "MNU_Video".GetLocalized());
                         strItemStatus = string.Format("MSG_RestoringContent".GetLocalized(), galleryItemInfo);
@@ -392,7 +392,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                         strItemStatus = string.Format($"{strItemStatus} {info.nCurrentItemCountDisplay}/{info.nTotalItemCountDisplay}");
                     }
                 }
-                else if (info.itemType == Constant.DataTypeApp)
+                else if (info.itemType == (int)BnRTypes.ItemType.Application)
                 {
                     // For apps with no current file name the status stays empty. The check at 380
                     // then keeps the previous step text instead of blanking it.
@@ -408,7 +408,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
             }
             else
             {
-                if (info.itemType == Constant.DataTypeVoiceRecord)
+                if (info.itemType == (int)BnRTypes.ItemType.QuavilorVoiceRecord)
                 {
                     strItemStatus = string.Format("MSG_RestoringContent".GetLocalized(), info.strCurrentFileNameTransfer);
                 }
@@ -443,7 +443,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnRestoreFailed()
         {
-            if (_itemService.GetCurrentBnRAction() != Constant.BnRActionTransfer)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -453,16 +453,16 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnRestorePasswordCheckingEvent(BnRPopupInfo info)
         {
-            if (_itemService.GetCurrentBnRAction() != Constant.BnRActionTransfer)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
 
             _uiThreadService.UpdateUIThreadAsync(async () =>
             {
-                if (info.type == BnRPopupInfo.PopupType.ENCRYPTION_PASSWORD)
+                if (info.type == BnRPopupInfo.PopupType.PasswordType)
                 {
-                    if (info.action == BnRPopupInfo.PopupAction.Awake)
+                    if (info.action == BnRPopupInfo.PopupAction.StartAction)
                     {
                         CreateDialog(_xamlRoot, DialogWidthSizeEnum.Medium);
                         _dialog.Title = "MSG_EnterPassword2 ".GetLocalized();
@@ -492,7 +492,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
                         // Only a cancel on the phone leaves this page. Any other non-Awake action
                         // just closes the prompt and lets the restore go on.
-                        if (info.action == BnRPopupInfo.PopupAction.CanceledOnDevice)
+                        if (info.action == BnRPopupInfo.PopupAction.FailAction)
                         {
                             if (!IsPopupForceHide)
                             {
@@ -506,7 +506,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnPopupRestoreFailedEvent(object data)
         {
-            if (_itemService.GetCurrentBnRAction() != Constant.BnRActionTransfer)
+            if (_itemService.GetCurrentBnRAction() != (int)BnRActionType.Restore)
             {
                 return;
             }
@@ -517,7 +517,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                 {
                     switch (failInfo.type)
                     {
-                        case BnRPopupFailInfo.PopupFailType.STORAGE_INSUFFICIENT:
+                        case BnRPopupFailInfo.PopupFailType.FailedByFullMemory:
                             // The lack size is shown in human-readable units. The restore is left
                             // only if the device is still connected.
                             string message = "MSG_BackupInsufficient2".GetLocalized() + " ";
@@ -538,7 +538,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                                 NavigateToPage(typeof(BackupAndRestorePage));
                             }
                             break;
-                        case BnRPopupFailInfo.PopupFailType.EXCLUDED_ITEM:
+                        case BnRPopupFailInfo.PopupFailType.FailedExcludeItem:
                             // strMessage is a ';'-separated list of resource IDs. Empty entries,
                             // such as those from a trailing ';', are skipped.
                             var requirementItems = failInfo.strMessage.Split(";");
@@ -576,7 +576,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                             }
                             break;
                         // No dialog is shown here. The page goes straight to the cancelled screen.
-                        case BnRPopupFailInfo.PopupFailType.COMPATIBILITY_ERROR:
+                        case BnRPopupFailInfo.PopupFailType.FailedByCancelRestore:
                             NavigateToPage(typeof(RestoreProgressCancelledPage));
                             break;
                     }
@@ -586,7 +586,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
 
         private void OnBnRStartEvent(int nBnRActionType)
         {
-            if (nBnRActionType != Constant.BnRActionTransfer)
+            if (nBnRActionType != (int)BnRActionType.Restore)
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using SmartSwitchApp.Core;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Parts;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
 using System;
@@ -45,8 +44,8 @@ public class RestoreProgressCancelledPageViewModel : ScopedViewModel
         bool isCloudDevice = selectionData.ActionType == RestoreActionType.Cloud;
         // Cloud restores get a generic cancel title; any other action type uses the name the user
         // gave the backup as the title.
-        CancelledTitle = isCloudDevice ? GetLocalized("MSG_NotifyRestoreCancel") : selectionData.UserInputName;
-        CancelledDescription = string.Format(GetLocalized("MSG_RestoreCancelToDevice"), selectionData.UserInputName);
+        CancelledTitle = isCloudDevice ? "MSG_NotifyRestoreCancel".GetLocalized() : selectionData.UserInputName;
+        CancelledDescription = string.Format("MSG_RestoreCancelToDevice".GetLocalized(), selectionData.UserInputName);
     }
 
     public void NavigateToPage(Type page)

@@ -10,7 +10,7 @@ using Microsoft.UI.Dispatching;
 
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Core.Utils.Logger;
 
@@ -172,12 +172,12 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                 // When the category has no entry, TryGetValue leaves restoreItems null, and
                 // FillRestoreItems treats that as an empty list.
                 _restoreResultInformations.SucceededItemsRestore.TryGetValue(CategoryType.Category, out restoreItems);
-                if (CategoryType.Category == BnRCategory.Application)
+                if (CategoryType.Category == BnRCategory.Apps_Category)
                 {
                     // Only built-in apps are kept here. Plugin and APK apps are listed one by one
                     // through apks_list instead.
                     samsungApps = _restoreResultInformations.ApplicationInfos
-                    .Where(wh => wh.ItemType != ItemType.PLUGINAPP && !(wh.ItemType is ItemType.APK))
+                    .Where(wh => wh.ItemType != ItemType.WearablePlugin && !(wh.ItemType is ItemType.Application))
                     .ToList();
                 }
             }
@@ -222,7 +222,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                     ItemType = (ItemType)item.itemType
                 };
 
-                if (itemBackedUp.ItemType == ItemType.CONTACT && !CategoryType.IsApple)
+                if (itemBackedUp.ItemType == ItemType.Contact && !CategoryType.IsApple)
                 {
                     // Export needs the backup contact file on disk. Apple restores never show the
                     // button.
@@ -233,7 +233,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                 itemBackedUp.ItemName = descKey.GetLocalized();
                 // Counts and sizes are only known for succeeded items. The watch APK category
                 // skips them.
-                if (info.State && CategoryType.Category != BnRCategory.GalaxyWatch_Apks)
+                if (info.State && CategoryType.Category != BnRCategory.GalaxyWearable_Category)
                 {
                     if (!_restoreResultInformations.IsOneFile)
                     {
@@ -247,9 +247,9 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                         itemBackedUp.CountAndTotalSizeOfItem = countAndTotalSizeOfItem;
                     }
 
-                    if (CategoryType.Category == BnRCategory.Application)
+                    if (CategoryType.Category == BnRCategory.Apps_Category)
                     {
-                        if (itemBackedUp.ItemType is ItemType.PLUGINAPP or ItemType.APK)
+                        if (itemBackedUp.ItemType is ItemType.WearablePlugin or ItemType.Application)
                         {
                             Fill3rdPatyApps(apks_list, itemBackedUp);
                             // The grouped plugin or APK item is replaced by its individual apps,
@@ -265,7 +265,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                 else
                 {
                     //fail item
-                    if (itemBackedUp.ItemType == ItemType.APK)
+                    if (itemBackedUp.ItemType == ItemType.Application)
                     {
                         //for fail items we don't have any metadata like size and icon
                         var apks = _restoreResultInformations.ApplicationInfos
@@ -380,7 +380,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                         var path = string.Empty;
                         // A manual restore reads the user-chosen backup file. Every other restore
                         // type reads the contact file in the backup folder.
-                        if (selectionData.ActionType == RestoreActionType.RESTORE_MANUAL)
+                        if (selectionData.ActionType == RestoreActionType.ONE_FILE)
                         {
                             path = Path.Combine(selectionData.ManualItemInfo.Path, selectionData.ManualItemInfo.Name);
                         }

@@ -5,7 +5,7 @@ using System.Linq;
 using CommunityToolkit.Mvvm.DependencyInjection;
 
 using SmartSwitchApp.Core.Models;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 
 using SmartSwitchApp.Converters;
@@ -56,7 +56,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
             var selectionData = _itemService.GetSelectionData4Restore();
             // Only an automatic iOS restore counts as Apple here. The flag is set before the list
             // is built because each category copies it.
-            IsApple = selectionData.ActionType == RestoreActionType.RESTORE_IOS_AUTO;
+            IsApple = selectionData.ActionType == RestoreActionType.APPLE;
             CategoryItems = GetMockedList();            
         }
 
@@ -76,9 +76,9 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                 {
                     // Each built-in application counts as one item whatever its nItemCount. APK
                     // and plugin entries add their own nItemCount.
-                    if (item.itemCategory == (int)ItemCategory.Application &&
-                        item.itemType != (int)ItemType.APK &&
-                        item.itemType != (int)ItemType.PLUGINAPP)
+                    if (item.itemCategory == (int)BnRCategory.Apps_Category &&
+                        item.itemType != (int)ItemType.Application &&
+                        item.itemType != (int)ItemType.WearablePlugin)
                     {
                         categoryRestore.CountOfCategoryItems += 1;
                     }
@@ -96,7 +96,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
 
                 var selectionData = _itemService.GetSelectionData4Restore();
                 // Manual restores never show count or size text.
-                if (selectionData.ActionType != RestoreActionType.RESTORE_MANUAL)
+                if (selectionData.ActionType != RestoreActionType.ONE_FILE)
                 {
                     var itemCategory = "MNU_Count_Items".GetLocalized();
                     string itemCount = string.Format(CultureInfo.CurrentCulture, itemCategory, categoryRestore.CountOfCategoryItems);

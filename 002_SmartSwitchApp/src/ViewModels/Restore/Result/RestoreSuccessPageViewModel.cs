@@ -4,7 +4,7 @@ using Microsoft.UI.Xaml;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Converters;
-using SmartSwitchApp.Core.Models.BnRTypes;
+using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Views.Restore.Result;
@@ -57,9 +57,9 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
             SubTitle = "MSG_RestoreCompleted8".GetLocalized();
             // The action type flags must be set before GetMockedList runs, since it reads IsApple,
             // IsOneFile and IsDataSSM.
-            IsDataSSM = _itemService.GetSelectionData4Restore().ActionType == RestoreActionType.OfflineSamsungNew;
-            IsApple = _itemService.GetSelectionData4Restore().ActionType == RestoreActionType.FromIOS4;
-            IsOneFile = _itemService.GetSelectionData4Restore().ActionType == RestoreActionType.FromFile;
+            IsDataSSM = _itemService.GetSelectionData4Restore().ActionType == RestoreActionType.SSM;
+            IsApple = _itemService.GetSelectionData4Restore().ActionType == RestoreActionType.APPLE;
+            IsOneFile = _itemService.GetSelectionData4Restore().ActionType == RestoreActionType.ONE_FILE;
             // Replacing the collection raises a property change so bound views rebind to the new
             // list.
             CategoryItems = GetMockedList();
@@ -159,25 +159,25 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                         // For Messages (except OfflineSamsungNew restores) the period title
                         // replaces the count/size text built above, so size is never shown for
                         // messages here.
-                        if ((categoryRestore.Category == BnRCategory.Messages) && IsDataSSM == false)
+                        if ((categoryRestore.Category == BnRCategory.Messages_Category) && IsDataSSM == false)
                         {
                             string MsgTitle = "";
                             switch ((MessagePeriodType)MsgPeriodType)
                             {
 
-                                case MessagePeriodType.Last_2Years:
+                                case MessagePeriodType.Last2Years:
                                     MsgTitle = "MMU_SelectMsgPeriodLast2Years1".GetLocalized();
                                     break;
-                                case MessagePeriodType.Last_12Months:
+                                case MessagePeriodType.Last1Years:
                                     MsgTitle = "MMU_SelectMsgPeriodLast12Months".GetLocalized();
                                     break;
-                                case MessagePeriodType.Last_6Months:
+                                case MessagePeriodType.Last6Months:
                                     MsgTitle = "MMU_SelectMsgPeriodLast6Months".GetLocalized();
                                     break;
-                                case MessagePeriodType.Last_3Months:
+                                case MessagePeriodType.Last3Months:
                                     MsgTitle = "MMU_SelectMsgPeriodLast3Months".GetLocalized();
                                     break;
-                                case MessagePeriodType.Last_30Days:
+                                case MessagePeriodType.Last30Days:
                                     MsgTitle = "MMU_SelectMsgPeriodLast30Days".GetLocalized();
                                     break;
                                 default:

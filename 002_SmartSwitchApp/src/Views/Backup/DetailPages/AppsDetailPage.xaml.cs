@@ -1,8 +1,6 @@
 using CommunityToolkit.WinUI;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.UI.Xaml.Input;
-using SmartSwitchApp.Models.App;
-using SmartSwitchApp.Services.Catalog;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Backup.Detail;
 

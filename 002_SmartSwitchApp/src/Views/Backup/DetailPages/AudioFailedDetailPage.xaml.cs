@@ -7,3 +7,18 @@ namespace SmartSwitchApp.Views.Backup.DetailPages;
 /// Non-generic base, since XAML cannot name a generic page type.
 /// </summary>
 public abstract class AbstractAudioFailedDetailPage : BindedPage<AudioFailedDetailPageViewModel>;
+
+[SmartSwitchApp.Attributes.PageAttributes.BackupResultPage]
+public sealed partial class AudioFailedDetailPage : AbstractAudioFailedDetailPage
+{
+    public AudioFailedDetailPage()
+    {
+        InitializeComponent();
+        ViewModel.UpdateItemListAudio();
+    }
+
+    private void CommandBar_BackButtonEvent(object sender, EventArgs e)
+    {
+        ViewModel.NavigateGoBack();
+    }
+}

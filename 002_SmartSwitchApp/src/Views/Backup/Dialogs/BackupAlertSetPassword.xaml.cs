@@ -2,7 +2,6 @@ using CommunityToolkit.WinUI;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Navigation;
-using SmartSwitchApp.ViewModels.Restore.Dialog;
 
 namespace SmartSwitchApp.Views.Backup.Dialogs;
 

@@ -2,7 +2,6 @@ using Microsoft.UI;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Services.Interfaces.Backup.Progress;
 
 namespace SmartSwitchApp.Views.Backup.Progress;
 

@@ -1,7 +1,7 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Navigation;
 using SmartSwitchApp.Attributes.PageAttributes;
-using Quavilor.OneUI.WinUI.Utils.Extensions;
+using Samsung.OneUI.WinUI.Utils.Extensions;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
 using SmartSwitchApp.Core.Models;

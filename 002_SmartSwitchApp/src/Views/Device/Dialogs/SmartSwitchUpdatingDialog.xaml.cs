@@ -13,9 +13,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Windows.Services.Store;
 using WinRT.Interop;
-using SmartSwitchApp.Core.Models.ViewModel;
-using SmartSwitchApp.Utils.Providers;
-using SmartSwitchApp.Core.Common.Const;
 using SmartSwitchApp.Core.Utils.Logger;
 
 namespace SmartSwitchApp.Views.Device.Dialogs

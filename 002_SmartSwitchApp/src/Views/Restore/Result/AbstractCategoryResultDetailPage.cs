@@ -1,5 +1,4 @@
 using Microsoft.UI.Xaml.Navigation;
-using SmartSwitchApp.Constants;
 using SmartSwitchApp.Utils;
 using SmartSwitchApp.ViewModels.Restore.Result;
 
