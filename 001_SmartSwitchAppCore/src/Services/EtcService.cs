@@ -192,8 +192,7 @@ namespace SmartSwitchApp.Core.Services
             {
                 OnLoadPreferenceSettingCallback = new EtcHelper.OnLoadPreferenceSettingCallback(OnLoadPreferenceSettingLoaded);
             }
-            // This call passes a newly created delegate, not the one kept in the field above.
-            EtcHelper.GetPreferenceSetting(new EtcHelper.OnLoadPreferenceSettingCallback(OnLoadPreferenceSettingLoaded));
+            EtcHelper.GetPreferenceSetting((EtcHelper.OnLoadPreferenceSettingCallback)OnLoadPreferenceSettingCallback);
         }
 
         public void OnLoadPreferenceSettingLoaded(IntPtr data)

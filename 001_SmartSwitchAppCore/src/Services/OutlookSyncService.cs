@@ -346,7 +346,7 @@ namespace SmartSwitchApp.Core.Services
 
                         // Runs synchronously on the native thread. The native sync waits until the
                         // user answers the duplication popup.
-                        nRet = OnDuplicationPopup.Invoke(proc);
+                        nRet = OnDuplicationPopup?.Invoke(proc) ?? 0;
                     }
                     break;
 
@@ -356,7 +356,7 @@ namespace SmartSwitchApp.Core.Services
 
                         // The provider string and store type come from native memory. The returned
                         // choice is handed straight back to the engine.
-                        nRet = OnMassDeletionPopup((OulookDataStoreType)massDeletionData.type, massDeletionData.strProvider);
+                        nRet = OnMassDeletionPopup?.Invoke((OulookDataStoreType)massDeletionData.type, massDeletionData.strProvider) ?? 0;
                     }
                     break;
                 case OutlookSyncPopupType.GetOutlookFolderFail:

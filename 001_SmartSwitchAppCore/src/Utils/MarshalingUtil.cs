@@ -700,12 +700,11 @@ namespace SmartSwitchApp.Core.Utils
                             }
                         }
 
-                        // MarshalToMultimedia already focused the first folder. This sets it again
-                        // on the same first element, even if that folder is the hidden one and was
-                        // not added to Folders.
+                        // The first listed folder gets the focus, also when a hidden folder came
+                        // first in the native list.
                         if (info.Folders.Count > 0)
                         {
-                            medias.FirstOrDefault()!.IsFocused = true;
+                            info.Folders.FirstOrDefault()!.IsFocused = true;
                         }
                         // Dictionary.Add throws if two media records report the same category.
                         backupData.Multimedia.Add(b, info);
