@@ -81,7 +81,7 @@ public class BackupRestoreTests
         var onlyA = camera.Files.Where(f => f.Name == "a.jpg")
             .Select(f => new SFile { _itemType = f.ItemType, _fileInfo = f.FileInfo, _category = (int)BnRCategory.Images_Category }).ToArray();
 
-        var (folder, results, history) = Backup(new[] { ItemType.Photo, ItemType.Contact }, onlyA);
+        var (folder, results, history) = Backup(new[] { ItemType.Photo, ItemType.Contact, ItemType.Application }, onlyA);
 
         Assert.Equal(1, results.Single(r => r.itemType == (int)ItemType.Photo).nItemCount);
         Assert.Equal(BnRItemStatus.STATUS_SUCCESS, (BnRItemStatus)results.Single(r => r.itemType == (int)ItemType.Contact).bnrStatus);
@@ -89,6 +89,10 @@ public class BackupRestoreTests
         using var images = ZipFile.OpenRead(Path.Combine(folder, "images.zip"));
         Assert.Equal("Camera/a.jpg", Assert.Single(images.Entries).FullName);
         Assert.True(File.Exists(Path.Combine(folder, "CONTACT", "Contact.spbm")));
+        var apps = new TaskCompletionSource<object>();
+        _bnr.OnBnRBackupResultInfoEvent = r => apps.TrySetResult(r);
+        _bnr.GetBackupResultInfo(BnRResultType.AppItem);
+        Assert.Equal("com.example.notes", Assert.Single((ObservableCollection<CategoryApplicationItemInfo>)Stub.Wait(apps)).ItemName);
     }
 
     [Fact]
@@ -161,6 +165,28 @@ public class BackupRestoreTests
         _bnr.AddBackupHistoryInFolder(folder);
 
         Assert.Equal(new[] { AddBackupHistoryStatus.ErrorNoData, AddBackupHistoryStatus.ErrorDuplicate }, added.Select(r => (AddBackupHistoryStatus)r.Status));
+        _bnr.RemoveBackupDataItem(new List<BackupInfo> { new() { BackupLocation = folder } });
+        _bnr.LoadBackupDataList();
+        Assert.Empty(_bnr.GetBackupDataHistory());
+        _bnr.AddBackupHistoryInFolder(folder);
+        Assert.Equal(AddBackupHistoryStatus.Successfully, (AddBackupHistoryStatus)added.Last().Status);
+    }
+
+    [Fact]
+    public void BackupGoesToTheFolderChangedBeforeItStarts()
+    {
+        var selected = new[] { new BnRSelectedItem { ItemType = ItemType.Contact } };
+        _bnr.BeforeStartBackup(_stub.Path("full-disk"), selected, 1, 0, default, Array.Empty<SFile>(), 0, Array.Empty<BnRMediaStorageType>(), 0,
+            Array.Empty<ApkListWrapper>(), 0, Array.Empty<SecurefolderCategoryItem>(), 0, Array.Empty<AdaptiveItem>(), 0, "");
+        var done = new TaskCompletionSource<List<BackupItemResult>>();
+        _bnr.OnBackupCompleted = r => done.TrySetResult(r);
+
+        _bnr.ChangeBackupFolderPath(_stub.Path("other-disk"));
+        var folder = _bnr.StartBackup();
+
+        Stub.Wait(done);
+        Assert.StartsWith(_stub.Path("other-disk"), folder);
+        Assert.True(File.Exists(Path.Combine(folder, "backupHistoryInfo.xml")));
     }
 
     [Fact]

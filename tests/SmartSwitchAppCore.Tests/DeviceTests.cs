@@ -52,6 +52,28 @@ public class DeviceTests
     }
 
     [Fact]
+    public void EventNoCaseHandlesRaisesNothing()
+    {
+        new Stub($"ModelName=SM-T100\nStatus={(int)DeviceEvent.SSM_CSC_MISMATCHED}\n");
+        var device = new DeviceManager();
+        var connecting = new TaskCompletionSource<bool>();
+        var raised = new List<DeviceEvent>();
+        device.OnDeviceConnectingEvent = () => connecting.TrySetResult(true);
+        device.OnDeviceConnectingErrorEvent = raised.Add;
+        device.OnDeviceConnectionExceptionEvent = raised.Add;
+        device.OnDeviceAllReadyEvent = () => raised.Add(DeviceEvent.AllReady);
+
+        device.InitDeviceManager();
+        Stub.Wait(connecting);
+        SpinWait.SpinUntil(() => device.GetDeviceStatus() == DeviceEvent.SSM_CSC_MISMATCHED, 5000);
+        Thread.Sleep(100);
+
+        Assert.Equal(DeviceEvent.SSM_CSC_MISMATCHED, device.GetDeviceStatus());
+        Assert.Empty(raised);
+        device.StopDeviceManager();
+    }
+
+    [Fact]
     public void NoPhoneIsDisconnectedAndReconnectFindsItOnceItIsPlugged()
     {
         var stub = new Stub(deviceText: null);
