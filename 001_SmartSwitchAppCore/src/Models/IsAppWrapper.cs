@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 /// pIsAppListFileInfo.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-public struct IsAppWrapper
+public struct IsAppListFileInfoWrapper
 {
     public IntPtr pIsAppListFileInfo;
     public int countOfFileInfo;
