@@ -158,8 +158,8 @@ namespace SmartSwitchApp
              if (!_navigationService.BlockNavigation)
             {
 
-                // A device that needs its phone software updated goes to the backup page and
-                // starts the update; any other ready device lands on the welcome page.
+                // A ready device goes to the backup page and its software-update check starts; a
+                // device that is not ready lands on the welcome page.
                 if (_deviceManager.GetDeviceStatus() == DeviceEvent.AllReady)
                 {
                     // The update reset runs off the UI thread after a one second delay, while

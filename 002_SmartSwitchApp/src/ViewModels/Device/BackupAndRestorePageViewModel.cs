@@ -71,8 +71,7 @@ namespace SmartSwitchApp.ViewModels.Device
             FUSStatus = "0";
             FUSButtonText = "Test Button";
 
-            // Handlers are attached here and nothing shown here detaches them, so the FUS service
-            // keeps a reference to this instance.
+            // Attached for the life of this scoped instance; Uninitialize detaches them.
             if (_fusService != null)
             {
                 _fusService.OnFUSDeviceUpdateInfoEvent += OnFUSDeviceUpdateInfoEvent;
@@ -83,6 +82,16 @@ namespace SmartSwitchApp.ViewModels.Device
             RestoreButtonText = "MNU_Recovery".GetLocalized();
 
             CheckTwoPhone();
+        }
+
+        protected override void Uninitialize()
+        {
+            if (_fusService != null)
+            {
+                _fusService.OnFUSDeviceUpdateInfoEvent -= OnFUSDeviceUpdateInfoEvent;
+                _fusService.OnFUSRequestForUIEvent -= OnFUSRequestForUIEvent;
+            }
+            base.Uninitialize();
         }
 
         public void GotoBackupPage()

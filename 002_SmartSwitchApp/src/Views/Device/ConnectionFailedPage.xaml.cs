@@ -27,7 +27,8 @@ public sealed partial class ConnectionFailedPage
 
     private void RetryButton_Click(object sender, RoutedEventArgs e)
     {
-        // Retry navigates back to the welcome page rather than reconnecting from here.
+        // Retry starts connecting the phone again and shows the welcome page until it answers.
+        ViewModel.ReconnectDevice();
         ViewModel.GotoWelcomePage();
     }
 }
