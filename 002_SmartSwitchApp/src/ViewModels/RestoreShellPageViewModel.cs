@@ -201,11 +201,9 @@ public class RestoreShellPageViewModel : ScopedViewModel
         else if (BackupDataLists?.Count == 0)
         {
             IsLoadingData = true;
-            // The returned list is copied before it is cleared. Keep the clone ahead of the Clear
-            // call.
+            // The page works on its own copy; the service keeps its history.
             var list = _bnrService.GetBackupDataHistory();
             BackupDataLists = list.Clone();
-            list.Clear();
 
             // An empty list is loaded only the first time. After that, the branch below restores
             // the previous selection.
