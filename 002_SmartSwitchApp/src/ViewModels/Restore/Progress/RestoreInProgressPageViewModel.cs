@@ -465,7 +465,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                     if (info.action == BnRPopupInfo.PopupAction.StartAction)
                     {
                         CreateDialog(_xamlRoot, DialogWidthSizeEnum.Medium);
-                        _dialog.Title = "MSG_EnterPassword2 ".GetLocalized();
+                        _dialog.Title = "MSG_EnterPassword2".GetLocalized();
                         _dialog.Content = new RestoreAlertPasswordChecking();
                         _dialog.Action1ButtonText = "MNU_Cancel".GetLocalized();
 
