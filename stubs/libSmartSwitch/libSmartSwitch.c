@@ -157,15 +157,13 @@ static char *read_text(const char *p)
 
 static int copy_file(const char *from, const char *to)
 {
-    char *s = read_text(from);
-    if (!s) return 0;
     FILE *in = fopen(from, "rb"), *out;
-    free(s);
+    if (!in) return 0;
     char *dir = strdup(to), *slash = strrchr(dir, '/');
     if (slash) { *slash = 0; mkdirs(dir); }
     free(dir);
     out = fopen(to, "wb");
-    if (!in || !out) { if (in) fclose(in); if (out) fclose(out); return 0; }
+    if (!out) { fclose(in); return 0; }
     char buf[65536];
     size_t n;
     while ((n = fread(buf, 1, sizeof buf, in)) > 0) fwrite(buf, 1, n, out);
@@ -402,12 +400,18 @@ static int phone_present(void)
 }
 
 /* Bytes taken by the files below a phone folder. */
+static uint64_t files_size(const char *root, strs *files)
+{
+    uint64_t total = 0;
+    for (int i = 0; i < files->n; i++) { char *p = path2(root, files->v[i]); total += file_size(p); free(p); }
+    return total;
+}
+
 static uint64_t tree_size(const char *root)
 {
     strs files = {0};
-    uint64_t total = 0;
     walk(root, NULL, &files);
-    for (int i = 0; i < files.n; i++) { char *p = path2(root, files.v[i]); total += file_size(p); free(p); }
+    uint64_t total = files_size(root, &files);
     strs_free(&files);
     return total;
 }
@@ -530,7 +534,6 @@ EXPORT void GetConnectedDeviceInfo(OnDeviceStateCallback cb)
 EXPORT void GetDeviceMemoryInfo(OnDeviceMemoryRequestCallback cb)
 {
     DeviceInfoWrapper w = device_wrapper();
-    kv m = device_file();
     DeviceMemoryInfo info = {0};
     info.MemoryInternalToTal = w.arrDeviceFileSystemInfo[0].Size;
     info.InternalFreeSize = w.arrDeviceFileSystemInfo[0].Free;
@@ -538,10 +541,8 @@ EXPORT void GetDeviceMemoryInfo(OnDeviceMemoryRequestCallback cb)
         info.MemoryExternalTotal = w.arrDeviceFileSystemInfo[1].Size;
         info.ExternalFreeSize = w.arrDeviceFileSystemInfo[1].Free;
     }
-    info.PlatformVersion = W(kv_get(&m, "Platform", ""));
+    info.PlatformVersion = w.Platform;
     cb(&info);
-    free(info.PlatformVersion);
-    kv_free(&m);
     free_wrapper(&w);
 }
 
@@ -809,13 +810,6 @@ static SFolderWrapper *media_folders(const category_t *c, const char *root, strs
     *count = folders.n;
     strs_free(&folders);
     return out;
-}
-
-static uint64_t files_size(const char *root, strs *files)
-{
-    uint64_t total = 0;
-    for (int i = 0; i < files->n; i++) { char *p = path2(root, files->v[i]); total += file_size(p); free(p); }
-    return total;
 }
 
 /* The strings these arrays point to are left to the process: the core copies them during the call. */
