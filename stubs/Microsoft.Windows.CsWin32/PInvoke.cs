@@ -9,8 +9,15 @@ namespace Windows.Win32
         [DllImport("user32.dll", ExactSpelling = true)]
         public static extern uint GetDpiForWindow(Foundation.HWND hwnd);
 
-        [DllImport("user32.dll", EntryPoint = "SetWindowLongPtrW", ExactSpelling = true)]
-        public static extern nint SetWindowLongPtr(Foundation.HWND hWnd, UI.WindowsAndMessaging.WINDOW_LONG_PTR_INDEX nIndex, nint dwNewLong);
+        // 32-bit user32 has no SetWindowLongPtrW: there the pointer fits SetWindowLongW.
+        public static nint SetWindowLongPtr(Foundation.HWND hWnd, UI.WindowsAndMessaging.WINDOW_LONG_PTR_INDEX nIndex, nint dwNewLong)
+            => nint.Size == 8 ? SetWindowLongPtrW(hWnd, nIndex, dwNewLong) : SetWindowLongW(hWnd, nIndex, (int)dwNewLong);
+
+        [DllImport("user32.dll", ExactSpelling = true)]
+        private static extern nint SetWindowLongPtrW(Foundation.HWND hWnd, UI.WindowsAndMessaging.WINDOW_LONG_PTR_INDEX nIndex, nint dwNewLong);
+
+        [DllImport("user32.dll", ExactSpelling = true)]
+        private static extern int SetWindowLongW(Foundation.HWND hWnd, UI.WindowsAndMessaging.WINDOW_LONG_PTR_INDEX nIndex, int dwNewLong);
 
         [DllImport("user32.dll", EntryPoint = "CallWindowProcW", ExactSpelling = true)]
         public static extern Foundation.LRESULT CallWindowProc(UI.WindowsAndMessaging.WNDPROC lpPrevWndFunc, Foundation.HWND hWnd,

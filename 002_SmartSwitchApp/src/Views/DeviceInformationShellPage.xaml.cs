@@ -13,6 +13,7 @@ namespace SmartSwitchApp.Views
     /// </summary>
     public abstract class AbstractDeviceInformationShellPage : BindedPage<DeviceInformationShellPageViewModel>
     {
+        public bool IsTitleBarVisible { get; set; }
     }
 
     [DeviceInformationPage]
