@@ -1248,6 +1248,7 @@ EXPORT void BnRCancel(void)
 {
     pthread_mutex_lock(&bnr_lock);
     bnr_cancelled = 1;
+    bnr_held = 0; /* a cancel ends a held job and releases the hold */
     pthread_cond_broadcast(&bnr_cond);
     pthread_mutex_unlock(&bnr_lock);
 }

@@ -143,13 +143,13 @@ public class BackupRestoreTests
         _bnr.HoldBnRService();
 
         var folder = _bnr.StartBackup();
-        _bnr.BnRCancel();
+        _bnr.BnRCancel(); // as the window cancels a held job: no RestartBnRService
 
         Stub.Wait(failed);
-        _bnr.RestartBnRService();
         Assert.False(Directory.Exists(folder));
         _bnr.LoadBackupDataList();
         Assert.Empty(_bnr.GetBackupDataHistory());
+        Assert.True(Directory.Exists(Backup(new[] { ItemType.Photo }).Folder));
     }
 
     [Fact]

@@ -107,7 +107,7 @@ namespace SmartSwitchApp.ViewModels
         protected virtual void OnLoadNoticeEvent(object obj)
         {
             var status = _deviceManager.GetDeviceStatus();
-            while (status != DeviceEvent.None && status != DeviceEvent.AllReady)
+            while (status != DeviceEvent.None && status != DeviceEvent.Disconnected && status != DeviceEvent.AllReady)
             {
                 Thread.Sleep(100);
                 status = _deviceManager.GetDeviceStatus();

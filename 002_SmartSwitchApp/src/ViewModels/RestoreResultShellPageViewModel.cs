@@ -98,6 +98,7 @@ namespace SmartSwitchApp.ViewModels
             // The request comes before the read so that result data raised through the backup
             // result event can reach the store before UpdateResultInfo reads it.
             _bnrService.GetBackupResultInfo(BnRResultType.AppItem);
+            _bnrService.GetBackupResultInfo(BnRResultType.LockedItem);
             UpdateResultInfo();
         }
 

@@ -813,7 +813,7 @@ namespace SmartSwitchApp.ViewModels
             }
 
             // This default also applies when the dialog is dismissed without pressing Action1.
-            // Only the "continue" button maps to CANCEL.
+            // Only the "continue" button maps to NORMAL.
             SyncTypeDecision selectedResult = SyncTypeDecision.SYNCTYPE_FORCEFULL;
             using AutoResetEvent massDeletionPopupWaitEvent = new AutoResetEvent(false);
 
@@ -827,11 +827,10 @@ namespace SmartSwitchApp.ViewModels
                 _dialog.Action2ButtonText = "MNU_SyncReset".GetLocalized();
                 OneUIContentDialogResult result = await _dialog.ShowAsync();
                 ReleaseDialog();
-                // Action1 is labelled "continue", yet it returns CANCEL to the service. Action2
-                // ("reset") keeps SYNCHRONIZATION.
+                // Action1 ("continue") goes on with the sync. Action2 ("reset") keeps FORCEFULL.
                 if (result == OneUIContentDialogResult.Action1)
                 {
-                    selectedResult = SyncTypeDecision.SYNCTYPE_SYNCCANCEL;
+                    selectedResult = SyncTypeDecision.SYNCTYPE_NORMAL;
                 }
                 _ = massDeletionPopupWaitEvent.Set();
             });

@@ -65,6 +65,7 @@ namespace SmartSwitchApp.ViewModels.Restore
         private bool _isEnableSaveCSV = false;
         private bool _isSavingCSV = false;
         private string FileCSVPath = string.Empty;
+        private string FilePickedPath = string.Empty;
         private System.Threading.CancellationTokenSource cancellationToken { get; set; }
 
         //////////////////////////////////////////////////////////////////////////////////////////
@@ -186,36 +187,42 @@ namespace SmartSwitchApp.ViewModels.Restore
         }
 
         /// <summary>
-        /// async void because this is an event handler. Each invalid case shows a dialog and
-        /// releases it after it closes.
+        /// The engine reports on its own thread, so each invalid case shows its dialog through the
+        /// UI thread service and releases it after it closes.
         /// </summary>
-        private async void OnLoadCSVFileEvent(BnRCSVFileInfo fileInfo)
+        private void OnLoadCSVFileEvent(BnRCSVFileInfo fileInfo)
         {
             switch (fileInfo.csvFileInfo)
             {
                 case BnRCSVFileInfo.CSVFielInfo.Success:
-                    // The selected file path is copied into the info so the CSV restore page knows
+                    // The picked file's path is copied into the info so the CSV restore page knows
                     // which file to read.
-                    fileInfo.filePath = FileSelected.Path;
+                    fileInfo.filePath = FilePickedPath;
                     _navigationService.NavigateToType(typeof(Views.Restore.RestoreByCSVFilePage), fileInfo);
                     break;
 
                 case BnRCSVFileInfo.CSVFielInfo.FailByInvalid:
-                    CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Dynamic);
-                    _dialog.Title = "MNU_Notice".GetLocalized();
-                    _dialog.Content = "MSG_WrongCSVFileFormat".GetLocalized();
-                    _dialog.Action1ButtonText = "FUS_MNU_Confirm".GetLocalized();
-                    await _dialog.ShowAsync();
-                    ReleaseDialog();
+                    _uiThreadService.UpdateUIThreadAsync(async () =>
+                    {
+                        CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Dynamic);
+                        _dialog.Title = "MNU_Notice".GetLocalized();
+                        _dialog.Content = "MSG_WrongCSVFileFormat".GetLocalized();
+                        _dialog.Action1ButtonText = "FUS_MNU_Confirm".GetLocalized();
+                        await _dialog.ShowAsync();
+                        ReleaseDialog();
+                    });
                     break;
 
                 case BnRCSVFileInfo.CSVFielInfo.FailByAnotherProgram:
-                    CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Dynamic);
-                    _dialog.Title = "MNU_Notice".GetLocalized();
-                    _dialog.Content = $"{"MSG_InuseFile1".GetLocalized()} {"MSG_InuseFile2".GetLocalized()}";
-                    _dialog.Action1ButtonText = "FUS_MNU_Confirm".GetLocalized();
-                    await _dialog.ShowAsync();
-                    ReleaseDialog();
+                    _uiThreadService.UpdateUIThreadAsync(async () =>
+                    {
+                        CreateDialog(_xamlRoot, Samsung.OneUI.WinUI.Controls.DialogWidthSizeEnum.Dynamic);
+                        _dialog.Title = "MNU_Notice".GetLocalized();
+                        _dialog.Content = $"{"MSG_InuseFile1".GetLocalized()} {"MSG_InuseFile2".GetLocalized()}";
+                        _dialog.Action1ButtonText = "FUS_MNU_Confirm".GetLocalized();
+                        await _dialog.ShowAsync();
+                        ReleaseDialog();
+                    });
                     break;
             }
         }
@@ -265,6 +272,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                         });
                         // The service reports the file's details asynchronously through
                         // OnLoadManualFileInfoEvent.
+                        FilePickedPath = file.Path;
                         _bnrService.LoadManualFileInfo(file.Path);
                     }
                 }

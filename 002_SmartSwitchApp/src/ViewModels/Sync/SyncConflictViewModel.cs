@@ -14,7 +14,7 @@ namespace SmartSwitchApp.ViewModels.Sync
     /// Shows one device-versus-mail-client conflict from the popup service and passes the user's
     /// choice back to it.
     /// </summary>
-    public class SyncConflictViewModel : ScopedViewModel
+    public class SyncConflictViewModel : TransientViewModel
     {
         public string SyncDeviceName
         {
@@ -56,8 +56,7 @@ namespace SmartSwitchApp.ViewModels.Sync
 
         protected override void Initialize()
         {
-            // Reads ConflictData once at initialization; a later conflict on the same service is
-            // not picked up until the view model is initialized again.
+            // Transient: each conflict page gets a new view model, which reads that conflict's data.
             SyncConflictData data = _syncDuplicationPopupService.ConflictData;
             SyncDeviceName = data.deviceName;
             // Starts with the contacts label, so an unknown store type is described as contacts.

@@ -20,9 +20,9 @@ namespace SmartSwitchApp.Views.Device
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            // Cancel returns to backup/restore only while a device is connected; any other status,
+            // Cancel returns to backup/restore only while a device is ready; any other status,
             // including disconnected, falls back to the welcome page.
-            if (ViewModel.GetDeviceStatus() == DeviceEvent.Connected)
+            if (ViewModel.GetDeviceStatus() == DeviceEvent.AllReady)
             {
                 ViewModel.NavigateToPage(typeof(BackupAndRestorePage), null);
                 // Return so the welcome-page navigation below never runs after the connected
