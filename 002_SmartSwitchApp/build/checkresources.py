@@ -22,8 +22,9 @@ KEY = re.compile(r'x:Key="([\w.]+)"')
 MERGED = re.compile(r'<ResourceDictionary\s+Source="ms-appx:///([^"]+)"')
 UID = re.compile(r'<([\w:.]+)\b[^>]*?\bx:Uid="(\w+)"', re.S)
 SYSTEM = {'SystemAccentColor'} | {f'SystemAccentColor{s}{n}' for s in ('Light', 'Dark') for n in (1, 2, 3)}
-# The property an x:Uid fills, by element: Text for text elements, Content for buttons and items.
-UID_PROPERTY = {'TextBlock': 'Text', 'Run': 'Text'}
+# The property an x:Uid fills, by element: Text for text elements and menu items, Label for app bar
+# buttons, Content for buttons and items.
+UID_PROPERTY = {'TextBlock': 'Text', 'Run': 'Text', 'ListFlyoutItem': 'Text', 'AppBarButton': 'Label'}
 
 
 def read(path):
