@@ -1,4 +1,3 @@
-using SmartSwitchApp.DataTypes.Enums;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.Extensions.DependencyInjection;
@@ -7,6 +6,7 @@ using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Helpers;
+using SmartSwitchApp.DataTypes.Enums;
 using System;
 using SmartSwitchApp.Views.Device;
 using SmartSwitchApp.Core.Utils;

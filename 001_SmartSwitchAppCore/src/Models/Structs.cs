@@ -107,7 +107,6 @@ namespace SmartSwitchApp.Core.Models
         private bool IsSelected;
     }
 
-
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     public struct IsAppInfo
     {
@@ -234,10 +233,6 @@ namespace SmartSwitchApp.Core.Models
         [MarshalAs(UnmanagedType.LPTStr)] public string ProxyPassword;
         [MarshalAs(UnmanagedType.LPTStr)] public string ProxyId;
     }
-    #endregion
-
-    #region Utility    
-
     #endregion
 
     #region OutlookSync

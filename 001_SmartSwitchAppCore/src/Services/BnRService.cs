@@ -791,7 +791,7 @@ namespace SmartSwitchApp.Core.Services
                         (int)itemType <= 135) ||
                         (itemType >= BnRTypes.ItemType.Music && itemType <= BnRTypes.ItemType.MusicSettingCHN) ||
                         (itemType >= BnRTypes.ItemType.KnoxDo && itemType <= BnRTypes.ItemType.CallandSMSBlockingList) ||
-                        (itemType >= BnRTypes.ItemType.SecureFolder_Restore && itemType <= BnRTypes.ItemType.SecureFolder_Restore) ||
+                        itemType == BnRTypes.ItemType.SecureFolder_Restore ||
                         itemType == BnRTypes.ItemType.SReminder || itemType == BnRTypes.ItemType.SReminderDebugMode)
                 {
                     resultID = BnRTypes.ItemType.END_ITEM;

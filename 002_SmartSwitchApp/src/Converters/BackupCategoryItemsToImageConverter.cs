@@ -27,7 +27,7 @@ namespace SmartSwitchApp.Converters
             {
                 ConstValues.BackupCategoriesTypesImagesDictionary.GetTextFromDictionary(categoryType.Category, out imageName);
 
-                // The IPhone category from an Apple source uses ic_data.png instead of its
+                // The Apple app list category from an Apple source uses ic_data.png instead of its
                 // dictionary image; the override must follow the lookup to win.
                 if (categoryType.Category == BnRCategory.AppleAppList_Category && categoryType.IsApple)
                 {

@@ -54,7 +54,7 @@ public class MessagePeriodTypeToTextConverter : IValueConverter
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, string language)
     {
-        // This key differs from the one Convert uses for Last2Year, so the round trip holds only
+        // This key differs from the one Convert uses for Last2Years, so the round trip holds only
         // while both resources hold the same text.
         if (value.ToString() == ResourceExtensions.GetLocalized("MMU_SelectMsgPeriodLast2Years"))
         {

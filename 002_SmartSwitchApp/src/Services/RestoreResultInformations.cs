@@ -63,7 +63,7 @@ namespace SmartSwitchApp.Services
             FailedItemsRestore.Clear();
 
             // A null item list is treated as empty, which leaves both maps empty and sets the
-            // status to SUCCESS because 0 equals 0.
+            // status to AllGood because 0 equals 0.
             foreach(var item in restoreResults.ListRestoreItem.OrEmptyIfNull())
             {
                 var category = (BnRCategory)item.itemCategory;

@@ -1,4 +1,3 @@
-using SmartSwitchApp.DataTypes.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,6 +11,7 @@ using Microsoft.UI.Xaml.Controls;
 using Newtonsoft.Json.Linq;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
+using SmartSwitchApp.DataTypes.Enums;
 using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Models.Backup;
 using SmartSwitchApp.Services.Interfaces;

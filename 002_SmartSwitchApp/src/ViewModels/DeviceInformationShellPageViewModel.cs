@@ -87,7 +87,7 @@ namespace SmartSwitchApp.ViewModels
 
             // For an available update the next-version text is the default, but a known error code
             // from the update check replaces it with the matching limit or retry message.
-            if (status == FUS_Staus.FUS_SUPPORT_UPDATE || status == FUS_Staus.FUS_SUPPORT_UPDATE)
+            if (status == FUS_Staus.FUS_SUPPORT_UPDATE)
             {
                 resultValue = string.Format(ResourceExtensions.GetLocalized("MSG_DeviceNextVersion"), latestPDAVersion) + "(" + latestCSCCode + ")";
 

@@ -1,4 +1,3 @@
-using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
@@ -20,6 +19,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Windows.System;
+using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
 
 namespace SmartSwitchApp.ViewModels
 {

@@ -105,7 +105,7 @@ namespace SmartSwitchApp.ViewModels
         private void UpdateResultInfo()
         {
             BackupStatusType currentBackupStatusType = _restoreResultInformations.CurrentBackupStatusType;
-            // A run reported as Success still counts as Partial when any item was locked, so the
+            // A run reported as AllGood still counts as NotAllGood when any item was locked, so the
             // user sees the partial message and the failed count.
             if (BackupStatusType.AllGood == currentBackupStatusType && _restoreResultInformations.LockedItems.Count > 0)
             {
@@ -120,7 +120,7 @@ namespace SmartSwitchApp.ViewModels
                     Title = ResourceExtensions.GetLocalized("MNU_RestoreStep4Title");
                     Description = ResourceExtensions.GetLocalized("MSG_RestoreCompletedAll");
                     // On full success the failed count is blanked so the view shows no failure
-                    // figure; on Fail the succeeded count is blanked instead.
+                    // figure; on AllBad the succeeded count is blanked instead.
                     FailedCount = string.Empty;
                     break;
                 case BackupStatusType.NotAllGood:

@@ -1,4 +1,3 @@
-using SmartSwitchApp.DataTypes.Enums;
 using System.Collections.ObjectModel;
 using Windows.Storage;
 using Windows.Storage.Pickers;
@@ -18,6 +17,7 @@ using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Core.Utils.Logger;
 using SmartSwitchApp.DataTypes.Collections;
+using SmartSwitchApp.DataTypes.Enums;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -407,8 +407,8 @@ public class RestoreShellPageViewModel : ScopedViewModel
                             multimedia.HiddenFiles);
                         restoreData.MultiSelectedFiles.AddRange(files);
 
-                        // The original-file option is sent only for Gallery and Videos, even when
-                        // it is set for Music or Documents.
+                        // The original-file option is sent only for images and videos, even when
+                        // it is set for audio or documents.
                         if (multimedia.OriginalSelected)
                         {
                             if (category.Category is BnRCategory.Images_Category or BnRCategory.Videos_Category)
@@ -421,7 +421,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
             }
         }
 
-        // Runs only when the backup supports AppsData and every category is checked.
+        // Runs only when the backup supports the apps category and every category is checked.
         if (backupData.ListBnRSupportedItems.Any(i => i == (int)BnRCategory.Apps_Category))
         {
             // 하나라도 선택 안되어있으면 선택해제시킴
@@ -742,7 +742,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
         {
             if (obj is AddBackupHistoryResult result)
             {
-                // Add and Duplicate both end with the matching entry scrolled into view and
+                // Successfully and ErrorDuplicate both end with the matching entry scrolled into view and
                 // selected.
                 if (result.Status == (int)AddBackupHistoryStatus.Successfully ||
                     result.Status == (int)AddBackupHistoryStatus.ErrorDuplicate)

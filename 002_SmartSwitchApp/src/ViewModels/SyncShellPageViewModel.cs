@@ -855,7 +855,7 @@ namespace SmartSwitchApp.ViewModels
                     break;
                 // The popup type is stored so that OnSyncCompleted skips its summary and
                 // OnDeviceDisconnectedEvent does not hide this message. RegisterHandlers resets it
-                // to NONE.
+                // to None.
                 case OutlookSyncPopupType.DisconnectedWhenSyncing:
                     string error_message = String.Format("{0}\r\n{1}", "MSG_SyncFailByDisconnectMessage1".GetLocalized(), "MSG_SyncFailByDisconnectMessage2".GetLocalized());
                     await HiddenAppCloseWarningPopup();

@@ -1,6 +1,6 @@
-using System.Collections.ObjectModel;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace SmartSwitchApp.DataTypes.Collections;

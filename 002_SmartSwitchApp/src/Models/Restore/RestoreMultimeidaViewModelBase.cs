@@ -100,7 +100,7 @@ namespace SmartSwitchApp.Models.Restore
                 return;
             }
 
-            // Widgets get no thumbnails.
+            // The home screen category (widgets) gets no thumbnails.
             if (_nCategory != Core.Models.BnRTypes.BnRCategory.HomeScreen_Category)
             {
                 MakeThumbnailStart();

@@ -22,7 +22,7 @@ using Samsung.OneUI.WinUI.Controls;
 namespace SmartSwitchApp.ViewModels.Backup;
 
 /// <summary>
-/// Backup page for apps, including the secure folder entry (com_samsung_android_scs), whose
+/// Backup page for apps, including the secure folder entry (SecureFolder_Self), whose
 /// selection fans out to its SecureFolders children.
 /// </summary>
 public class AppsPageViewModel : SelectableViewModelBase, ISelectable

@@ -28,7 +28,7 @@ public class CallAndContactsPageViewModel : BackupViewModelBase, ISelectable
 
     protected override void Initialize()
     {
-        // Merge starts selected; Overwrite carries the format notice and is marked last for
+        // OnlySpbm starts selected; SpbmAndCsv carries the format notice and is marked last for
         // layout.
         CallAndContacts = new ObservableCollection<CallAndContact>
         {
@@ -36,7 +36,7 @@ public class CallAndContactsPageViewModel : BackupViewModelBase, ISelectable
             new() { SaveType = CallAndContactsSaveType.SpbmAndCsv, Description = "MSG_DescrptionOfContactFormat1".GetLocalized() + " " + "MSG_DescrptionOfContactFormat2".GetLocalized(), IsLastItem = true }
         };
 
-        // Snapshots the defaults so a revert before any load returns to Merge.
+        // Snapshots the defaults so a revert before any load returns to OnlySpbm.
         SaveState();
     }
 
@@ -74,7 +74,7 @@ public class CallAndContactsPageViewModel : BackupViewModelBase, ISelectable
         }
     }
     /// <summary>
-    /// Returns the first selected save type; with none selected it falls back to Merge.
+    /// Returns the first selected save type; with none selected it falls back to OnlySpbm.
     /// </summary>
     public object GetSelectedInfo()
     {

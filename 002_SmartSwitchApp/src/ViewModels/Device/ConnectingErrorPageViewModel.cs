@@ -88,7 +88,7 @@ namespace SmartSwitchApp.ViewModels.Device
             switch (state)
             {
                 case DeviceEvent.ErrorNotSupport:                    // unsupported
-                case DeviceEvent.ErrorPtp:                              // 미지원 USB2.0 케이블 사용
+                case DeviceEvent.ErrorPtp:
                     _connectingErrorPageTitle = "MSG_UnsupportedUSB2".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MNU_UnsupportedConnectionMode".GetLocalized(),"MNU_SmartSwitch".GetLocalized());
                     _connectingErrorPageSubTitle = _connectingErrorPageSubTitle + "\r\n" + "MNU_ChangeConnectionMode".GetLocalized();
@@ -168,7 +168,7 @@ namespace SmartSwitchApp.ViewModels.Device
 
                 // Hides the hint link and the bottom information block, and swaps the link text
                 // for the two-phone guide.
-                case DeviceEvent.ErrorKTNotOwner:             // ONLY_ONE_SUPPORT_TWO_PHONE
+                case DeviceEvent.ErrorKTNotOwner:
                     _connectingErrorPageTitle = "MSG_NotAuthUser1".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_NotAuthUser".GetLocalized(), "MNU_SmartSwitch".GetLocalized())+"\r\n";
                     _connectingErrorPageSubTitle += "MSG_TwoPhoneMode".GetLocalized();
@@ -187,7 +187,7 @@ namespace SmartSwitchApp.ViewModels.Device
                     _isShowContentBottomInformations = false;
                     break;
 
-                case DeviceEvent.SSM_CANT_GET_MEMORY_INFO:                              // MISSING_PLATFORM
+                case DeviceEvent.SSM_CANT_GET_MEMORY_INFO:
                     _connectingErrorPageTitle = "MNU_NotSupportedDevice1".GetLocalized();
                     _connectingErrorPageSubTitle = String.Format("MSG_NotSupportDevice2".GetLocalized(), "MNU_SmartSwitch".GetLocalized());
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingFailed"] as SvgImageSource;
@@ -204,7 +204,7 @@ namespace SmartSwitchApp.ViewModels.Device
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingLockedNotAllowed"] as SvgImageSource;
                     break;
 
-                case DeviceEvent.Error_VWZ_Charging:                                 //CONNECTION_ISSUE_TIMEOUT
+                case DeviceEvent.Error_VWZ_Charging:
                     _connectingErrorPageTitle = "IDS_DEVICE_CONNECTION_FAILED".GetLocalized();
                     _connectingErrorPageSubTitle = "MSG_DeviceConnectionFailNotice".GetLocalized();
                     _connectingErrorPageImageSource = App.Current.Resources["ConnectingFailed"] as SvgImageSource;

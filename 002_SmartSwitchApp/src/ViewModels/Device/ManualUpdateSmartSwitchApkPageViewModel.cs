@@ -1,7 +1,7 @@
-using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Core.Utils.Logger;
+using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Views.Device;

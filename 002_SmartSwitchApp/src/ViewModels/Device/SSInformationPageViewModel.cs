@@ -1,4 +1,3 @@
-using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
 using CommunityToolkit.Mvvm.ComponentModel;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Utils.Logger;
@@ -19,6 +18,7 @@ using Samsung.OneUI.WinUI.Controls;
 using Windows.System;
 using SmartSwitchApp.Core.IServices;
 using Windows.Services.Store;
+using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
 
 namespace SmartSwitchApp.ViewModels.Device
 {

@@ -1,4 +1,3 @@
-using SmartSwitchApp.DataTypes.Enums;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml.Controls;
@@ -8,6 +7,7 @@ using SmartSwitchApp.Converters;
 using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Utils.Logger;
+using SmartSwitchApp.DataTypes.Enums;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
 using SmartSwitchApp.Utils;
@@ -430,7 +430,7 @@ public class BackupFilePageViewModel : ScopedViewModel
 
         BackupFolderLocationLink = _preferenceInformation.CurrentSetting.BackupFolderLocation;
         IsEnableEncrypted = GetDeviceStatus() == DeviceEvent.AllReady;
-        // Encryption can only be set while a device is connected; otherwise it is shown unchecked
+        // Encryption can only be set while a device is ready; otherwise it is shown unchecked
         // and dimmed. The setter writes false into the current setting.
         IsEncryptedChecked = IsEnableEncrypted ? _preferenceInformation.CurrentSetting.EncryptBackupData : false;
         EncryptOpacity = IsEnableEncrypted ? 1.0 : 0.5;

@@ -106,7 +106,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
         {
             bool isAndroidDevice = false;
             int osversion = 0;
-            // OS version is only read for Android devices. Otherwise osversion stays 0 and the
+            // OS version is only read for a ready phone (AllReady). Otherwise osversion stays 0 and the
             // newer description table is never used.
             if (_deviceManager.GetDeviceStatus() == Core.Models.DeviceEvent.AllReady)
             {
@@ -152,7 +152,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 }
             }
             // Apps are collected separately during the loop and appended afterwards, so wherever
-            // Appmanager_SelectAll sits in the set, the apps end up at the bottom.
+            // Application sits in the set, the apps end up at the bottom.
             foreach (var app in  applist)
             {
                 ItemList.Add(app);
@@ -208,7 +208,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
             Category = backupCategoryDetail.Category;
             CategoryDetail = backupCategoryDetail;
 
-            // When both wallpaper items are present in personalization, UsefulWallpaperApp is
+            // When both wallpaper items are present in the home screen category, UsefulWallpaperApp is
             // dropped so only WallpaperSuggestion is listed. This removes it from the caller's set
             // itself.
             if (Category == BnRCategory.HomeScreen_Category && CategoryDetail.SetItemType.Contains(ItemType.UsefulWallpaperApp) && CategoryDetail.SetItemType.Contains(ItemType.WallpaperSuggestion))

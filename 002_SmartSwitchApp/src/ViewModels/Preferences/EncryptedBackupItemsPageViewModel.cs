@@ -130,16 +130,16 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 // The user argument is fixed at 1, the main user, per the existing note.
                 ItemType uiitemType = _bnRService.ConvertBnRItemToUIItem(bnritemType, 1 /* We are currently only backing up from main user */, ref bnrItem);
                 var cat = _bnRService.GetBnRItemCategory(bnritemType);
-                // Items that convert to Unknown or have no known category are dropped.
+                // Items that convert to END_ITEM or have no known category (END_CATEGORY) are dropped.
                 if (uiitemType != ItemType.END_ITEM && cat != BnRCategory.END_CATEGORY)
                 {
                     catUsed.Add(cat);
 
                     if (!UIItemBackedUps.ContainsKey(cat))
                     {
-                        // Each category's set is ordered by that category's own TypeOrder
-                        // comparer, so TypeOrder needs an entry for every category that can appear
-                        // here, or the lookup throws.
+                        // Each category's set is ordered by that category's own SortCriteria
+                        // comparer, so SortCriteria needs an entry for every category that can
+                        // appear here, or the lookup throws.
                         UIItemBackedUps.Add(cat, new SortedSet<ItemType>(SortCriteria[cat]));
                     }
 
@@ -154,7 +154,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
             {
                 switch (category)
                 {
-                    // Unknown and Records never get a row.
+                    // END_CATEGORY and None never get a row.
                     case BnRCategory.END_CATEGORY:
                         break;
                     case BnRCategory.None:
@@ -213,7 +213,7 @@ namespace SmartSwitchApp.ViewModels.Preferences
 #pragma warning disable C1000 // Cyclomatic Complexity is too high.
         /// <summary>
         /// Linear search over the map comparing StrItemType. The first match wins, and an unmatched
-        /// string gives Unknown.
+        /// string gives END_ITEM.
         /// </summary>
         public ItemType StringToItemType(string strType)
         {

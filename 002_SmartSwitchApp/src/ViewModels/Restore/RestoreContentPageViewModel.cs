@@ -214,9 +214,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
                 var emFillBackupDataStatus = (FillBackupDataStatus)_bnrService.FillBackupCategoryData(_backupDataItem.Path!);
                 if (emFillBackupDataStatus == FillBackupDataStatus.NotSupportEncryptData)
                     notice = "NotSupportEncryptData";
-                if (emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData ||
-                    emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData ||
-                    emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData)
+                if (emFillBackupDataStatus == FillBackupDataStatus.ErrorAppleNoData)
                     notice = "AppleDataNoItem";
 
                 // Only failures are handled here. On success the screen is filled later by
@@ -379,7 +377,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
         count = 0;
         size = 0;
         
-        // Relies on Image..Document being a contiguous enum range. Categories outside it, or with
+        // Relies on Images_Category..DocFiles_Category being a contiguous enum range. Categories outside it, or with
         // no parsed multimedia, keep their summary values.
         if (category < BnRCategory.Images_Category ||
             category > BnRCategory.DocFiles_Category ||

@@ -80,7 +80,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                 Personal[Personal.Count - 1].IsLastItem = true;
             }
 
-            // Size is hidden only for summary data.
+            // Size is hidden only for old-format data (DATA_TYPE_OLD).
             IsSelectedSizeShown = settingData.DataType != BackupDataType.DATA_TYPE_OLD;
             // Recomputes the totals and publishes them once the lists are loaded.
             IsSelectAll();

@@ -22,8 +22,8 @@ public sealed partial class ReinstallCompletedPage : AbstractReinstallCompletedP
 
     private void OKButton_Click(object sender, RoutedEventArgs e)
     {
-        // Only the BootLoaderForwardLock state goes on to backup and restore; every other device
-        // state returns to the start.
+        // Only a ready phone (AllReady) goes on to backup and restore; every other device state
+        // returns to the start.
         if (ViewModel.GetDeviceStatus() == DeviceEvent.AllReady)
         {
             ViewModel.NavigateToPage(typeof(BackupAndRestorePage), null);

@@ -30,8 +30,8 @@ public sealed partial class ReinstallPage : AbstractReinstallPage
 
     protected override void OnNavigatedTo(NavigationEventArgs e)
     {
-        // Install stays enabled only when the device reports NO_DRIVER; every other status,
-        // including UNAUTHORIZED, disables it, and the XAML binding follows this flag.
+        // Install stays enabled only when the device reports ErrorDriverNotFound; every other
+        // status disables it, and the XAML binding follows this flag.
         if (this.ViewModel.GetDeviceStatus() == DeviceEvent.ErrorDriverNotFound)
         {
             this.ViewModel.IsEnableInstall = true;

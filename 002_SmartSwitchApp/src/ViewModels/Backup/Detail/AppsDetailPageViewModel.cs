@@ -45,7 +45,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Detail
             ObservableCollection<ItemBackedUp> adaptiveList = [];
             ObservableCollection<ItemBackedUp> appList = [];
 
-            // With no silent-backup entry the page shows an empty list rather than failing.
+            // With no apps entry the page shows an empty list rather than failing.
             if (_backupResultInformations.SucceededItemsBackedUp.TryGetValue(BnRTypes.BnRCategory.Apps_Category, out List<Core.Models.BackupItemResult> backupFinishedList))
             {
                 var appPkg = _backupResultInformations.ApplicationInfos;

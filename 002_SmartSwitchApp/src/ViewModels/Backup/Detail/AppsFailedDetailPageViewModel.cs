@@ -70,7 +70,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Detail
             ObservableCollection<ItemBackedUp> failedItemList = [];
             ObservableCollection<ItemBackedUp> adaptiveList = [];
 
-            // The indexer throws when there is no silent-backup entry; unlike the success page
+            // The indexer throws when there is no apps entry; unlike the success page
             // there is no TryGetValue guard.
             foreach (var item in _backupResultInformations.FailedItemsBackedUp[BnRTypes.BnRCategory.Apps_Category])
             {

@@ -134,7 +134,7 @@ public class CallAndContactsDetailPageViewModel : ScopedViewModel
     {
         var itemBackedUpList = new ObservableCollection<ItemBackedUp>();
 
-        // Uses the indexer, not TryGetValue, so a missing CallsAndContacts entry throws
+        // Uses the indexer, not TryGetValue, so a missing CallContacts_Category entry throws
         // KeyNotFoundException.
         var succeededItemBackedUp =
             _backupResultInformations.SucceededItemsBackedUp[BnRCategory.CallContacts_Category];

@@ -1,4 +1,3 @@
-using SmartSwitchApp.DataTypes.Enums;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml.Controls;
 using Samsung.OneUI.WinUI.Controls;
@@ -9,6 +8,7 @@ using SmartSwitchApp.Core.Models.BnR;
 using SmartSwitchApp.Core.Utils;
 
 using SmartSwitchApp.Converters;
+using SmartSwitchApp.DataTypes.Enums;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Models;
 using SmartSwitchApp.Services.Interfaces;
@@ -250,8 +250,8 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
         Task.Run(() =>
         {
-            // For SIM card contacts the localized CSV headers are handed to the service before the
-            // backup starts, so the export uses them.
+            // When contacts are also saved as CSV (SpbmAndCsv) the localized CSV headers are handed to
+            // the service before the backup starts, so the export uses them.
             if (backupData.ContactSaveType == CallAndContactsSaveType.SpbmAndCsv)
             {
                 var localizedData = new List<StringStringKey>();

@@ -1,10 +1,10 @@
-using SmartSwitchApp.Pages.Restore;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json.Linq;
 using SmartSwitchApp.Core.Models;
 using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Helpers;
+using SmartSwitchApp.Pages.Restore;
 using SmartSwitchApp.Services.Interfaces;
 
 namespace SmartSwitchApp.ViewModels.Backup.Result

@@ -1,4 +1,3 @@
-using SmartSwitchApp.Pages.Restore;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using SmartSwitchApp.Core.Models;
@@ -6,6 +5,7 @@ using static SmartSwitchApp.Core.Models.BnRTypes;
 using SmartSwitchApp.Core.Utils;
 using SmartSwitchApp.Converters;
 using SmartSwitchApp.Helpers;
+using SmartSwitchApp.Pages.Restore;
 using SmartSwitchApp.Services.Interfaces;
 
 namespace SmartSwitchApp.ViewModels.Backup.Result
@@ -56,7 +56,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Result
                     _backupResultInformations.CurrentBackupStatusType, out s))
             {
                 res = s.GetLocalized();
-                // Only the Finished status gets the "backup completed" prefix. Statuses missing
+                // Only the AllGood status gets the "backup completed" prefix. Statuses missing
                 // from the dictionary give an empty description.
                 if (_backupResultInformations.CurrentBackupStatusType == BackupStatusType.AllGood)
                 {

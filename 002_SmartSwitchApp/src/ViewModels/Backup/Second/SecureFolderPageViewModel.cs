@@ -16,7 +16,7 @@ using SmartSwitchApp.Models.Backup;
 namespace SmartSwitchApp.ViewModels.Backup.Second
 {
     /// <summary>
-    /// Second-level page listing the protected-folder items of the single SECURE_FOLDER entry in
+    /// Second-level page listing the protected-folder items of the single SecureFolder_Self entry in
     /// Apps, and writing the selection back onto that entry.
     /// </summary>
     public class SecureFolderPageViewModel : SelectableViewModelBase
@@ -103,7 +103,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Second
             {
                 _apps = value;
 
-                // Only the first SECURE_FOLDER entry is used, and if there is none the page stays
+                // Only the first SecureFolder_Self entry is used, and if there is none the page stays
                 // in its loading state.
                 App = _apps
                     ?.FirstOrDefault(a => a.ItemType == SecureFolder_Self);

@@ -54,7 +54,7 @@ public class RestoreQRAlertViewModel : ObservableObject
                     QRCodeVisibility = true;
                 }
                 break;
-            // Default clears both texts and hides the QR code; the path is still set so the image
+            // Alert_None clears both texts and hides the QR code; the path is still set so the image
             // source is never left empty.
             case AlertPopupType.Alert_None: {
                     DescriptionLine1 = "";

@@ -1,4 +1,3 @@
-using SmartSwitchApp.DataTypes.Enums;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Xaml.Controls;
 using Newtonsoft.Json;
@@ -8,6 +7,7 @@ using SmartSwitchApp.Core.IServices;
 using SmartSwitchApp.Core.Models;
 using SmartSwitchApp.Core.Models.BnR;
 using SmartSwitchApp.Core.Utils;
+using SmartSwitchApp.DataTypes.Enums;
 using SmartSwitchApp.Events;
 using SmartSwitchApp.Helpers;
 using SmartSwitchApp.Models;
@@ -485,12 +485,12 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                     }
                     else
                     {
-                        // This must be set before _dialog is hidden, because the awaiting Awake
+                        // This must be set before _dialog is hidden, because the awaiting StartAction
                         // branch checks it right after ShowAsync returns.
                         IsConfirmPassWordOnMobile = true;
                         _dialog?.Hide();
 
-                        // Only a cancel on the phone leaves this page. Any other non-Awake action
+                        // Only a cancel on the phone leaves this page. Any other non-StartAction action
                         // just closes the prompt and lets the restore go on.
                         if (info.action == BnRPopupInfo.PopupAction.FailAction)
                         {

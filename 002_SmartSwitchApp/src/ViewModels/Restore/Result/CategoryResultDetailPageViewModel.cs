@@ -231,7 +231,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
 
                 ConstValues.BackupItemTypeTranslationsDictionary.GetTextFromDictionary(itemBackedUp.ItemType, out string descKey);
                 itemBackedUp.ItemName = descKey.GetLocalized();
-                // Counts and sizes are only known for succeeded items. The watch APK category
+                // Counts and sizes are only known for succeeded items. The wearable category
                 // skips them.
                 if (info.State && CategoryType.Category != BnRCategory.GalaxyWearable_Category)
                 {

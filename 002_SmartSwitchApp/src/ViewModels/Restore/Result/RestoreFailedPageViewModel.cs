@@ -54,7 +54,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
         public void FillData()
         {
             var selectionData = _itemService.GetSelectionData4Restore();
-            // Only an automatic iOS restore counts as Apple here. The flag is set before the list
+            // Only an APPLE restore counts as Apple here. The flag is set before the list
             // is built because each category copies it.
             IsApple = selectionData.ActionType == RestoreActionType.APPLE;
             CategoryItems = GetMockedList();            

@@ -130,7 +130,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                     }
                 }
 
-                // FromFile restores always show an empty count/size string; HasDetailPage is still
+                // One-file restores always show an empty count/size string; HasDetailPage is still
                 // set below.
                 if (!IsOneFile)
                 {
@@ -156,7 +156,7 @@ namespace SmartSwitchApp.ViewModels.Restore.Result
                         }
 
 
-                        // For Messages (except OfflineSamsungNew restores) the period title
+                        // For Messages (except SSM restores) the period title
                         // replaces the count/size text built above, so size is never shown for
                         // messages here.
                         if ((categoryRestore.Category == BnRCategory.Messages_Category) && IsDataSSM == false)
