@@ -742,8 +742,8 @@ public class RestoreShellPageViewModel : ScopedViewModel
         {
             if (obj is AddBackupHistoryResult result)
             {
-                // Successfully and ErrorDuplicate both end with the matching entry scrolled into view and
-                // selected.
+                // Successfully and ErrorDuplicate both end with the matching entry scrolled into
+                // view and selected.
                 if (result.Status == (int)AddBackupHistoryStatus.Successfully ||
                     result.Status == (int)AddBackupHistoryStatus.ErrorDuplicate)
                 {

@@ -106,8 +106,8 @@ namespace SmartSwitchApp.ViewModels.Preferences
         {
             bool isAndroidDevice = false;
             int osversion = 0;
-            // OS version is only read for a ready phone (AllReady). Otherwise osversion stays 0 and the
-            // newer description table is never used.
+            // OS version is only read for a ready phone (AllReady). Otherwise osversion stays 0 and
+            // the newer description table is never used.
             if (_deviceManager.GetDeviceStatus() == Core.Models.DeviceEvent.AllReady)
             {
                 isAndroidDevice = true;
@@ -208,9 +208,9 @@ namespace SmartSwitchApp.ViewModels.Preferences
             Category = backupCategoryDetail.Category;
             CategoryDetail = backupCategoryDetail;
 
-            // When both wallpaper items are present in the home screen category, UsefulWallpaperApp is
-            // dropped so only WallpaperSuggestion is listed. This removes it from the caller's set
-            // itself.
+            // When both wallpaper items are present in the home screen category, UsefulWallpaperApp
+            // is dropped so only WallpaperSuggestion is listed. This removes it from the caller's
+            // set itself.
             if (Category == BnRCategory.HomeScreen_Category && CategoryDetail.SetItemType.Contains(ItemType.UsefulWallpaperApp) && CategoryDetail.SetItemType.Contains(ItemType.WallpaperSuggestion))
                 CategoryDetail.SetItemType.Remove(ItemType.UsefulWallpaperApp);
             

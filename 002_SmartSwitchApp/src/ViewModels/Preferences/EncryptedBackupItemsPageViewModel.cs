@@ -130,7 +130,8 @@ namespace SmartSwitchApp.ViewModels.Preferences
                 // The user argument is fixed at 1, the main user, per the existing note.
                 ItemType uiitemType = _bnRService.ConvertBnRItemToUIItem(bnritemType, 1 /* We are currently only backing up from main user */, ref bnrItem);
                 var cat = _bnRService.GetBnRItemCategory(bnritemType);
-                // Items that convert to END_ITEM or have no known category (END_CATEGORY) are dropped.
+                // Items that convert to END_ITEM or have no known category (END_CATEGORY) are
+                // dropped.
                 if (uiitemType != ItemType.END_ITEM && cat != BnRCategory.END_CATEGORY)
                 {
                     catUsed.Add(cat);

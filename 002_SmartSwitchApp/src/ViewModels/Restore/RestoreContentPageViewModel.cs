@@ -377,8 +377,8 @@ public class RestoreContentPageViewModel : ScopedViewModel
         count = 0;
         size = 0;
         
-        // Relies on Images_Category..DocFiles_Category being a contiguous enum range. Categories outside it, or with
-        // no parsed multimedia, keep their summary values.
+        // Relies on Images_Category..DocFiles_Category being a contiguous enum range. Categories
+        // outside it, or with no parsed multimedia, keep their summary values.
         if (category < BnRCategory.Images_Category ||
             category > BnRCategory.DocFiles_Category ||
             !backupData.Multimedia.ContainsKey(category))

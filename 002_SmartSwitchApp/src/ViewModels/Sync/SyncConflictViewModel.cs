@@ -56,7 +56,8 @@ namespace SmartSwitchApp.ViewModels.Sync
 
         protected override void Initialize()
         {
-            // Transient: each conflict page gets a new view model, which reads that conflict's data.
+            // Transient: each conflict page gets a new view model, which reads that conflict's
+            // data.
             SyncConflictData data = _syncDuplicationPopupService.ConflictData;
             SyncDeviceName = data.deviceName;
             // Starts with the contacts label, so an unknown store type is described as contacts.

@@ -250,8 +250,8 @@ public class BackupInProgressPageViewModel : TransientViewModel
 
         Task.Run(() =>
         {
-            // When contacts are also saved as CSV (SpbmAndCsv) the localized CSV headers are handed to
-            // the service before the backup starts, so the export uses them.
+            // When contacts are also saved as CSV (SpbmAndCsv) the localized CSV headers are handed
+            // to the service before the backup starts, so the export uses them.
             if (backupData.ContactSaveType == CallAndContactsSaveType.SpbmAndCsv)
             {
                 var localizedData = new List<StringStringKey>();

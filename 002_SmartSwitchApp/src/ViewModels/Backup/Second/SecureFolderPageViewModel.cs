@@ -103,8 +103,8 @@ namespace SmartSwitchApp.ViewModels.Backup.Second
             {
                 _apps = value;
 
-                // Only the first SecureFolder_Self entry is used, and if there is none the page stays
-                // in its loading state.
+                // Only the first SecureFolder_Self entry is used, and if there is none the page
+                // stays in its loading state.
                 App = _apps
                     ?.FirstOrDefault(a => a.ItemType == SecureFolder_Self);
             }

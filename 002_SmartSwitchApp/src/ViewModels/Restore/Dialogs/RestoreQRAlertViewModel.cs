@@ -54,8 +54,8 @@ public class RestoreQRAlertViewModel : ObservableObject
                     QRCodeVisibility = true;
                 }
                 break;
-            // Alert_None clears both texts and hides the QR code; the path is still set so the image
-            // source is never left empty.
+            // Alert_None clears both texts and hides the QR code; the path is still set so the
+            // image source is never left empty.
             case AlertPopupType.Alert_None: {
                     DescriptionLine1 = "";
                     DescriptionLine2 = "";

@@ -485,13 +485,13 @@ namespace SmartSwitchApp.ViewModels.Restore.Progress
                     }
                     else
                     {
-                        // This must be set before _dialog is hidden, because the awaiting StartAction
-                        // branch checks it right after ShowAsync returns.
+                        // This must be set before _dialog is hidden, because the awaiting
+                        // StartAction branch checks it right after ShowAsync returns.
                         IsConfirmPassWordOnMobile = true;
                         _dialog?.Hide();
 
-                        // Only a cancel on the phone leaves this page. Any other non-StartAction action
-                        // just closes the prompt and lets the restore go on.
+                        // Only a cancel on the phone leaves this page. Any other non-StartAction
+                        // action just closes the prompt and lets the restore go on.
                         if (info.action == BnRPopupInfo.PopupAction.FailAction)
                         {
                             if (!IsPopupForceHide)
