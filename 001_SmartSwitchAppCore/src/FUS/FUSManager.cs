@@ -1075,6 +1075,20 @@ namespace SmartSwitchApp.Core.FUS
                                 batteryCheckWaitEvent.Set();
                             }
                         }
+                        else if (ocTemp._enObexEnum == CommandType.FUS_Sysscope)
+                        {
+                            if (m_vtSendCommandList.Count == 0)
+                            {
+                                rootingCheckWaitEvent.Set();
+                            }
+                        }
+                        else if (ocTemp._enObexEnum == CommandType.FUS_SizeCheck)
+                        {
+                            if (m_vtSendCommandList.Count == 0)
+                            {
+                                sizeCheckWaitEvent.Set();
+                            }
+                        }
                         break;
                     }
                 }
