@@ -208,8 +208,14 @@ internal class LogFile
     /// </summary>
     /// <param name="value"></param>
     /// <returns></returns>
-    private string ConvertObjectValueToString(object value)
+    private string ConvertObjectValueToString(object? value)
     {
+        // A null property or item is written as empty, like a null argument.
+        if (value == null)
+        {
+            return "";
+        }
+
         // Types with an indexer (e.g. List<T>, string) go through ConvertEnumerableValueToString.
         // Other types with properties become "{Name:value,...}", recursively. Types without public
         // properties use ToString().
@@ -218,6 +224,11 @@ internal class LogFile
         if (parameterDependentProperties.Any())
         {
             return ConvertEnumerableValueToString(parameterDependentProperties, value);
+        }
+
+        if (properties.Any(p => p.PropertyType == value.GetType()))
+        {
+            return value.ToString();
         }
 
         if (properties.Any())
@@ -247,6 +258,11 @@ internal class LogFile
         var propertiesString = "";
         foreach (var parameterDependentProperty in list)
         {
+            if (parameterDependentProperty.GetIndexParameters()[0].ParameterType != typeof(int))
+            {
+                continue;
+            }
+
             // The loop bound takes Count first, else Length. With neither, no items are written.
             var countValue = value.GetType().GetProperty("Count")?.GetValue(value) as int?;
             var lengthValue = value.GetType().GetProperty("Length")?.GetValue(value) as int?;
