@@ -684,20 +684,32 @@ namespace SmartSwitchApp.Core.Utils
                         var b = (BnRCategory)media.Category;
 
                         BackupMultiMediaInfo info = new();
+                        ObservableCollection<MultimediaFile>? hiddenFiles = null;
 
                         foreach (var item in medias)
                         {
                             if (item.IsHidden)
                             {
                                 // Hidden folders are not listed as folders; their files go into
-                                // HiddenFiles. With several hidden folders, only the last one's
-                                // files remain because each assignment replaces the previous one.
-                                info.HiddenFiles.Files = item.Files;
+                                // HiddenFiles. Files from all hidden folders are combined.
+                                if (item.Files != null)
+                                {
+                                    hiddenFiles ??= new();
+                                    foreach (var file in item.Files)
+                                    {
+                                        hiddenFiles.Add(file);
+                                    }
+                                }
                             }
                             else
                             {
                                 info.Folders.Add(item);
                             }
+                        }
+
+                        if (hiddenFiles != null)
+                        {
+                            info.HiddenFiles.Files = hiddenFiles;
                         }
 
                         // The first listed folder gets the focus, also when a hidden folder came
