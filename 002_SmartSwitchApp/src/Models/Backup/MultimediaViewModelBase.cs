@@ -217,7 +217,7 @@ namespace SmartSwitchApp.Models.Backup
             // A file counts as having an original when OriginHash is not empty. Its size is then
             // taken from OriginSize, not FileSize.
             SelectedOriginalItemsCount =
-                MultimediaFolders.Sum(s => s.Files.Count(wh => wh.Selected && wh.FileInfo.OriginHash != ""));
+                MultimediaFolders?.Sum(s => s.Files.Count(wh => wh.Selected && wh.FileInfo.OriginHash != "")) ?? 0;
 
             TotalOriginalSelectedFiles = SizeInBytesToHumanReadableConverter.Convert(MultimediaFolders?.Sum(s =>
                     s.Files.Where(wh => wh.Selected && wh.FileInfo.OriginHash != "").Sum(s2 => s2.FileInfo.OriginSize))
