@@ -198,11 +198,11 @@ namespace SmartSwitchApp.Models.Backup
         {
             if (_prevMultimediaFolders?.Count > 0)
             {
-                // First() throws when no previous folder has this path, so the null check below
-                // never sees a missing match.
+                // FirstOrDefault() yields null when no previous folder has this path, which the
+                // null check below handles.
                 var prevMultimediaFolder = _prevMultimediaFolders?
                                       .Where(x => x.FolderPath == SelectedMultimediaFolder.FolderPath)
-                                      .First() as MultimediaFolder;
+                                      .FirstOrDefault() as MultimediaFolder;
                 if (prevMultimediaFolder != null)
                 {
                     // The index is rebuilt only when the matching folder changes.
@@ -224,15 +224,16 @@ namespace SmartSwitchApp.Models.Backup
         }
 
         /// <summary>
-        /// Replaces any pending batches with batches for the current viewport. The work runs off
-        /// the UI thread, and each batch is a lazy Skip/Take over the same list.
+        /// Replaces any pending batches with batches for the current viewport. The viewport is read
+        /// on the calling thread, the queuing runs off the UI thread, and each batch is a lazy
+        /// Skip/Take over the same list.
         /// </summary>
         public void SetItemsToRequestThumbnail()
         {
+            var mediaFilestoRequest = CalculateItemsToRequestThumbnail();
             Task.Run(() =>
             {
                 ClearQueue();
-                var mediaFilestoRequest = CalculateItemsToRequestThumbnail();
                 int startLoadIndex = 0;
                 int countLoadIndex = 0;
                 // The loop header advances startLoadIndex by the size of the batch just queued.
@@ -312,17 +313,18 @@ namespace SmartSwitchApp.Models.Backup
         }
 
         /// <summary>
-        /// A new token per start; the worker reads the property on every pass, so it sees the token
-        /// that is current at that moment.
+        /// A new token per start; each worker keeps the token it was started with, so a later start
+        /// does not revive an earlier worker.
         /// </summary>
         public void LoadThumbnailStart()
         {
             ClearQueue();
-            LoadThumbnailCancellationToken = new CancellationTokenSource();
+            var cancellationTokenSource = new CancellationTokenSource();
+            LoadThumbnailCancellationToken = cancellationTokenSource;
             LoadThumbnailThread = new Thread(() =>
             {
                 // Spins without sleeping whenever the queue is empty.
-                while (!LoadThumbnailCancellationToken.IsCancellationRequested)
+                while (!cancellationTokenSource.IsCancellationRequested)
                 {
                     // The count is read outside the lock; Dequeue is protected by the lock only.
                     if (MultimediaFilesLoadThumbnailQueue?.Count > 0)
@@ -330,7 +332,7 @@ namespace SmartSwitchApp.Models.Backup
                         IEnumerable<MultimediaFile> curMedias = null;
                         lock (_lockObject)
                         {
-                            curMedias = MultimediaFilesLoadThumbnailQueue?.Dequeue();
+                            MultimediaFilesLoadThumbnailQueue?.TryDequeue(out curMedias);
                         }
 
                         // Count() runs the lazy Skip/Take query over the folder's files.
