@@ -85,7 +85,7 @@ namespace SmartSwitchApp.Models.Restore
             }
 
             // Categories missing from the backup leave the view unfilled.
-            if (backupData.Multimedia?.ContainsKey(_nCategory) == false)
+            if (backupData.Multimedia?.ContainsKey(_nCategory) != true)
             {
                 return;
             }
