@@ -105,13 +105,13 @@ namespace SmartSwitchApp.Services
             {
                 // Builds "<folder>\backup\<model>", for example "D:\Saves" with model "X1" gives
                 // "D:\Saves\backup\X1"; a null model name adds nothing.
-                backupFilepath = string.Format(CurrentSetting.BackupFolderLocation + "\\backup\\" + _deviceManager.DeviceInfo.ModelName);
+                backupFilepath = string.Format("{0}\\backup\\{1}", CurrentSetting.BackupFolderLocation, _deviceManager.DeviceInfo.ModelName);
             }
             else
             {
                 // With no folder set, the backup goes under the user's Documents folder.
                 string documentsPath = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                backupFilepath = string.Format(documentsPath + "\\Contoso\\SmartSwitch\\backup\\" + _deviceManager.DeviceInfo.ModelName);
+                backupFilepath = string.Format("{0}\\Contoso\\SmartSwitch\\backup\\{1}", documentsPath, _deviceManager.DeviceInfo.ModelName);
             }
 
             return backupFilepath;
