@@ -350,9 +350,9 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
     {
         _uiThreadService.UpdateUIThreadAsync(() =>
         {
-            // Writes the field directly, so the Applications setter is bypassed: no change
-            // notification and no Description rewrite.
-            _applications = _prevApplications?.Clone();
+            // Goes through the Applications setter, so the change is notified and each
+            // Description is rewritten.
+            Applications = _prevApplications?.Clone();
             AllFileSelected = _prevAllFileSelected;
             AllFileSelectedBeforeLoaded = _prevAllFileSelected;            
 
