@@ -200,8 +200,11 @@ namespace SmartSwitchApp.ViewModels.Device
             switch (type)
             {
                 case FUSTypesForUI.UM_BACKUP_FOR_DEVICE_INIT:
-                    _bnrService.SetFUSBnRMode(true);
-                    _navigationService.Navigate<BackupShellPage>();
+                    _dispatcherQueue.TryEnqueue(() =>
+                    {
+                        _bnrService.SetFUSBnRMode(true);
+                        _navigationService.Navigate<BackupShellPage>();
+                    });
                     break;
 
                 case FUSTypesForUI.FUS_REQUEST_TO_CLOSE_MAINWINDOW:
