@@ -100,6 +100,7 @@ namespace SmartSwitchApp.ViewModels.Device
             catch (Exception ex)
             {
                 Logger.Instance.WriteErrorLog(ex);
+                NavigateGoBack();
             }
         }
 
