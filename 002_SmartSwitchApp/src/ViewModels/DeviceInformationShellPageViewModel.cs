@@ -80,9 +80,9 @@ namespace SmartSwitchApp.ViewModels
                latestCSCCode = latestCSCCode.Substring(latestCSCCode.Length - 3);
             
             // The last segment after '/' of the hidden version is used, and only its last three
-            // characters are kept; a segment shorter than three characters makes Substring throw.
+            // characters are kept; segments of three characters or fewer are used whole.
             string latestPDAVersion = deviceInfo.HiddenVersion.Split('/').LastOrDefault();
-            if(latestPDAVersion != null)
+            if(latestPDAVersion != null && latestPDAVersion.Length > 3)
                 latestPDAVersion = latestPDAVersion.Substring(latestPDAVersion.Length - 3);
 
             // For an available update the next-version text is the default, but a known error code
