@@ -166,14 +166,14 @@ namespace SmartSwitchApp.ViewModels.Preferences
                             {
                                 Category = category,
                                 HasDetailPage = (BackupFile.Type != BackupType.Encrypt),
-                                IsLastItem = true,
+                                IsLastItem = false,
                                 Selected = false
                             });
                         break;
                 }
             }
             if (CategoryItems.Count > 0)
-                CategoryItems[CategoryItems.Count - 1].IsLastItem = false;
+                CategoryItems[CategoryItems.Count - 1].IsLastItem = true;
         }
 
         public void SetBackupFileData(BackupInfo backupFile)
