@@ -329,6 +329,8 @@ namespace SmartSwitchApp.ViewModels.Restore
                 try
                 {
 
+                    cancellationToken?.Dispose();
+                    cancellationToken = new();
                     var file = await CommonLogicsUtil.OpenCSVFileSavePicker(cancellationToken);
                     if (file == null)
                     { return; }
@@ -369,6 +371,7 @@ namespace SmartSwitchApp.ViewModels.Restore
                     // The shared token source is disposed after each export attempt, whatever the
                     // outcome.
                     cancellationToken?.Dispose();
+                    cancellationToken = null;
                 }
             });
         }
