@@ -876,8 +876,11 @@ public class RestoreContentPageViewModel : ScopedViewModel
                 // Example: internal estimate 12 with 6 of it multimedia, and 8 internal free.
                 // Removing the multimedia leaves 6, which is under 8, so 2 goes back to internal.
                 // The card then receives 4 and internal becomes 8.
-                ullChangeToExternal -= (ullInternalFreeSize - ullInternalEstimateSize);
-                ullInternalEstimateSize = ullInternalFreeSize;
+                ulong ullMoveBack = ullInternalFreeSize - ullInternalEstimateSize;
+                if (ullMoveBack > ullChangeToExternal)
+                    ullMoveBack = ullChangeToExternal;
+                ullChangeToExternal -= ullMoveBack;
+                ullInternalEstimateSize += ullMoveBack;
             }
             ullExternalEstimateSize += ullChangeToExternal;
             // Exceed flags are worked out again after the move, so either side, or both, can still
