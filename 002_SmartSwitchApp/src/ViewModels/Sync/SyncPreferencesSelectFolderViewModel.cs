@@ -279,9 +279,12 @@ namespace SmartSwitchApp.ViewModels.Sync
             // ShowNoticePopup until the user closes the alert.
             _ = Task.Run(async () =>
             {
-                OnClickOKButton();
-                // OnClickOKButton queues its Status updates to the UI thread; the delay gives them
-                // a chance to run before the target folder is checked.
+                _uiThreadService.UpdateUIThread(() =>
+                {
+                    OnClickOKButton();
+                });
+                // OnClickOKButton is queued to the UI thread; the delay gives it a chance to run
+                // before the target folder is checked.
                 await Task.Delay(100);
                 // Navigation is skipped while the alert is shown, so the user stays on this page
                 // to pick a folder.
