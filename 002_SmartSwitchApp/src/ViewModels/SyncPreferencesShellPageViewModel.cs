@@ -49,7 +49,7 @@ public class SyncPreferencesShellPageViewModel : ScopedViewModel
     /// Tab that was shown before the current switch; it is checked for a missing target folder
     /// before another tab is allowed.
     /// </summary>
-    private int _prevSelectedSyncIndex;
+    private int _prevSelectedSyncIndex = -1;
 
     public SyncItemUIInfo ContactStatus
     {
