@@ -124,6 +124,7 @@ namespace SmartSwitchApp.ViewModels
                 _outlookSyncService.OnSaveSettingEvent -= OnClickOKButton;
                 _outlookSyncService.OnMassDeletionPopup -= OnMassDeletionPopup;
                 _outlookSyncService.OnPopupRequestEvent -= OnPopRequestHandler;
+                _outlookSyncService.OnGetOutlookFolderFailedEvent -= OnGetOutlookFolderFailedEvent;
             }
             _deviceManager.OnDeviceConnectingEvent -= OnDeviceConnectingEvent;
             _deviceManager.OnDeviceDisconnectedEvent -= OnDeviceDisconnectedEvent;
@@ -251,14 +252,14 @@ namespace SmartSwitchApp.ViewModels
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Thursday1", strText = "MNU_Thursday1".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Friday1", strText = "MNU_Friday1".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Saturday1", strText = "MNU_Saturday1".GetLocalized() });
-            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Week", strText = "MSG_Dup_Conf_RecurPopup_Week" });
-            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Month", strText = "MSG_Dup_Conf_RecurPopup_Month" });
+            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Week", strText = "MSG_Dup_Conf_RecurPopup_Week".GetLocalized() });
+            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Month", strText = "MSG_Dup_Conf_RecurPopup_Month".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_First1", strText = "MNU_First1".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Second1", strText = "MNU_Second1".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Third1", strText = "MNU_Third1".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Fourth1", strText = "MNU_Fourth1".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_Last1", strText = "MNU_Last1".GetLocalized() });
-            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Month_Nth", strText = "MSG_Dup_Conf_RecurPopup_Month_Nth" });
+            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Month_Nth", strText = "MSG_Dup_Conf_RecurPopup_Month_Nth".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_January", strText = "MNU_January".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_February", strText = "MNU_February".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_March", strText = "MNU_March".GetLocalized() });
@@ -271,8 +272,8 @@ namespace SmartSwitchApp.ViewModels
             syncTextResources.Add(new SyncTextResource { strID = "MNU_October", strText = "MNU_October".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_November", strText = "MNU_November".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_December", strText = "MNU_December".GetLocalized() });
-            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Year", strText = "MSG_Dup_Conf_RecurPopup_Year" });
-            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Year_Nth", strText = "MSG_Dup_Conf_RecurPopup_Year_Nth" });
+            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Year", strText = "MSG_Dup_Conf_RecurPopup_Year".GetLocalized() });
+            syncTextResources.Add(new SyncTextResource { strID = "MSG_Dup_Conf_RecurPopup_Year_Nth", strText = "MSG_Dup_Conf_RecurPopup_Year_Nth".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_RecurrenceDaily", strText = "MNU_RecurrenceDaily".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_RecurrenceWeekly", strText = "MNU_RecurrenceWeekly".GetLocalized() });
             syncTextResources.Add(new SyncTextResource { strID = "MNU_RecurrenceMonthly", strText = "MNU_RecurrenceMonthly".GetLocalized() });
