@@ -192,11 +192,10 @@ namespace SmartSwitchApp.Models.Restore
 
         public void SetItemsToRequestThumbnail()
         {
+            // set items to request thumbnail; the viewport is read on the calling (UI) thread
+            var items = CalculateItemsToRequestThumbnail();
             Task.Run(() =>
             {
-                // set items to request thumbnail
-                var items = CalculateItemsToRequestThumbnail();
-
                 // renew thumbnail queue
                 if (items?.Count > 0)
                 {
