@@ -8,7 +8,8 @@
  * The phone it pretends to be, and everything it keeps, live in the folder that the environment
  * variable SMARTSWITCH_STUB_DIR names (see README):
  *   phone/device.txt           the device's details, one Key=Value a line (ModelName=..., ...;
- *                              Status=<DeviceEvent> reports that event instead of getting ready)
+ *                              Status=<DeviceEvent> reports that event instead of getting ready;
+ *                              FailingJob=<CommandType> ends that device job with an error)
  *   phone/<category>/...       the items: contacts, messages, apps, wearable, homescreen, settings,
  *                              images, videos, audio, documents (folders below media count), and
  *                              calendar, tasks for Outlook sync; phone/sdcard/<media> is the card
@@ -550,7 +551,8 @@ EXPORT void RegisterDeviceJobHandler(OnDeviceJobEventCallback cb) { job_cb = cb;
 
 typedef struct { uint32_t id; int32_t command; char *device; } job_t;
 
-/* The job's end, after RunFUSDeviceJob has returned; GetOdeStatus answers with device.txt's OdeStatus. */
+/* The job's end, after RunFUSDeviceJob has returned; GetOdeStatus answers with device.txt's OdeStatus,
+ * and the command that device.txt's FailingJob names ends with an error. */
 static void *job_thread(void *arg)
 {
     job_t *job = arg;
@@ -562,6 +564,7 @@ static void *job_thread(void *arg)
     a.StrDeviceId = W(job->device);
     a.DeviceJobType = job->command;
     a.EventType = 1;
+    a.ErrorCode = atoi(kv_get(&m, "FailingJob", "-1")) == job->command;
     a.CommandType = job->command;
     a.StrReserved1 = W(job->command == 36 ? kv_get(&m, "OdeStatus", "0") : "0");
     a.StrReserved2 = W("");

@@ -115,10 +115,13 @@ public class FUSTests
     }
 
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void UpdateWalksThePhonesChecksAndStartsOnlyWhenTheyPass(bool batteryOk)
+    [InlineData(true, false)]
+    [InlineData(false, false)]
+    [InlineData(true, true)]
+    public void UpdateWalksThePhonesChecksAndStartsOnlyWhenTheyPass(bool batteryOk, bool sizeCheckJobFails)
     {
+        if (sizeCheckJobFails)
+            _stub.Write("phone/device.txt", File.ReadAllText(_stub.Path("phone/device.txt")) + $"FailingJob={(int)CommandType.FUS_SizeCheck}\n");
         using var agent = new Agent(_stub, new
         {
             FUSCheckDeviceUpdate = UpdateInfo,
