@@ -191,7 +191,7 @@ static strs list_dir(const char *dir, int want_dirs)
     DIR *d = opendir(dir);
     struct dirent *e;
     while (d && (e = readdir(d))) {
-        if (e->d_name[0] == '.') continue;
+        if (!strcmp(e->d_name, ".") || !strcmp(e->d_name, "..")) continue;
         char *p = path2(dir, e->d_name);
         if (want_dirs ? is_dir(p) : is_file(p)) strs_add(&l, strdup(e->d_name));
         free(p);
@@ -763,7 +763,8 @@ static ApplicationWrapper app_wrapper(const char *file, uint64_t size, const cha
     return a;
 }
 
-/* One SFolderWrapper for each folder holding files (files at the top count as the category's own folder).
+/* One SFolderWrapper for each folder holding files (files at the top count as the category's own folder);
+ * a folder whose name starts with a dot is hidden.
  * On the phone root is the category's folder and paths become absolute; for a backup root is NULL,
  * paths stay relative to the category and sizes and times come from the manifest. */
 static SFolderWrapper *media_folders(const category_t *c, const char *root, strs *files, const long long *sizes,
@@ -781,6 +782,7 @@ static SFolderWrapper *media_folders(const category_t *c, const char *root, strs
         char *dir = !root ? strdup(folders.v[f]) : *folders.v[f] ? path2(root, folders.v[f]) : strdup(root);
         w->_strFolderName = W(*folders.v[f] ? base_name(folders.v[f]) : base_name(c->folder));
         w->_strFolderPath = W(dir);
+        w->IsHidden = base_name(folders.v[f])[0] == '.';
         w->_vtFile = calloc(files->n, sizeof(SFile));
         for (int i = 0; i < files->n; i++) {
             char *parent = strdup(files->v[i]), *slash = strrchr(parent, '/');

@@ -111,6 +111,8 @@ public class BackupRestoreTests
     [Fact]
     public void RestoreBringsBackedUpItemsBackToThePhone()
     {
+        _stub.Write("phone/images/.first/c.jpg", "hidden picture c");
+        _stub.Write("phone/images/.second/d.jpg", "hidden picture d");
         var (folder, _, _) = Backup(new[] { ItemType.Photo, ItemType.Contact, ItemType.Application });
         Directory.Delete(_stub.Path("phone/images"), true);
         File.Delete(_stub.Path("phone/contacts/alice.vcf"));
@@ -121,9 +123,10 @@ public class BackupRestoreTests
         _bnr.OnFillBackupCategoryDataEvent = d => filled.TrySetResult(d);
         Assert.Equal((int)FillBackupDataStatus.Successfully, _bnr.FillBackupCategoryData(folder));
         var data = (BackupDataItem)Stub.Wait(filled);
-        Assert.Equal(2, data.BackupCategoryItems.Single(c => c.Category == BnRCategory.Images_Category).CountOfCategoryItems);
+        Assert.Equal(4, data.BackupCategoryItems.Single(c => c.Category == BnRCategory.Images_Category).CountOfCategoryItems);
         Assert.Equal("com.example.notes", Assert.Single(data.Applications).Name);
         Assert.Equal(2, data.Multimedia[BnRCategory.Images_Category].Folders.Single().Files.Count);
+        Assert.Equal(new[] { "c.jpg", "d.jpg" }, data.Multimedia[BnRCategory.Images_Category].HiddenFiles.Files.Select(f => f.Name));
 
         var result = Restore(folder, new[] { (int)BnRCategory.Images_Category, (int)BnRCategory.CallContacts_Category });
 
