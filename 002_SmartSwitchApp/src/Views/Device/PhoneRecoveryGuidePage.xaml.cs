@@ -1,27 +1,29 @@
-using CommunityToolkit.Mvvm.ComponentModel;
-
 using Microsoft.UI.Xaml;
-using Microsoft.UI.Xaml.Input;
+using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Navigation;
-
 using SmartSwitchApp.Attributes.PageAttributes;
-using SmartSwitchApp.Utils;
-using SmartSwitchApp.ViewModels.Device;
 
-namespace SmartSwitchApp.Views.Device
+namespace SmartSwitchApp.Views.Device;
+
+[DevicePage]
+public sealed partial class PhoneRecoveryGuidePage : AbstractPhoneRecoveryGuidePage
 {
-    public sealed partial class PhoneRecoveryGuidePage : AbstractPhoneRecoveryGuidePage
+    public PhoneRecoveryGuidePage()
     {
-        /// <summary>
-        /// The base implementation is not called, so any work it does on navigation is skipped.
-        /// </summary>
-        protected override void OnNavigatedTo(NavigationEventArgs e)
-        {
-            // The navigation parameter is handed to the view model as is, with no type or null
-            // check here.
-            ViewModel.ParseParameter(e.Parameter);
-        }
+        InitializeComponent();
     }
 
-    public abstract class AbstractPhoneRecoveryGuidePage : BindedPage<PhoneRecoveryGuidePageViewModel>;
+    private void OKButton_Click(object sender, RoutedEventArgs e)
+    {
+        // Confirming always moves on to the connection error page and passes no parameter.
+        ViewModel.NavigateToPage(typeof(ConnectingErrorPage), null);
+    }
+
+    private void Page_Unloaded(object sender, RoutedEventArgs e)
+    {
+        // Closing frees the web view's browser resources, and a closed WebView2 cannot be used
+        // again.
+        LicenseInformationWebView?.Close();
+    }
 }

@@ -1,16 +1,29 @@
-using Microsoft.UI.Xaml;
-using Microsoft.UI.Xaml.Controls;
-using Microsoft.UI.Xaml.Input;
-using System.Runtime.InteropServices.WindowsRuntime;
-using SmartSwitchApp.Utils;
-using SmartSwitchApp.ViewModels.Backup.Detail;
+using System;
 using SmartSwitchApp.Attributes.PageAttributes;
+using SmartSwitchApp.ViewModels.Backup.Detail;
+using Microsoft.UI.Xaml;
 
 namespace SmartSwitchApp.Views.Backup.DetailPages;
 
-/// <summary>
-/// Non-generic base so a XAML page can derive from BindedPage with this view model.
-/// </summary>
-public abstract class AbstractSettingsFailedDetailPage : BindedPage<SettingsFailedDetailPageViewModel>
+[BackupResultPage]
+public sealed partial class SettingsFailedDetailPage : AbstractSettingsFailedDetailPage
 {
+    public SettingsFailedDetailPage()
+    {
+        InitializeComponent();
+    }
+
+    private void Page_Loaded(object sender, RoutedEventArgs e)
+    {
+        // Lists are built on Loaded, not in the constructor, so the x:Bind count bindings that
+        // hide empty section titles see the filled lists.
+        ViewModel.CreateFailedItemList();
+        ViewModel.CreateNodataItemList();
+    }
+    
+    private void CommandBar_BackButtonEvent(object sender, EventArgs e)
+    {
+        // Returns to the previous backup result screen.
+        ViewModel.NavigateGoBack();
+    }
 }
