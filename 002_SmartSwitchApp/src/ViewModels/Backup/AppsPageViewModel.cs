@@ -147,7 +147,7 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
     {
         foreach (var app in _applications.OrEmptyIfNull())
         {
-            // 단말 설치 상태와 상관없이 Selected 값을 변경하면 안된다. 체크박스 선택이 가능하지 않기때문.  #1956
+            // 단말 설치 상태와 상관없이 Selected 값을 변경하면 안된다. 체크박스 선택이 가능하지 않기때문.
             // 다만 패키지 관련 업무로직에서 보조키 처리로직을 위한 Samsung Apps 앱 판별로직 유지 위해 이하 로직 예외 처리
             UpdateSecureFolderSamsungApp(app);
             
@@ -219,7 +219,7 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
         CreateDialog(root, DialogWidthSizeEnum.Small);
         
         // System app names are resource keys and get localized; other names are shown as they are.
-        _dialog.Title = (app.AppType == AppType.QuavilorApp) ? app.Name.GetLocalized() : app.Name; // AppType.Local -> ApkFile.Extras.Lable // Issue #2048
+        _dialog.Title = (app.AppType == AppType.QuavilorApp) ? app.Name.GetLocalized() : app.Name; // AppType.Local -> ApkFile.Extras.Lable
         _dialog.Content = GetAlertContent(app);
         _dialog.Action1ButtonText = "MNU_SSPC_Close".GetLocalized();
         
