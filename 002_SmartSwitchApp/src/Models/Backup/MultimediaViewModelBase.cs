@@ -152,7 +152,7 @@ namespace SmartSwitchApp.Models.Backup
         /// </summary>
         public void SaveState()
         {
-            _prevMultimediaFolders = MultimediaFolders?.Clone() ?? null;
+            _prevMultimediaFolders = MultimediaFolders?.Clone();
             _prevAllFileSelected = AllFileSelected;
         }
 
@@ -161,8 +161,8 @@ namespace SmartSwitchApp.Models.Backup
             _uiThreadService.UpdateUIThreadAsync(() =>
             {
                 // Clones again, so the snapshot can be restored more than once.
-                MultimediaFolders = _prevMultimediaFolders?.Clone() ?? null;
-                this.SelectedMultimediaFolder = MultimediaFolders?.FirstOrDefault() ?? null;
+                MultimediaFolders = _prevMultimediaFolders?.Clone();
+                this.SelectedMultimediaFolder = MultimediaFolders?.FirstOrDefault();
                 AllFileSelected = _prevAllFileSelected;
                 // Also reset, so that a load that finishes after the revert uses the reverted
                 // select-all state.

@@ -180,7 +180,7 @@ namespace SmartSwitchApp.Models.Backup
 
             if (folder.Files?.Count > 0)
             {
-                var file = folder.Files.First() as MultimediaFile;
+                var file = folder.Files.First();
                 // The folder uses the first file's thumbnail only once that file has loaded one.
                 if (file?.IsLoaded == true)
                 {
@@ -202,7 +202,7 @@ namespace SmartSwitchApp.Models.Backup
                 // null check below handles.
                 var prevMultimediaFolder = _prevMultimediaFolders?
                                       .Where(x => x.FolderPath == SelectedMultimediaFolder.FolderPath)
-                                      .FirstOrDefault() as MultimediaFolder;
+                                      .FirstOrDefault();
                 if (prevMultimediaFolder != null)
                 {
                     // The index is rebuilt only when the matching folder changes.
