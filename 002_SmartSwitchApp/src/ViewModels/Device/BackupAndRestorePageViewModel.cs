@@ -226,7 +226,7 @@ namespace SmartSwitchApp.ViewModels.Device
             try
             {
                 ApplicationDataContainer localSettings = ApplicationData.Current.LocalSettings;
-                object value = localSettings.Values["MustRestore"] as object;
+                object value = localSettings.Values["MustRestore"];
                 if (value is bool)
                 {
                     bool IsMustRestore = (bool)value;

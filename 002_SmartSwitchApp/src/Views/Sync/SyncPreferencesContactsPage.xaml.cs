@@ -18,12 +18,12 @@ public sealed partial class SyncPreferencesContactsPage : AbstractSyncPreference
     private void SelectFolder_Hyperlink_Button_Click(Hyperlink sender, HyperlinkClickEventArgs args)
     {
         // Contacts is passed boxed as the navigation parameter for the target page to read.
-        ViewModel.NavigateToPage(typeof(SyncPreferencesSelectFolderPage), Core.Models.OutlookSync.SyncItemType.Contact as object);
+        ViewModel.NavigateToPage(typeof(SyncPreferencesSelectFolderPage), Core.Models.OutlookSync.SyncItemType.Contact);
     }
 
     private void SelectTarget_Hyperlink_Button_Click(Hyperlink sender, HyperlinkClickEventArgs args)
     {
-        ViewModel.NavigateToPage(typeof(SyncPreferencesSelectTargetPage), Core.Models.OutlookSync.SyncItemType.Contact as object);
+        ViewModel.NavigateToPage(typeof(SyncPreferencesSelectTargetPage), Core.Models.OutlookSync.SyncItemType.Contact);
     }
 
     /// <summary>
