@@ -40,7 +40,7 @@ public class AppsPageViewModel : SelectableViewModelBase, ISelectable
     /// nothing reached from Initialize may use the profile service.
     /// </summary>
     public AppsPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, INavigationService navigationService,  IEventAggregator eventAggregator, IProfileService profileService)
-        : base(bnrService, uiThreadService, eventAggregator, 4)
+        : base(bnrService, uiThreadService, eventAggregator, (int)BnRCategory.Apps_Category)
     {
         _navigationService = navigationService;
         InitializeBase();

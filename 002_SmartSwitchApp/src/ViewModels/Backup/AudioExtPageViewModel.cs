@@ -10,7 +10,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class AudioExtPageViewModel :  AudioPageViewModelBase 
 {
     public AudioExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator)
-        : base(bnrService, uiThreadService, eventAggregator, 14)
+        : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategoryEx.Audio_Category_EX)
     {
         InitializeBase();
     }

@@ -10,7 +10,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class AudioPageViewModel : AudioPageViewModelBase
 {
     public AudioPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator)
-        : base(bnrService, uiThreadService, eventAggregator, 10)
+        : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategory.Audio_Category)
     {
         InitializeBase();
     }

@@ -21,7 +21,7 @@ public class CallAndContactsPageViewModel : BackupViewModelBase, ISelectable
     private ObservableCollection<CallAndContact> _prevCallAndContacts;
 
     public CallAndContactsPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator)
-        : base(bnrService, uiThreadService, eventAggregator, 1)
+        : base(bnrService, uiThreadService, eventAggregator, (int)BnRTypes.BnRCategory.CallContacts_Category)
     {
         InitializeBase();
     }

@@ -10,7 +10,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class DocumentsAndFilesExtPageViewModel : DocumentsAndFilesPageViewModelBase
 {        
     public DocumentsAndFilesExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator)
-        : base(bnrService, uiThreadService, eventAggregator, 15)
+        : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategoryEx.DocFiles_Category_EX)
     {
         InitializeBase();
     }

@@ -10,7 +10,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class DocumentsAndFilesPageViewModel : DocumentsAndFilesPageViewModelBase
 {
     public DocumentsAndFilesPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator)
-        : base(bnrService, uiThreadService, eventAggregator, 11)
+        : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategory.DocFiles_Category)
     {
         InitializeBase();
     }

@@ -20,7 +20,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class GalaxyWearablePageViewModel : SelectableViewModelBase, ISelectable
 {
     public GalaxyWearablePageViewModel(IBnRService bnrService, IUIThreadService uiThreadService,
-        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 5)
+        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)BnRTypes.BnRCategory.GalaxyWearable_Category)
     {
         InitializeBase();
     }

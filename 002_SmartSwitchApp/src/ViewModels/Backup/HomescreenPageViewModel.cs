@@ -14,7 +14,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class HomescreenPageViewModel : BackupViewModelBase
 {
     public HomescreenPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService,
-        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 6)
+        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategory.HomeScreen_Category)
     {
         InitializeBase();
     }

@@ -12,7 +12,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class ImagesExtPageViewModel : ImagesPageViewModelBase
 {
     public ImagesExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService,
-        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 12)
+        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategoryEx.Images_Category_EX)
     {
         InitializeBase();
     }

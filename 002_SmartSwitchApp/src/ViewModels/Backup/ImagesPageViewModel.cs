@@ -12,7 +12,7 @@ namespace SmartSwitchApp.ViewModels.Backup;
 public class ImagesPageViewModel : ImagesPageViewModelBase
 {
     public ImagesPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService,
-        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 8)
+        IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)Core.Models.BnRTypes.BnRCategory.Images_Category)
     {
         InitializeBase();
     }

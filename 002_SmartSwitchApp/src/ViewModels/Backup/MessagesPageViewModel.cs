@@ -17,7 +17,7 @@ public class MessagesPageViewModel : BackupViewModelBase, ISelectable
     public MessagesPageViewModel(IBnRService bnrService,
         IUIThreadService uiThreadService,
         IEventAggregator eventAggregator)
-        : base(bnrService, uiThreadService, eventAggregator, 2)
+        : base(bnrService, uiThreadService, eventAggregator, (int)BnRTypes.BnRCategory.Messages_Category)
     {
         InitializeBase();
     }

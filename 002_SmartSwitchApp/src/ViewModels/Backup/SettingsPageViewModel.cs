@@ -48,7 +48,7 @@ namespace SmartSwitchApp.ViewModels.Backup
             set => SetProperty(ref _personal, value);
         }
 
-        public SettingsPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 7)
+        public SettingsPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)BnRCategory.Settings_Category)
         {
             InitializeBase();
         }

@@ -11,7 +11,7 @@ namespace SmartSwitchApp.ViewModels.Backup
     /// </summary>
     public class VideosExtPageViewModel : VideosPageViewModelBase
     {
-        public VideosExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 13)
+        public VideosExtPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)BnRCategoryEx.Videos_Category_EX)
         {
             InitializeBase();
         }

@@ -11,7 +11,7 @@ namespace SmartSwitchApp.ViewModels.Backup
     /// </summary>
     public class VideosPageViewModel : VideosPageViewModelBase
     {
-        public VideosPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 9)
+        public VideosPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)BnRCategory.Videos_Category)
         {
             InitializeBase();
         }

@@ -23,7 +23,7 @@ namespace SmartSwitchApp.ViewModels.Backup.Second
     {
         private readonly INavigationService _navigationService;
 
-        public SecureFolderPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, INavigationService navigationService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, 4)
+        public SecureFolderPageViewModel(IBnRService bnrService, IUIThreadService uiThreadService, INavigationService navigationService, IEventAggregator eventAggregator) : base(bnrService, uiThreadService, eventAggregator, (int)BnRCategory.Apps_Category)
         {
             _navigationService = navigationService;
             InitializeBase();
