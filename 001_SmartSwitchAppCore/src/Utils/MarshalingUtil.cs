@@ -684,7 +684,6 @@ namespace SmartSwitchApp.Core.Utils
                         var b = (BnRCategory)media.Category;
 
                         BackupMultiMediaInfo info = new();
-                        ObservableCollection<MultimediaFile>? hiddenFiles = null;
 
                         foreach (var item in medias)
                         {
@@ -692,13 +691,9 @@ namespace SmartSwitchApp.Core.Utils
                             {
                                 // Hidden folders are not listed as folders; their files go into
                                 // HiddenFiles. Files from all hidden folders are combined.
-                                if (item.Files != null)
+                                foreach (var file in item.Files)
                                 {
-                                    hiddenFiles ??= new();
-                                    foreach (var file in item.Files)
-                                    {
-                                        hiddenFiles.Add(file);
-                                    }
+                                    info.HiddenFiles.Files.Add(file);
                                 }
                             }
                             else
@@ -707,10 +702,8 @@ namespace SmartSwitchApp.Core.Utils
                             }
                         }
 
-                        if (hiddenFiles != null)
-                        {
-                            info.HiddenFiles.Files = hiddenFiles;
-                        }
+                        // Adding files does not update the counts, as setting Files would.
+                        info.HiddenFiles.RefreshQuantityFilesSelected();
 
                         // The first listed folder gets the focus, also when a hidden folder came
                         // first in the native list.
