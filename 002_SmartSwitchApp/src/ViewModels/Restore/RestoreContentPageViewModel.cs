@@ -876,9 +876,7 @@ public class RestoreContentPageViewModel : ScopedViewModel
                 // Example: internal estimate 12 with 6 of it multimedia, and 8 internal free.
                 // Removing the multimedia leaves 6, which is under 8, so 2 goes back to internal.
                 // The card then receives 4 and internal becomes 8.
-                ulong ullMoveBack = ullInternalFreeSize - ullInternalEstimateSize;
-                if (ullMoveBack > ullChangeToExternal)
-                    ullMoveBack = ullChangeToExternal;
+                ulong ullMoveBack = Math.Min(ullInternalFreeSize - ullInternalEstimateSize, ullChangeToExternal);
                 ullChangeToExternal -= ullMoveBack;
                 ullInternalEstimateSize += ullMoveBack;
             }
