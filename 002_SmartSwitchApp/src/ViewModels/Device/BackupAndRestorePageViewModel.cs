@@ -132,7 +132,7 @@ namespace SmartSwitchApp.ViewModels.Device
                         FUSStatus = "1";
                         if (text.Length > 0)
                         {
-                            FUSGuideMessageText = text;
+                            FUSGuideMessageText = text.GetLocalized();
                         }
                         else
                         {
