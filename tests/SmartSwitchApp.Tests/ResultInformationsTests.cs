@@ -79,6 +79,16 @@ public class ResultInformationsTests
         Assert.Equal(visible ? Visibility.Visible : Visibility.Collapsed, visibility);
     }
 
+    [Theory]
+    [InlineData(true, false)]
+    [InlineData(false, true)]
+    public void RowDividerShowsUnderEveryRowButTheLast(bool isLastItem, bool visible)
+    {
+        var visibility = new LastItemToVisibilityConverter().Convert(isLastItem, typeof(Visibility), null, "");
+
+        Assert.Equal(visible ? Visibility.Visible : Visibility.Collapsed, visibility);
+    }
+
     [Fact]
     public void SizesShowInTheLargestWholeUnit()
     {

@@ -6,14 +6,14 @@ using System;
 namespace SmartSwitchApp.Converters
 {
     /// <summary>
-    /// Shows the element only for a boxed true; ConvertBack returns true for any value that is a
-    /// Visibility other than Visible.
+    /// Hides the element for the last item (a boxed true) and shows it otherwise; ConvertBack
+    /// returns true for any value that is a Visibility other than Visible.
     /// </summary>
     public class LastItemToVisibilityConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, string language)
         {
-            return value is bool count && count ? Visibility.Visible : Visibility.Collapsed;
+            return value is bool count && count ? Visibility.Collapsed : Visibility.Visible;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, string language)
