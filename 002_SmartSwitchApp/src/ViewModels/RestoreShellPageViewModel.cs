@@ -177,6 +177,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
         _bnrService.OnCheckInstallIOSApp -= OnRestoreInstallAppCheckingEvent;
         _bnrService.OnRestoreAlertPopup -= OnRestoreAlert3PartyCheckingEvent;
         _bnrService.OnPopupFailedEvent -= OnPopupRestoreFailedEvent;
+        _deviceManager.OnDeviceConnectingEvent -= OnDeviceConnectingEvent;
         _subcribleOfSavingCSVFile?.Dispose();
     }
 
