@@ -682,9 +682,9 @@ public class RestoreShellPageViewModel : ScopedViewModel
                 var result = await _dialog.ShowAsync();
                 ReleaseDialog();
 
-                // Only Skip returns false. A dialog closed by a disconnect returns true, so the
-                // caller also checks IsPopupForceHide.
-                if (result == OneUIContentDialogResult.Secondary)
+                // Skip, or a dialog closed by a disconnect, returns false; the caller tells them
+                // apart by IsPopupForceHide.
+                if (IsPopupForceHide || result == OneUIContentDialogResult.Secondary)
                     return false;
             }
         }
