@@ -9,7 +9,8 @@
  * variable SMARTSWITCH_STUB_DIR names (see README):
  *   phone/device.txt           the device's details, one Key=Value a line (ModelName=..., ...;
  *                              Status=<DeviceEvent> reports that event instead of getting ready;
- *                              FailingJob=<CommandType> ends that device job with an error)
+ *                              FailingJob=<CommandType> ends that device job with an error;
+ *                              ToDoSupport=0 reports a phone that cannot sync tasks)
  *   phone/<category>/...       the items: contacts, messages, apps, wearable, homescreen, settings,
  *                              images, videos, audio, documents (folders below media count), and
  *                              calendar, tasks for Outlook sync; phone/sdcard/<media> is the card
@@ -2068,6 +2069,9 @@ static char *device_name(void)
 EXPORT void UpdateSyncDeviceInfo(void)
 {
     char *name = device_name();
+    kv device = device_file();
+    b1 todo = (b1)atoi(kv_get(&device, "ToDoSupport", "1"));
+    kv_free(&device);
     char *keys[3] = {kind_key(0, "Last"), kind_key(1, "Last"), kind_key(2, "Last")}, *last[3], *enabled[3], *history = setting("SyncHistoryTime", "");
     for (int k = 0; k < 3; k++) {
         char *e = kind_key(k, "Enabled");
@@ -2075,7 +2079,7 @@ EXPORT void UpdateSyncDeviceInfo(void)
         enabled[k] = setting(e, "");
         free(e);
     }
-    LastestSyncStatus s = {(b1)atoi(enabled[0]), (b1)atoi(enabled[1]), (b1)atoi(enabled[2]), 1, W(name), W(history), W(last[0]), W(last[1]), W(last[2])};
+    LastestSyncStatus s = {(b1)atoi(enabled[0]), (b1)atoi(enabled[1]), (b1)atoi(enabled[2]), todo, W(name), W(history), W(last[0]), W(last[1]), W(last[2])};
     if (outlook_cb) outlook_cb(1, &s, NULL);
     free(s.connectedDeviceName); free(s.syncHistoryTime); free(s.lastContactSyncTime); free(s.lastCalendarSyncTime); free(s.lastTaskSyncTime);
     for (int k = 0; k < 3; k++) { free(keys[k]); free(last[k]); free(enabled[k]); }

@@ -108,6 +108,19 @@ public class OutlookSyncTests
     }
 
     [Fact]
+    public void APhoneWithoutToDoSupportListsNoTaskSync()
+    {
+        _stub.Write("phone/device.txt", File.ReadAllText(_stub.Path("phone/device.txt")) + "ToDoSupport=0\n");
+        var settings = _stub.Path("settings.txt");
+        _stub.Write("settings.txt", (File.Exists(settings) ? File.ReadAllText(settings) : "") + "SyncTaskEnabled=1\n");
+
+        _sync.UpdateSyncDeviceInfo();
+
+        Assert.False(_sync.IsSupportTask());
+        Assert.False(_sync.GetLastestSyncStatus().bTaskEnabled);
+    }
+
+    [Fact]
     public void WithoutOutlookTheUserIsTold()
     {
         Directory.Delete(_stub.Path("outlook"), true);

@@ -193,7 +193,7 @@ namespace SmartSwitchApp.Core.Services
             _bTaskSupport = lastestSyncStatus.bToDoSupport;
             if (!_bTaskSupport)
             {
-                _lastestSyncStatus.bToDoSupport = false;
+                _lastestSyncStatus.bTaskEnabled = false;
             }
 
             OnLastestSyncUpdatedEvent?.Invoke();
