@@ -121,7 +121,7 @@ public class FUSTests
     public void UpdateWalksThePhonesChecksAndStartsOnlyWhenTheyPass(bool batteryOk, bool sizeCheckJobFails)
     {
         if (sizeCheckJobFails)
-            _stub.Write("phone/device.txt", File.ReadAllText(_stub.Path("phone/device.txt")) + $"FailingJob={(int)CommandType.FUS_SizeCheck}\n");
+            File.AppendAllText(_stub.Path("phone/device.txt"), $"FailingJob={(int)CommandType.FUS_SizeCheck}\n");
         using var agent = new Agent(_stub, new
         {
             FUSCheckDeviceUpdate = UpdateInfo,

@@ -110,9 +110,8 @@ public class OutlookSyncTests
     [Fact]
     public void APhoneWithoutToDoSupportListsNoTaskSync()
     {
-        _stub.Write("phone/device.txt", File.ReadAllText(_stub.Path("phone/device.txt")) + "ToDoSupport=0\n");
-        var settings = _stub.Path("settings.txt");
-        _stub.Write("settings.txt", (File.Exists(settings) ? File.ReadAllText(settings) : "") + "SyncTaskEnabled=1\n");
+        File.AppendAllText(_stub.Path("phone/device.txt"), "ToDoSupport=0\n");
+        File.AppendAllText(_stub.Path("settings.txt"), "SyncTaskEnabled=1\n");
 
         _sync.UpdateSyncDeviceInfo();
 
