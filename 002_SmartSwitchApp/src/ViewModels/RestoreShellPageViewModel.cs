@@ -361,7 +361,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
         }
 
         restoreData.BackupFolderPath = backupData.Path;
-        restoreData.ListBnRSupported = backupData.ListBnRSupportedItems;
+        restoreData.ListBnRSupported = backupData.ListBnRSupportedItems.ToList();
 
         restoreData.BackupName = backupData.Name;
         restoreData.UserInputName = backupData.UserInputName;
