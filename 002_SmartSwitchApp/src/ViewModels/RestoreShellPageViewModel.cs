@@ -895,7 +895,7 @@ public class RestoreShellPageViewModel : ScopedViewModel
             else if (_bnrService.GetFUSBnRMode())
             {
                 _bnrService.SetFUSBnRMode(false);
-                await RestoreStart(BackupDataLists[LastSelected]);
+                if (LastSelected >= 0) await RestoreStart(BackupDataLists[LastSelected]);
             }
         });
     }
